@@ -631,6 +631,7 @@ public class BeachManager : MonoBehaviour
         Save.instance.Game.SetDidShowTownSquareUnlockedPopup();
         Save.instance.Game.SetDidVisitPlayerHome();
         Save.instance.Game.SetDidVisitWhistleIsland();
+        Save.instance.Game.Save();
     }
 
     /// <summary>

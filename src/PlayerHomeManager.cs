@@ -107,7 +107,7 @@ public class PlayerHomeManager : MonoBehaviour
     /// Works out quest progress as a fraction from 0 to 1 and lights the quest-board alert when it
     /// reaches 1. An id matching no branch keeps progress at 0, so that quest never alerts.
     /// </summary>
-    private void TrackProgress(int id)
+    public float TrackProgress(int id)
     {
         float progress = 0f;
 
@@ -574,6 +574,8 @@ public class PlayerHomeManager : MonoBehaviour
             GameManagerTB.Instance.alertQuestBoard.GetComponent<CanvasGroup>().alpha = 1f;
             GameManagerTB.Instance.alertQuestBoard.SetActive(true);
         }
+
+        return progress;
     }
 
     private void PlayHomeAmb1()

@@ -11,6 +11,8 @@ public class TutorialManagerTB : MonoBehaviour
     [SerializeField] private GameObject tutorialPrefab;
 
     public int currentTutorialId;
+    public enum NativeScreenshotType { DIYShop = 4021 } // DIYShop: the DIY store's first-visit tutorial
+    public void ShowTutorial(NativeScreenshotType type) { ShowTutorial((int)type); }
 
     void Awake()
     {

@@ -1,0 +1,59 @@
+// The host's assets: the game's data tables (ScriptableObjects) loaded from src/Data/ (one JSON file per asset,
+// named Type.json or Type.Name.json), and blank placeholders for the missing art and sound.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Assets
+    {
+        static readonly Dictionary<string, ScriptableObject> s_Tables = new Dictionary<string, ScriptableObject>();
+        static readonly Dictionary<string, Sprite> s_Sprites = new Dictionary<string, Sprite>();
+        static readonly Dictionary<string, AudioClip> s_Clips = new Dictionary<string, AudioClip>();
+
+        public static string DataFolder { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
+
+        public static void Load()
+        {
+            s_Tables.Clear();
+            foreach (string file in Directory.GetFiles(DataFolder, "*.json").OrderBy(f => f))
+            {
+                string name = Path.GetFileNameWithoutExtension(file);
+                string typeName = name.Split('.')[0];
+                Type type = typeof(GameManagerTB).Assembly.GetType(typeName);
+                if (type == null) throw new InvalidDataException("no table type " + typeName + " for " + file);
+                ScriptableObject table = ScriptableObject.CreateInstance(type);
+                table.name = name;
+                JsonUtility.FromJsonOverwrite(File.ReadAllText(file), table);
+                s_Tables[name] = table;
+            }
+        }
+
+        /// <summary>The table asset of that type (and name, where there are several).</summary>
+        public static T Table<T>(string name = null) where T : ScriptableObject
+        {
+            return (T)s_Tables[name == null ? typeof(T).Name : typeof(T).Name + "." + name];
+        }
+
+        /// <summary>A blank placeholder sprite with that name (the art is missing).</summary>
+        public static Sprite Sprite(string name)
+        {
+            if (s_Sprites.TryGetValue(name, out Sprite s)) return s;
+            Texture2D texture = new Texture2D(4, 4);
+            s = UnityEngine.Sprite.Create(texture, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+            s.name = name;
+            return s_Sprites[name] = s;
+        }
+
+        /// <summary>A silent placeholder clip with that name and length in seconds.</summary>
+        public static AudioClip Clip(string name, float seconds = 1f)
+        {
+            if (s_Clips.TryGetValue(name, out AudioClip c)) return c;
+            c = AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+            return s_Clips[name] = c;
+        }
+    }
+}

@@ -1,0 +1,317 @@
+// The "Game" scene, as Unity would load it from its scene file: the managers (GameManager, DemoManager, Music,
+// audio, pause), the "Audio" sounds, the camera and event system, the GameCanvas with its tutorial manager,
+// the pointer and tooltip controller, the beach (GameBeach) and the transition curtains.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using Spine.Unity;
+using TMPro;
+using AYellowpaper.SerializedCollections;
+using static Host.Builder;
+
+namespace Host
+{
+    public static class GameScene
+    {
+        /// <summary>The named sounds the scripts find under "Audio" (Find("Audio").transform.Find(name)).</summary>
+        static readonly string[] s_Sounds =
+        {
+            "Airpump", "AirpumpLast", "AttachJewel", "BasketImpact", "BrushingLoop", "BubblePop", "BulletinBoardHover",
+            "BuySomething", "CatchCrab", "ChangeSlot", "ChestHover", "ClamClose", "ClamOpen", "ClamSlide", "ClickGeneral",
+            "CloseMachineDoor", "CoconutSuccess", "CrystalDrop", "DestroyHotel", "DropObjectIntoMachine", "DropObjectOnSand",
+            "DropObjectToRestorationSlot", "DropObjectToTrashCan", "DropObjectToTreasureBag", "DropPliers",
+            "DropRakeMetalDetector", "DropSeaCreatureIntoWater", "DropSeaCreatureOnSand", "DropShovel", "DropWoodbrush",
+            "FishClick", "FishingPole", "FoundTreasure", "GrabHairdryer", "GrabObject", "GrabRakeMetalDetector",
+            "GrabSeaCreature", "GrabShovel", "GrabWoodbrush", "HairDryerStartWorking", "HairDryerStopWorking",
+            "HairDryerWorkingLoop", "HoverJewel", "MachineButton", "MachineWorkingLoop", "MetalDetectorGreenLoop",
+            "MetalDetectorRedLight", "MetalDetectorWorkingLoop", "MetalDetectorYellowLoop", "Munch1", "OpenBulletinBoard",
+            "OpenCollectionLog", "OpenMachineDoor", "OpenQuestBoard", "OpenScrapbook", "PearlFound", "Postcard", "PullRope",
+            "PutAnimalInRescueBag", "PutItemToShelf", "PutItemToTransferBox", "Recycling", "RecyclingCorrect",
+            "RecyclingWrong", "RescueBagHover", "RockBreak", "RockHit1", "SandingMachineHumLoop", "SandScrapingWithRakeLoop",
+            "ScrapbookHover", "ScreenChangeBubbles", "ScreenChangeLeaves", "ScreenChangeWave", "SeashellCombo",
+            "SeashellSpawn", "SellItem", "Shimmer", "SlotMachineLever", "SlotMachineLoop", "SlotMachineStop", "SonarPing",
+            "SprayLoop", "Stitch", "TrashCanLidClosed", "TrashCanLidSlide", "TurnPage", "UIBoxAppear", "UINegative",
+            "UsePliers",
+        };
+
+        /// <summary>Sounds the scene's scripts hold by reference (inspector fields), not by name.</summary>
+        static readonly string[] s_Loops = { "BeachDistantWavesAmbLoop", "WavesAmbLoop", "MapAmb1", "MapAmb2", "YaBuGeceGel" };
+        static readonly string[] s_Extra = { "RevealDigSpot1", "RevealDigSpot2", "ShovelDig1", "ShovelDig2", "ShovelStab1", "Smack1", "SeaShell1" };
+
+        public static void Build()
+        {
+            Pictures();
+
+            // Roots wake in this order, so GameManagerTB and the managers the beach reads in its
+            // OnEnable (Music, DemoManager) come first.
+            GameObject gm = Obj("GameManager", null);
+            GameManagerTB game = gm.Add<GameManagerTB>();
+            gm.Add<LocalizationSuffixManager>();
+
+            GameObject demo = Obj("DemoManager", null);
+            DemoManager demoManager = demo.Add<DemoManager>();
+
+            GameObject music = Obj("Music", null);
+            AudioSource musicSource = music.Add<AudioSource>();
+            musicSource.clip = Assets.Clip("beach_2", 120f);
+            musicSource.loop = true;
+            musicSource.playOnAwake = false;
+            music.Add<Music>().source = musicSource;
+
+            Obj("GameAudioManager", null).Add<GameAudioManager>();
+            Obj("PauseManager", null).Add<PauseManager>();
+
+            GameObject uiAudio = Obj("UIAudioManager", null);
+            uiAudio.Add<UIAudioManager>();
+            foreach (string s in new[] { "ButtonHovered", "ButtonClicked", "ScreenChange" }) Sound(s, uiAudio.transform, false);
+
+            Transform audio = Obj("Audio", null).transform;
+            Dictionary<string, AudioSource> sounds = new Dictionary<string, AudioSource>();
+            foreach (string s in s_Sounds) sounds[s] = Sound(s, audio, s.EndsWith("Loop"));
+            foreach (string s in s_Loops) sounds[s] = Sound(s, audio, true);
+            foreach (string s in s_Extra) sounds[s] = Sound(s, audio, false);
+
+            // The camera and the event system, as in every scene.
+            MainMenuScene.Common();
+
+            // ---- the game canvas: the beach, the tutorial manager, the pointer and tooltip ----
+            GameObject canvas = Canvas("GameCanvas", 0);
+            GameCanvas gameCanvas = canvas.Add<GameCanvas>();
+            TutorialManagerTB tutorials = canvas.Add<TutorialManagerTB>();
+            tutorials.Set("tutorialMessageList", Assets.Table<TutorialMessageList>());
+            tutorials.Set("tutorialPrefab", GamePrefabs.TutorialMessage());
+            // Off in the scene: BeachManager.Start turns it on when the tutorial setting is on.
+            tutorials.enabled = false;
+
+            GameBeach beach = GameBeach.Build(canvas.transform, sounds);
+
+            GameObject notificationSpotInside = UI("NotificationSpotInside", canvas.transform, 760, 300, 10, 10);
+            GameObject notificationSpotOutside = UI("NotificationSpotOutside", canvas.transform, 1200, 300, 10, 10);
+
+            GameObject blurryVision = UI("BlurryVision", canvas.transform, 0, 0, 1920, 1080).Inactive();
+            blurryVision.Image("BlurryVision").raycastTarget = false;
+            blurryVision.Group(0f);
+
+            GameObject demoPanel = UI("DemoPanel", canvas.transform, 0, 0, 800, 500).Inactive();
+            demoPanel.Image("DemoPanel");
+            Label("Text", demoPanel.transform, "Thanks for playing the demo!", 0, 120, 700, 80);
+            Button("WishlistButton", demoPanel.transform, demoManager, "Wishlist", -200, -150, 180, 60);
+            Button("DiscordButton", demoPanel.transform, demoManager, "Discord", 0, -150, 180, 60);
+            GameObject qq = Button("QQButton", demoPanel.transform, demoManager, "QQ", 200, -150, 180, 60).gameObject.Inactive();
+            Button("CloseButton", demoPanel.transform, demoManager, "Close", 360, 210, 60, 60);
+            demoManager.DemoPanel = demoPanel;
+            demoManager.QQButton = qq;
+
+            GameObject controller = Controller(canvas.transform);
+            gameCanvas.Set("Controller", controller);
+            gameCanvas.Set("MenuCanvas", PauseMenu(canvas, demoManager));
+
+            // ---- the curtains, over everything ----
+            GameObject curtains = Canvas("TransitionCanvas", 10);
+            GameObject sceneCurtain = UI("SceneTransitionCurtain", curtains.transform, 0, 0, 1920, 1080);
+            sceneCurtain.Image("SceneTransitionCurtain").raycastTarget = false;
+            sceneCurtain.Group(1f);
+            GameObject transitionCurtain = Curtain("TransitionCurtain", curtains.transform);
+            GameObject transitionCurtainToMap = Curtain("TransitionCurtainToMap", curtains.transform);
+
+            // ---- GameManagerTB's inspector fields ----
+            game.ingameTexts = Assets.Table<IngameTextList>();
+            game.beachItems = Assets.Table<BeachItemList>();
+            game.collections = Assets.Table<CollectionList>();
+            game.pollutants = Assets.Table<PollutantList>();
+            game.transitionCurtainAnimations = new List<string> { "wave-1", "bubbles2", "Leaf" };
+            game.transitionCurtain = transitionCurtain;
+            game.transitionCurtainToMap = transitionCurtainToMap;
+            game.sceneTransitionCurtain = sceneCurtain;
+            game.blurryVision = blurryVision;
+            game.beachParent = beach.Root;
+            game.beachParents = new List<GameObject> { beach.Root };
+            game.currentScene = beach.Root;
+            game.currentBeachParent = beach.Root;
+            game.displayLastTutorialButton = beach.DisplayLastTutorialButton;
+            game.displayLastTutorialButtons = new List<GameObject> { beach.DisplayLastTutorialButton };
+            game.arrowSpawnPointMapButtonBeach = beach.ArrowSpawnPointMapButton;
+            game.notificationSpotInside = notificationSpotInside.transform;
+            game.notificationSpotOutside = notificationSpotOutside.transform;
+            game.goldGainedColor = new Color(0.45f, 0.85f, 0.35f, 1f);
+            game.goldReducedColor = new Color(0.9f, 0.3f, 0.3f, 1f);
+            game.goldAmountChangeIndicatorPrefab = GamePrefabs.GoldAmountChangeIndicator();
+            game.goldChangeIndicatorInPlacePrefab = GamePrefabs.InPlaceChangeIndicator("GoldChangeIndicatorInPlace");
+            game.ticketChangeIndicatorInPlacePrefab = GamePrefabs.InPlaceChangeIndicator("TicketChangeIndicatorInPlace");
+            game.heartChangeIndicatorInPlacePrefab = GamePrefabs.InPlaceChangeIndicator("HeartChangeIndicatorInPlace");
+            game.bagIsFullMessagePrefab = GamePrefabs.WarningMessage("BagIsFullMessage", "The bag is full!");
+            game.tutorialArrowPrefab = GamePrefabs.TutorialArrow();
+            game.discoveryNotificationPrefab = GamePrefabs.DiscoveryNotification();
+            game.ambLoops = new[] { sounds["BeachDistantWavesAmbLoop"], sounds["WavesAmbLoop"] };
+            game.mapAmb1 = sounds["MapAmb1"];
+            game.mapAmb2 = sounds["MapAmb2"];
+            game.yaBuGeceGel = sounds["YaBuGeceGel"];
+            game.smacksounds = new List<AudioSource> { sounds["Smack1"] };
+            game.seaShellSounds = new[] { sounds["SeaShell1"] };
+            game.normalCursor = Assets.Sprite("CursorNormal");
+            game.holdingCursor = Assets.Sprite("CursorHolding");
+            game.needleCursor = Assets.Sprite("CursorNeedle");
+            game.completedQuestSprite = Assets.Sprite("CompletedQuest");
+            // The town's NPCs, keyed by id (9001-9007); a saved game's lists fill them by position.
+            game.npcHeartLevels = new SerializedDictionary<int, int>();
+            game.npcChatProgresses = new SerializedDictionary<int, int>();
+            game.npcCompletionInfoList = new SerializedDictionary<int, bool>();
+            for (int id = 9001; id <= 9007; id++)
+            {
+                game.npcHeartLevels[id] = 0;
+                game.npcChatProgresses[id] = 0;
+                game.npcCompletionInfoList[id] = false;
+            }
+            // The stall's base numbers.
+            game.baseBargainSuccessChance = 50;
+            game.priceIncreasePercentage = 0;
+            game.instantLeaveChance = 20;
+            game.baseCustomerPatience = 100;
+            game.patienceLostUponRejection = 25;
+            game.taxPercentage = 10;
+        }
+
+        /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row.</summary>
+        static void Pictures()
+        {
+            foreach (BeachItem item in Assets.Table<BeachItemList>().items)
+                if (item.Image == null) item.Image = Assets.Sprite("Item" + item.ItemId);
+            foreach (Pollutant pollutant in Assets.Table<PollutantList>().pollutants)
+                if (pollutant.Image == null) pollutant.Image = Assets.Sprite("Pollutant" + pollutant.Id);
+            foreach (Collection collection in Assets.Table<CollectionList>().collections)
+                if (collection.Image == null) collection.Image = Assets.Sprite("Collection" + collection.Id);
+        }
+
+        /// <summary>An AudioSource child named after its sound, with a silent clip of the same name.</summary>
+        static AudioSource Sound(string name, Transform parent, bool loop)
+        {
+            GameObject go = Obj(name, parent);
+            AudioSource source = go.Add<AudioSource>();
+            source.clip = Assets.Clip(name, loop ? 30f : 1f);
+            source.loop = loop;
+            source.playOnAwake = false;
+            go.Add<SFX>();
+            return source;
+        }
+
+        /// <summary>A full-screen Spine curtain, hidden until a transition plays one of its animations.</summary>
+        static GameObject Curtain(string name, Transform parent)
+        {
+            GameObject go = UI(name, parent, 0, 0, 1920, 1080);
+            SkeletonGraphic graphic = go.Add<SkeletonGraphic>();
+            graphic.skeletonDataAsset = GamePrefabs.CurtainSkeleton();
+            graphic.raycastTarget = false;
+            go.SetActive(false);
+            return go;
+        }
+
+        /// <summary>The drawn cursor and the tooltip panel, driven by ControlSystem (GameCanvas turns it on).</summary>
+        static GameObject Controller(Transform canvas)
+        {
+            GameObject controller = UI("Controller", canvas, 0, 0, 1920, 1080);
+            LanleLor.TooltipDemo.ControlSystem control = controller.Add<LanleLor.TooltipDemo.ControlSystem>();
+            control.Raycaster = canvas.GetComponent<GraphicRaycaster>();
+
+            GameObject pointers = UI("Pointers", controller.transform, 0, 0, 1, 1);
+            LanleLor.TooltipDemo.PointerViewController pointer = pointers.Add<LanleLor.TooltipDemo.PointerViewController>();
+            GameObject normal = UI("Normal", pointers.transform, 0, 0, 48, 48);
+            normal.Image("CursorNormal").raycastTarget = false;
+            GameObject holding = UI("Holding", pointers.transform, 0, 0, 48, 48).Inactive();
+            holding.Image("CursorHolding").raycastTarget = false;
+            pointer.Normal = normal;
+            pointer.Holding = holding;
+
+            GameObject tooltip = UI("Tooltip", pointers.transform, 0, 0, 1, 1);
+            LanleLor.TooltipDemo.Tooltip follow = tooltip.Add<LanleLor.TooltipDemo.Tooltip>();
+            follow.Pointer = pointer;
+            follow.Offset = new Vector2(24, -24);
+            GameObject panel = UI("TextPanel", tooltip.transform, 0, 0, 300, 60).Inactive();
+            LanleLor.TooltipDemo.TextPanelViewController textPanel = panel.Add<LanleLor.TooltipDemo.TextPanelViewController>();
+            GameObject background = UI("Background", panel.transform, 0, 0, 300, 60);
+            Image image = background.Image("TooltipBackground");
+            image.raycastTarget = false;
+            textPanel.Image = image;
+            textPanel.Text = Label("Text", panel.transform, "", 0, 0, 300, 60);
+            textPanel.MaxWidth = 400;
+            textPanel.AnchorToCursor = true;
+
+            control.Pointer = pointer;
+            control.TextPanel = textPanel;
+            return controller;
+        }
+
+        /// <summary>The pause menu GameCanvas opens on Escape (hidden in the scene): the menu's screens with the
+        /// pause panel (resume, settings, main menu, quit), the settings panel and the loading panel.</summary>
+        static GameObject PauseMenu(GameObject gameCanvas, DemoManager demoManager)
+        {
+            GameObject canvas = Canvas("MenuCanvas", 5);
+            Menu menu = canvas.Add<Menu>();
+            menu.isPauseMenu = true;
+            GameObject background = UI("Background", canvas.transform, 0, 0, 2112, 1188);
+            background.Image("PauseBackground").raycastTarget = false;
+
+            // Screens as in the main menu: 0 main, 1 planet, 2 credits, 3 settings, 4 pause, 5 loading, 6 settlers, 7 leaderboard.
+            string[] screenNames = { "MainPanel", "PlanetPanel", "CreditsPanel", "SettingsPanel", "PausePanel", "LoadingPanel", "SettlersPanel", "LeaderboardPanel" };
+            GameObject[] screens = new GameObject[screenNames.Length];
+            for (int i = 0; i < screens.Length; i++)
+            {
+                screens[i] = UI(screenNames[i], canvas.transform, 0, 0, 1920, 1080);
+                if (i != 4) screens[i].SetActive(false);
+            }
+
+            Transform pause = screens[4].transform;
+            Label("Title", pause, "Paused", 0, 250, 400, 80);
+            Button resume = Button("ResumeButton", pause, menu, "OnCancelKey", 0, 120, 360, 80);
+            Label("Text", resume.transform, "Resume", 0, 0, 360, 80);
+            Button settings = Button("SettingsButton", pause, menu, "OpenPanel", 0, 20, 360, 80);
+            settings.onClick.SetPersistentArgument(3);
+            Label("Text", settings.transform, "Settings", 0, 0, 360, 80);
+            Button mainMenu = Button("MainMenuButton", pause, menu, "MainMenu", 0, -80, 360, 80);
+            Label("Text", mainMenu.transform, "Main Menu", 0, 0, 360, 80);
+            Button quit = Button("QuitButton", pause, menu, "QuitGame", 0, -180, 360, 80);
+            Label("Text", quit.transform, "Quit", 0, 0, 360, 80);
+            TextMeshProUGUI version = Label("VersionText", pause, "", -840, -510, 200, 40);
+
+            Transform settingsPanel = screens[3].transform;
+            Button settingsTab = Button("GeneralTab", settingsPanel, null, null, -300, 400, 240, 60);
+            Button back = Button("BackButton", settingsPanel, menu, "OpenPanel", 0, -450, 240, 60);
+            back.onClick.SetPersistentArgument(4);
+            Label("Text", screens[5].transform, "Loading...", 0, 0, 400, 80);
+
+            menu.Set("GameCanvas", gameCanvas)
+                .Set("Background", background)
+                .Set("Screens", screens)
+                .Set("DefaultSettingsTab", settingsTab)
+                .Set("versionTexts", new TMP_Text[] { version })
+                .Set("PlayButton", resume.gameObject)
+                .Set("ContinueButton", mainMenu.gameObject)
+                .Set("MainPanelActiveObject", new[] { resume.gameObject, resume.gameObject })
+                .Set("PausePanelActiveObject", resume.gameObject)
+                .Set("SettingsPanelActiveObject", settingsTab.gameObject)
+                .Set("SettingsTabs", new[] { settingsTab.gameObject })
+                .Set("GlossaryTabs", new GameObject[0])
+                .Set("LevelText", new TextMeshProUGUI[0])
+                .Set("LevelBar", new Slider[0])
+                .Set("PlanetBackgrounds", new Sprite[0]);
+
+            // Quit in a demo build asks for feedback first (Menu.QuitGame).
+            demoManager.DemoFeedbackPopup = Prefab(() =>
+            {
+                GameObject popup = UI("DemoFeedbackPopup", null, 0, 0, 1920, 1080);
+                popup.Group(0f);
+                GameObject box = UI("Box", popup.transform, 0, 0, 800, 400);
+                box.Image("DemoFeedbackPopup");
+                Label("Text", box.transform, "Before you go: tell us what you think!", 0, 80, 700, 80);
+                Button confirm = Button("ConfirmButton", box.transform, null, null, -150, -120);
+                confirm.onClick.AddPersistentListener(confirm.gameObject.AddComponent<DemoFeedbackConfirmButton>(), "OpenFeedbackForm");
+                Button reject = Button("RejectButton", box.transform, null, null, 150, -120);
+                reject.onClick.AddPersistentListener(reject.gameObject.AddComponent<DemoFeedbackRejectButton>(), "QuitOnReject");
+                return popup;
+            });
+
+            canvas.SetActive(false);
+            return canvas;
+        }
+    }
+}

@@ -1,0 +1,132 @@
+// The "MainMenu" scene: the menu canvas with its screens (main, settings, loading...), New Game with its
+// confirmation, Continue and Quit, and the sound and demo objects the menu calls.
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using TMPro;
+using static Host.Builder;
+
+namespace Host
+{
+    public static class MainMenuScene
+    {
+        public static void Build()
+        {
+            Common();
+
+            GameObject audio = Obj("Audio", null);
+            audio.AddComponent<GameAudioManager>();
+            Sound("ClickGeneral", audio.transform);
+
+            GameObject uiAudio = Obj("UIAudio", null);
+            uiAudio.AddComponent<UIAudioManager>();
+            Sound("ButtonHovered", uiAudio.transform);
+            Sound("ButtonClicked", uiAudio.transform);
+            Sound("ScreenChange", uiAudio.transform);
+
+            GameObject demo = Obj("DemoManager", null);
+            DemoManager demoManager = demo.AddComponent<DemoManager>();
+            demoManager.DemoFeedbackPopup = Prefab(() =>
+            {
+                GameObject popup = UI("DemoFeedbackPopup", null, 0, 0, 1920, 1080);
+                popup.Group(0f);
+                GameObject box = UI("Box", popup.transform, 0, 0, 800, 400);
+                box.Image("DemoFeedbackPopup");
+                Label("Text", box.transform, "Before you go: tell us what you think!", 0, 80, 700, 80);
+                Button confirm = Button("ConfirmButton", box.transform, null, null, -150, -120);
+                confirm.onClick.AddPersistentListener(confirm.gameObject.AddComponent<DemoFeedbackConfirmButton>(), "OpenFeedbackForm");
+                Button reject = Button("RejectButton", box.transform, null, null, 150, -120);
+                reject.onClick.AddPersistentListener(reject.gameObject.AddComponent<DemoFeedbackRejectButton>(), "QuitOnReject");
+                return popup;
+            });
+
+            GameObject canvas = Canvas("Menu");
+            Menu menu = canvas.AddComponent<Menu>();
+            GameObject background = UI("Background", canvas.transform, 0, 0, 2112, 1188);
+            background.Image("MenuBackground").raycastTarget = false;
+
+            // Screens: 0 main, 1 planet, 2 credits, 3 settings, 4 pause, 5 loading, 6 settlers, 7 leaderboard.
+            GameObject[] screens = new GameObject[8];
+            string[] screenNames = { "MainPanel", "PlanetPanel", "CreditsPanel", "SettingsPanel", "PausePanel", "LoadingPanel", "SettlersPanel", "LeaderboardPanel" };
+            for (int i = 0; i < screens.Length; i++)
+            {
+                screens[i] = UI(screenNames[i], canvas.transform, 0, 0, 1920, 1080);
+                if (i != 0) screens[i].SetActive(false);
+            }
+
+            Transform main = screens[0].transform;
+            TextMeshProUGUI version = Label("VersionText", main, "", -840, -510, 200, 40);
+            Button continueButton = Button("ContinueButton", main, menu, "Continue", 0, 120, 360, 80);
+            Label("Text", continueButton.transform, "Continue", 0, 0, 360, 80);
+            Button newGame = Button("NewGameButton", main, null, null, 0, 20, 360, 80);
+            Label("Text", newGame.transform, "New Game", 0, 0, 360, 80);
+            NewGameButton newGameButton = newGame.gameObject.AddComponent<NewGameButton>();
+            newGame.onClick.AddPersistentListener(newGameButton, "OpenNewGameConfirmationPanel");
+            newGameButton.continueButton = continueButton.gameObject;
+            newGameButton.newGameConfirmationPanel = Prefab(() => ConfirmationPanel());
+            Button settings = Button("SettingsButton", main, null, null, 0, -80, 360, 80);
+            settings.onClick.AddPersistentListener(menu, "OpenPanel", 3);
+            Label("Text", settings.transform, "Settings", 0, 0, 360, 80);
+            Button quit = Button("QuitButton", main, menu, "QuitGame", 0, -180, 360, 80);
+            Label("Text", quit.transform, "Quit", 0, 0, 360, 80);
+
+            Transform settingsPanel = screens[3].transform;
+            Button settingsTab = Button("GeneralTab", settingsPanel, null, null, -300, 400, 240, 60);
+            Button back = Button("BackButton", settingsPanel, null, null, 0, -450, 240, 60);
+            back.onClick.AddPersistentListener(menu, "OpenPanel", 0);
+            Label("Text", screens[5].transform, "Loading...", 0, 0, 400, 80);
+
+            menu.Set("Background", background)
+                .Set("Screens", screens)
+                .Set("DefaultSettingsTab", settingsTab)
+                .Set("versionTexts", new TMP_Text[] { version })
+                .Set("PlayButton", newGame.gameObject)
+                .Set("ContinueButton", continueButton.gameObject)
+                .Set("MainPanelActiveObject", new[] { continueButton.gameObject, newGame.gameObject })
+                .Set("SettingsPanelActiveObject", settingsTab.gameObject)
+                .Set("SettingsTabs", new[] { settingsTab.gameObject })
+                .Set("GlossaryTabs", new GameObject[0])
+                .Set("LevelText", new TextMeshProUGUI[0])
+                .Set("LevelBar", new Slider[0])
+                .Set("PlanetBackgrounds", new Sprite[0]);
+        }
+
+        /// <summary>The main camera and the event system every scene has.</summary>
+        public static void Common()
+        {
+            GameObject camera = Obj("Main Camera", null, 960, 540);
+            camera.transform.position = new Vector3(960, 540, -10);
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            GameObject events = Obj("EventSystem", null);
+            events.AddComponent<EventSystem>();
+        }
+
+        public static AudioSource Sound(string name, Transform parent, float seconds = 1f)
+        {
+            AudioSource source = Obj(name, parent).AddComponent<AudioSource>();
+            source.clip = Assets.Clip(name, seconds);
+            source.playOnAwake = false;
+            return source;
+        }
+
+        // The new-game confirmation: the panel fades in; Yes starts a new game, No fades it out.
+        static GameObject ConfirmationPanel()
+        {
+            GameObject panel = UI("NewGameConfirmationPanel", null, 0, 0, 1920, 1080);
+            panel.Group(0f);
+            panel.Image("Dim");
+            FadeAndDestroyObject fade = panel.AddComponent<FadeAndDestroyObject>();
+            GameObject box = UI("Box", panel.transform, 0, 0, 800, 400);
+            box.Image("DialogueBox");
+            Label("Text", box.transform, "Start a new game? Your saved progress will be lost.", 0, 80, 700, 120);
+            Button yes = Button("YesButton", box.transform, null, null, -150, -120);
+            Label("Text", yes.transform, "Yes", 0, 0, 200, 60);
+            NewGameConfirmButton confirm = yes.gameObject.AddComponent<NewGameConfirmButton>();
+            yes.onClick.AddPersistentListener(confirm, "StartNewGame");
+            Button no = Button("NoButton", box.transform, fade, "FadeAndDestroy", 150, -120);
+            Label("Text", no.transform, "No", 0, 0, 200, 60);
+            return panel;
+        }
+    }
+}

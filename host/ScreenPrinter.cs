@@ -1,0 +1,54 @@
+// `show`: prints the active objects, indented, with their text, sprite, button state and tooltip message.
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+
+namespace Host
+{
+    public static class ScreenPrinter
+    {
+        public static string Screen()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (GameObject root in Engine.Roots())
+                if (root.activeInHierarchy) Append(sb, root, 0);
+            return sb.ToString();
+        }
+
+        public static string Print(GameObject go)
+        {
+            StringBuilder sb = new StringBuilder();
+            Append(sb, go, 0);
+            return sb.ToString();
+        }
+
+        /// <summary>One line of what an object shows.</summary>
+        public static string Describe(GameObject go)
+        {
+            StringBuilder sb = new StringBuilder(go.name);
+            TMP_Text tmp = go.GetComponent<TMP_Text>();
+            if (tmp != null && tmp.enabled) sb.Append(" text=\"").Append(tmp.text).Append('"');
+            Text text = go.GetComponent<Text>();
+            if (text != null && text.enabled) sb.Append(" text=\"").Append(text.text).Append('"');
+            Image image = go.GetComponent<Image>();
+            if (image != null && image.enabled && image.sprite != null) sb.Append(" sprite=").Append(image.sprite.name);
+            SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
+            if (sr != null && sr.enabled && sr.sprite != null) sb.Append(" sprite=").Append(sr.sprite.name);
+            Button button = go.GetComponent<Button>();
+            if (button != null) sb.Append(button.IsInteractable() ? " [button]" : " [button, disabled]");
+            CanvasGroup group = go.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha <= 0f) sb.Append(" (transparent)");
+            LanleLor.TooltipDemo.ReactToPointer tip = go.GetComponent<LanleLor.TooltipDemo.ReactToPointer>();
+            if (tip != null && tip.enabled && !string.IsNullOrEmpty(tip.TooltipMessage)) sb.Append(" tooltip=\"").Append(tip.TooltipMessage).Append('"');
+            return sb.ToString();
+        }
+
+        static void Append(StringBuilder sb, GameObject go, int depth)
+        {
+            sb.Append(' ', depth * 2).Append(Describe(go)).Append('\n');
+            foreach (Transform child in go.transform)
+                if (child.gameObject.activeSelf) Append(sb, child.gameObject, depth + 1);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// The desk cat. Once the cat pillow is unlocked it lies on the pillow.
+/// </summary>
+public class CatController : MonoBehaviour
+{
+    public Transform pillowSpot;
+    public bool onPillow;
+
+    public void goPillow()
+    {
+        transform.position = pillowSpot.position;
+        onPillow = true;
+    }
+}

@@ -1,0 +1,80 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The packing desk's cursor: base, hover and holding looks, and the hover tooltip that follows the
+/// pointer. The item last grabbed and its z step let later grabs sort in front.
+/// </summary>
+public class CursorController : MonoBehaviour
+{
+    public Image cursorImage;
+    public Sprite baseSprite;
+    public Sprite hoverSprite;
+    public Sprite holdingSprite;
+
+    public GameObject toolTip;
+    public Vector3 toolTipOffset = new Vector3(20f, -20f, 0f);
+
+    public int hoveredConfigId;
+    public Configurator.ConfigType hoveredConfigType;
+    public bool isHolding;
+
+    public GameObject lastClickedItem;
+    public float lastClickedDelta;
+
+    private void Update()
+    {
+        if (cursorImage != null)
+        {
+            cursorImage.transform.position = Input.mousePosition;
+        }
+        if (toolTip != null && toolTip.activeSelf)
+        {
+            toolTip.transform.position = Input.mousePosition + toolTipOffset;
+        }
+    }
+
+    /// <summary>
+    /// Hovering an object with a config id: hover look (or holding look), tooltip shown if asked.
+    /// </summary>
+    public void hoveringItem(int configId, bool showToolTip, bool holding, Configurator.ConfigType configType)
+    {
+        hoveredConfigId = configId;
+        hoveredConfigType = configType;
+        isHolding = holding;
+        SetSprite(holding ? holdingSprite : hoverSprite);
+        if (toolTip != null)
+        {
+            toolTip.SetActive(showToolTip);
+        }
+    }
+
+    public void holdingItem()
+    {
+        isHolding = true;
+        SetSprite(holdingSprite);
+        if (toolTip != null)
+        {
+            toolTip.SetActive(false);
+        }
+    }
+
+    public void baseStatus()
+    {
+        hoveredConfigId = 0;
+        isHolding = false;
+        SetSprite(baseSprite);
+        if (toolTip != null)
+        {
+            toolTip.SetActive(false);
+        }
+    }
+
+    private void SetSprite(Sprite sprite)
+    {
+        if (cursorImage != null && sprite != null)
+        {
+            cursorImage.sprite = sprite;
+        }
+    }
+}

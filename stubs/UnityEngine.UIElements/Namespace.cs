@@ -1,0 +1,6 @@
+// Stand-in for UnityEngine.UIElements: src only imports the namespace (a `using`) and calls nothing in it, so this
+// internal marker is all there is; it makes the namespace exist.
+namespace UnityEngine.UIElements
+{
+    internal static class NamespaceMarker { }
+}
