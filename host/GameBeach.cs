@@ -19,7 +19,7 @@ namespace Host
 
         const int DigSpotCount = 16;
 
-        public static GameBeach Build(Transform canvas, Dictionary<string, AudioSource> sounds)
+        public static GameBeach Build(Transform canvas, Music music, Dictionary<string, AudioSource> sounds)
         {
             GameBeach result = new GameBeach();
             GameObject root = UI("Beach(Scrollable)", canvas, 0, 0, 1920, 1080);
@@ -132,7 +132,7 @@ namespace Host
             Rake rake = rakeObject.Add<Rake>();
             for (int i = 0; i < 3; i++)
             {
-                GameObject tooth = UI("RakeTooth" + (i + 1), rakeObject.transform, -30 + 30 * i, 100, 20, 20);
+                GameObject tooth = UI("RakeTooth" + (i + 1), rakeObject.transform, -30 + 30 * i, 0, 20, 20);
                 CircleCollider2D toothCollider = tooth.Add<CircleCollider2D>();
                 toothCollider.radius = 15f;
                 toothCollider.isTrigger = true;
@@ -280,7 +280,7 @@ namespace Host
             beach.pollutants = pollutants;
             beach.beachDistantWavesAmbLoop = sounds["BeachDistantWavesAmbLoop"];
             beach.wavesAmbLoop = sounds["WavesAmbLoop"];
-            beach.musicManager = null;
+            beach.musicManager = music;
             beach.itemSpawner = spawner;
             beach.emptyButtonTrashBin = emptyTrashBin;
             beach.emptyButtonTreasureBag = emptyTreasureBag;

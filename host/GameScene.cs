@@ -36,8 +36,8 @@ namespace Host
         };
 
         /// <summary>Sounds the scene's scripts hold by reference (inspector fields), not by name.</summary>
-        static readonly string[] s_Loops = { "BeachDistantWavesAmbLoop", "WavesAmbLoop", "MapAmb1", "MapAmb2", "YaBuGeceGel" };
-        static readonly string[] s_Extra = { "RevealDigSpot1", "RevealDigSpot2", "ShovelDig1", "ShovelDig2", "ShovelStab1", "Smack1", "SeaShell1" };
+        static readonly string[] s_Loops = { "BeachDistantWavesAmbLoop", "WavesAmbLoop", "YaBuGeceGel" };
+        static readonly string[] s_Extra = { "RevealDigSpot1", "RevealDigSpot2", "ShovelDig1", "ShovelDig2", "ShovelStab1" };
 
         public static void Build()
         {
@@ -57,7 +57,8 @@ namespace Host
             musicSource.clip = Assets.Clip("beach_2", 120f);
             musicSource.loop = true;
             musicSource.playOnAwake = false;
-            music.Add<Music>().source = musicSource;
+            Music musicPlayer = music.Add<Music>();
+            musicPlayer.source = musicSource;
 
             Obj("GameAudioManager", null).Add<GameAudioManager>();
             Obj("PauseManager", null).Add<PauseManager>();
@@ -84,7 +85,7 @@ namespace Host
             // Off in the scene: BeachManager.Start turns it on when the tutorial setting is on.
             tutorials.enabled = false;
 
-            GameBeach beach = GameBeach.Build(canvas.transform, sounds);
+            GameBeach beach = GameBeach.Build(canvas.transform, musicPlayer, sounds);
 
             GameObject notificationSpotInside = UI("NotificationSpotInside", canvas.transform, 760, 300, 10, 10);
             GameObject notificationSpotOutside = UI("NotificationSpotOutside", canvas.transform, 1200, 300, 10, 10);
@@ -144,16 +145,11 @@ namespace Host
             game.tutorialArrowPrefab = GamePrefabs.TutorialArrow();
             game.discoveryNotificationPrefab = GamePrefabs.DiscoveryNotification();
             game.ambLoops = new[] { sounds["BeachDistantWavesAmbLoop"], sounds["WavesAmbLoop"] };
-            game.mapAmb1 = sounds["MapAmb1"];
-            game.mapAmb2 = sounds["MapAmb2"];
             game.yaBuGeceGel = sounds["YaBuGeceGel"];
-            game.smacksounds = new List<AudioSource> { sounds["Smack1"] };
-            game.seaShellSounds = new[] { sounds["SeaShell1"] };
             game.normalCursor = Assets.Sprite("CursorNormal");
             game.holdingCursor = Assets.Sprite("CursorHolding");
             game.needleCursor = Assets.Sprite("CursorNeedle");
-            game.completedQuestSprite = Assets.Sprite("CompletedQuest");
-            // The town's NPCs, keyed by id (9001-9007); a saved game's lists fill them by position.
+            // The town's NPCs, keyed by id (9001-9007): a saved game's lists fill them by position (BeachManager.Start).
             game.npcHeartLevels = new SerializedDictionary<int, int>();
             game.npcChatProgresses = new SerializedDictionary<int, int>();
             game.npcCompletionInfoList = new SerializedDictionary<int, bool>();
@@ -163,13 +159,6 @@ namespace Host
                 game.npcChatProgresses[id] = 0;
                 game.npcCompletionInfoList[id] = false;
             }
-            // The stall's base numbers.
-            game.baseBargainSuccessChance = 50;
-            game.priceIncreasePercentage = 0;
-            game.instantLeaveChance = 20;
-            game.baseCustomerPatience = 100;
-            game.patienceLostUponRejection = 25;
-            game.taxPercentage = 10;
         }
 
         /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row.</summary>
@@ -264,8 +253,8 @@ namespace Host
             Label("Title", pause, "Paused", 0, 250, 400, 80);
             Button resume = Button("ResumeButton", pause, menu, "OnCancelKey", 0, 120, 360, 80);
             Label("Text", resume.transform, "Resume", 0, 0, 360, 80);
-            Button settings = Button("SettingsButton", pause, menu, "OpenPanel", 0, 20, 360, 80);
-            settings.onClick.SetPersistentArgument(3);
+            Button settings = Button("SettingsButton", pause, null, null, 0, 20, 360, 80);
+            settings.onClick.AddPersistentListener(menu, "OpenPanel", 3);
             Label("Text", settings.transform, "Settings", 0, 0, 360, 80);
             Button mainMenu = Button("MainMenuButton", pause, menu, "MainMenu", 0, -80, 360, 80);
             Label("Text", mainMenu.transform, "Main Menu", 0, 0, 360, 80);
@@ -273,10 +262,14 @@ namespace Host
             Label("Text", quit.transform, "Quit", 0, 0, 360, 80);
             TextMeshProUGUI version = Label("VersionText", pause, "", -840, -510, 200, 40);
 
+            // The main panel's buttons (a pause menu never shows that panel).
+            Button continueButton = Button("ContinueButton", screens[0].transform, null, null, 0, 120, 360, 80);
+            Button newGame = Button("NewGameButton", screens[0].transform, null, null, 0, 20, 360, 80);
+
             Transform settingsPanel = screens[3].transform;
             Button settingsTab = Button("GeneralTab", settingsPanel, null, null, -300, 400, 240, 60);
-            Button back = Button("BackButton", settingsPanel, menu, "OpenPanel", 0, -450, 240, 60);
-            back.onClick.SetPersistentArgument(4);
+            Button back = Button("BackButton", settingsPanel, null, null, 0, -450, 240, 60);
+            back.onClick.AddPersistentListener(menu, "OpenPanel", 4);
             Label("Text", screens[5].transform, "Loading...", 0, 0, 400, 80);
 
             menu.Set("GameCanvas", gameCanvas)
@@ -284,9 +277,9 @@ namespace Host
                 .Set("Screens", screens)
                 .Set("DefaultSettingsTab", settingsTab)
                 .Set("versionTexts", new TMP_Text[] { version })
-                .Set("PlayButton", resume.gameObject)
-                .Set("ContinueButton", mainMenu.gameObject)
-                .Set("MainPanelActiveObject", new[] { resume.gameObject, resume.gameObject })
+                .Set("PlayButton", newGame.gameObject)
+                .Set("ContinueButton", continueButton.gameObject)
+                .Set("MainPanelActiveObject", new[] { continueButton.gameObject, newGame.gameObject })
                 .Set("PausePanelActiveObject", resume.gameObject)
                 .Set("SettingsPanelActiveObject", settingsTab.gameObject)
                 .Set("SettingsTabs", new[] { settingsTab.gameObject })

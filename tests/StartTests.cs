@@ -43,9 +43,25 @@ namespace Tests
                 Assert.Equal("Game", Engine.ActiveSceneName);
                 Assert.Equal("Day 1", GameObject.Find("DayInfoText").GetComponent<TMP_Text>().text);
                 Assert.Equal("100", GameObject.Find("GoldAmountText").GetComponent<TMP_Text>().text);
+                int[] buried = ItemSpawner.instance.itemSpawnPoints.Where(p => p.transform.childCount == 1)
+                    .Select(p => p.GetComponentInChildren<BeachItemInfo>()).Where(i => i.isBuried).Select(i => i.item.ItemId).OrderBy(id => id).ToArray();
+                Assert.Equal(new[] { 91, 140 }, buried);
+                Assert.Equal(4001, GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().currentTutorialId);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void NewGameWithoutTheTutorialBuriesRandomFinds()
+        {
+            using (TestGame game = new TestGame().Start())
+            {
+                game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
+
                 int buried = ItemSpawner.instance.itemSpawnPoints.Count(p => p.transform.childCount == 1 && p.GetComponentInChildren<BeachItemInfo>().isBuried);
                 Assert.InRange(buried, 4, 12);
-                Assert.Equal(4001, GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().currentTutorialId);
+                Assert.False(GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().enabled);
+                Assert.Equal("100", GameObject.Find("GoldAmountText").GetComponent<TMP_Text>().text);
                 game.AssertNoExceptions();
             }
         }
