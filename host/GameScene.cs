@@ -106,7 +106,10 @@ namespace Host
 
             GameObject controller = Controller(canvas.transform);
             gameCanvas.Set("Controller", controller);
-            gameCanvas.Set("MenuCanvas", PauseMenu(canvas, demoManager));
+            Menu pauseMenu = MainMenuScene.MenuCanvas("MenuCanvas", 5, demoManager, true);
+            pauseMenu.Set("GameCanvas", canvas);
+            pauseMenu.gameObject.SetActive(false);
+            gameCanvas.Set("MenuCanvas", pauseMenu.gameObject);
 
             // ---- the curtains, over everything ----
             GameObject curtains = Canvas("TransitionCanvas", 10);
@@ -228,83 +231,6 @@ namespace Host
             control.Pointer = pointer;
             control.TextPanel = textPanel;
             return controller;
-        }
-
-        /// <summary>The pause menu GameCanvas opens on Escape (hidden in the scene): the menu's screens with the
-        /// pause panel (resume, settings, main menu, quit), the settings panel and the loading panel.</summary>
-        static GameObject PauseMenu(GameObject gameCanvas, DemoManager demoManager)
-        {
-            GameObject canvas = Canvas("MenuCanvas", 5);
-            Menu menu = canvas.Add<Menu>();
-            menu.isPauseMenu = true;
-            GameObject background = UI("Background", canvas.transform, 0, 0, 2112, 1188);
-            background.Image("PauseBackground").raycastTarget = false;
-
-            // Screens as in the main menu: 0 main, 1 planet, 2 credits, 3 settings, 4 pause, 5 loading, 6 settlers, 7 leaderboard.
-            string[] screenNames = { "MainPanel", "PlanetPanel", "CreditsPanel", "SettingsPanel", "PausePanel", "LoadingPanel", "SettlersPanel", "LeaderboardPanel" };
-            GameObject[] screens = new GameObject[screenNames.Length];
-            for (int i = 0; i < screens.Length; i++)
-            {
-                screens[i] = UI(screenNames[i], canvas.transform, 0, 0, 1920, 1080);
-                if (i != 4) screens[i].SetActive(false);
-            }
-
-            Transform pause = screens[4].transform;
-            Label("Title", pause, "Paused", 0, 250, 400, 80);
-            Button resume = Button("ResumeButton", pause, menu, "OnCancelKey", 0, 120, 360, 80);
-            Label("Text", resume.transform, "Resume", 0, 0, 360, 80);
-            Button settings = Button("SettingsButton", pause, null, null, 0, 20, 360, 80);
-            settings.onClick.AddPersistentListener(menu, "OpenPanel", 3);
-            Label("Text", settings.transform, "Settings", 0, 0, 360, 80);
-            Button mainMenu = Button("MainMenuButton", pause, menu, "MainMenu", 0, -80, 360, 80);
-            Label("Text", mainMenu.transform, "Main Menu", 0, 0, 360, 80);
-            Button quit = Button("QuitButton", pause, menu, "QuitGame", 0, -180, 360, 80);
-            Label("Text", quit.transform, "Quit", 0, 0, 360, 80);
-            TextMeshProUGUI version = Label("VersionText", pause, "", -840, -510, 200, 40);
-
-            // The main panel's buttons (a pause menu never shows that panel).
-            Button continueButton = Button("ContinueButton", screens[0].transform, null, null, 0, 120, 360, 80);
-            Button newGame = Button("NewGameButton", screens[0].transform, null, null, 0, 20, 360, 80);
-
-            Transform settingsPanel = screens[3].transform;
-            Button settingsTab = Button("GeneralTab", settingsPanel, null, null, -300, 400, 240, 60);
-            Button back = Button("BackButton", settingsPanel, null, null, 0, -450, 240, 60);
-            back.onClick.AddPersistentListener(menu, "OpenPanel", 4);
-            Label("Text", screens[5].transform, "Loading...", 0, 0, 400, 80);
-
-            menu.Set("GameCanvas", gameCanvas)
-                .Set("Background", background)
-                .Set("Screens", screens)
-                .Set("DefaultSettingsTab", settingsTab)
-                .Set("versionTexts", new TMP_Text[] { version })
-                .Set("PlayButton", newGame.gameObject)
-                .Set("ContinueButton", continueButton.gameObject)
-                .Set("MainPanelActiveObject", new[] { continueButton.gameObject, newGame.gameObject })
-                .Set("PausePanelActiveObject", resume.gameObject)
-                .Set("SettingsPanelActiveObject", settingsTab.gameObject)
-                .Set("SettingsTabs", new[] { settingsTab.gameObject })
-                .Set("GlossaryTabs", new GameObject[0])
-                .Set("LevelText", new TextMeshProUGUI[0])
-                .Set("LevelBar", new Slider[0])
-                .Set("PlanetBackgrounds", new Sprite[0]);
-
-            // Quit in a demo build asks for feedback first (Menu.QuitGame).
-            demoManager.DemoFeedbackPopup = Prefab(() =>
-            {
-                GameObject popup = UI("DemoFeedbackPopup", null, 0, 0, 1920, 1080);
-                popup.Group(0f);
-                GameObject box = UI("Box", popup.transform, 0, 0, 800, 400);
-                box.Image("DemoFeedbackPopup");
-                Label("Text", box.transform, "Before you go: tell us what you think!", 0, 80, 700, 80);
-                Button confirm = Button("ConfirmButton", box.transform, null, null, -150, -120);
-                confirm.onClick.AddPersistentListener(confirm.gameObject.AddComponent<DemoFeedbackConfirmButton>(), "OpenFeedbackForm");
-                Button reject = Button("RejectButton", box.transform, null, null, 150, -120);
-                reject.onClick.AddPersistentListener(reject.gameObject.AddComponent<DemoFeedbackRejectButton>(), "QuitOnReject");
-                return popup;
-            });
-
-            canvas.SetActive(false);
-            return canvas;
         }
     }
 }

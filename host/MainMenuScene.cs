@@ -25,7 +25,15 @@ namespace Host
             Sound("ScreenChange", uiAudio.transform);
 
             GameObject demo = Obj("DemoManager", null);
-            DemoManager demoManager = demo.AddComponent<DemoManager>();
+            MenuCanvas("Menu", 0, demo.AddComponent<DemoManager>(), false);
+        }
+
+        /// <summary>The menu, as both scenes hold it: its screens (0 main, 1 planet, 2 credits, 3 settings, 4 pause,
+        /// 5 loading, 6 settlers, 7 leaderboard), the main panel (Continue, New Game with its confirmation,
+        /// Settings, Quit), the pause panel, the settings panel and the demo's quit feedback popup. The pause menu
+        /// opens on the pause panel.</summary>
+        public static Menu MenuCanvas(string name, int sortingOrder, DemoManager demoManager, bool pause)
+        {
             demoManager.DemoFeedbackPopup = Prefab(() =>
             {
                 GameObject popup = UI("DemoFeedbackPopup", null, 0, 0, 1920, 1080);
@@ -40,22 +48,23 @@ namespace Host
                 return popup;
             });
 
-            GameObject canvas = Canvas("Menu");
+            GameObject canvas = Canvas(name, sortingOrder);
             Menu menu = canvas.AddComponent<Menu>();
+            menu.isPauseMenu = pause;
             GameObject background = UI("Background", canvas.transform, 0, 0, 2112, 1188);
-            background.Image("MenuBackground").raycastTarget = false;
+            background.Image(pause ? "PauseBackground" : "MenuBackground").raycastTarget = false;
 
-            // Screens: 0 main, 1 planet, 2 credits, 3 settings, 4 pause, 5 loading, 6 settlers, 7 leaderboard.
-            GameObject[] screens = new GameObject[8];
             string[] screenNames = { "MainPanel", "PlanetPanel", "CreditsPanel", "SettingsPanel", "PausePanel", "LoadingPanel", "SettlersPanel", "LeaderboardPanel" };
+            GameObject[] screens = new GameObject[screenNames.Length];
+            int first = pause ? 4 : 0;
             for (int i = 0; i < screens.Length; i++)
             {
                 screens[i] = UI(screenNames[i], canvas.transform, 0, 0, 1920, 1080);
-                if (i != 0) screens[i].SetActive(false);
+                if (i != first) screens[i].SetActive(false);
             }
 
             Transform main = screens[0].transform;
-            TextMeshProUGUI version = Label("VersionText", main, "", -840, -510, 200, 40);
+            TextMeshProUGUI version = Label("VersionText", screens[first].transform, "", -840, -510, 200, 40);
             Button continueButton = Button("ContinueButton", main, menu, "Continue", 0, 120, 360, 80);
             Label("Text", continueButton.transform, "Continue", 0, 0, 360, 80);
             Button newGame = Button("NewGameButton", main, null, null, 0, 20, 360, 80);
@@ -64,16 +73,20 @@ namespace Host
             newGame.onClick.AddPersistentListener(newGameButton, "OpenNewGameConfirmationPanel");
             newGameButton.continueButton = continueButton.gameObject;
             newGameButton.newGameConfirmationPanel = Prefab(() => ConfirmationPanel());
-            Button settings = Button("SettingsButton", main, null, null, 0, -80, 360, 80);
-            settings.onClick.AddPersistentListener(menu, "OpenPanel", 3);
-            Label("Text", settings.transform, "Settings", 0, 0, 360, 80);
-            Button quit = Button("QuitButton", main, menu, "QuitGame", 0, -180, 360, 80);
-            Label("Text", quit.transform, "Quit", 0, 0, 360, 80);
+            MenuButton("SettingsButton", "Settings", main, -80, menu, "OpenPanel", 3);
+            MenuButton("QuitButton", "Quit", main, -180, menu, "QuitGame", null);
+
+            Transform pausePanel = screens[4].transform;
+            Label("Title", pausePanel, "Paused", 0, 250, 400, 80);
+            Button resume = MenuButton("ResumeButton", "Resume", pausePanel, 120, menu, "OnCancelKey", null);
+            MenuButton("SettingsButton", "Settings", pausePanel, 20, menu, "OpenPanel", 3);
+            MenuButton("MainMenuButton", "Main Menu", pausePanel, -80, menu, "MainMenu", null);
+            MenuButton("QuitButton", "Quit", pausePanel, -180, menu, "QuitGame", null);
 
             Transform settingsPanel = screens[3].transform;
             Button settingsTab = Button("GeneralTab", settingsPanel, null, null, -300, 400, 240, 60);
             Button back = Button("BackButton", settingsPanel, null, null, 0, -450, 240, 60);
-            back.onClick.AddPersistentListener(menu, "OpenPanel", 0);
+            back.onClick.AddPersistentListener(menu, "OpenPanel", first);
             Label("Text", screens[5].transform, "Loading...", 0, 0, 400, 80);
 
             menu.Set("Background", background)
@@ -83,12 +96,23 @@ namespace Host
                 .Set("PlayButton", newGame.gameObject)
                 .Set("ContinueButton", continueButton.gameObject)
                 .Set("MainPanelActiveObject", new[] { continueButton.gameObject, newGame.gameObject })
+                .Set("PausePanelActiveObject", resume.gameObject)
                 .Set("SettingsPanelActiveObject", settingsTab.gameObject)
                 .Set("SettingsTabs", new[] { settingsTab.gameObject })
                 .Set("GlossaryTabs", new GameObject[0])
                 .Set("LevelText", new TextMeshProUGUI[0])
                 .Set("LevelBar", new Slider[0])
                 .Set("PlanetBackgrounds", new Sprite[0]);
+            return menu;
+        }
+
+        static Button MenuButton(string name, string text, Transform parent, float y, Menu menu, string method, object argument)
+        {
+            Button button = Button(name, parent, null, null, 0, y, 360, 80);
+            if (argument == null) button.onClick.AddPersistentListener(menu, method);
+            else button.onClick.AddPersistentListener(menu, method, argument);
+            Label("Text", button.transform, text, 0, 0, 360, 80);
+            return button;
         }
 
         /// <summary>The main camera and the event system every scene has.</summary>

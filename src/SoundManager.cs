@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The packing desk's sound effects, played on one source at the MasterVolume × SoundEffects
-/// setting.
+/// The packing desk's sound effects, played on one source.
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
@@ -24,25 +23,6 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        sfxSource.PlayOneShot(clip, GetVolume());
-    }
-
-    private static float GetVolume()
-    {
-        if (Save.instance == null)
-        {
-            return 1f;
-        }
-        float master = Save.instance.PlayerPrefs.GetFloat("MasterVolume", 1f);
-        float sfx = Save.instance.PlayerPrefs.GetFloat("SoundEffects", 0.5f);
-        while (master > 1f)
-        {
-            master /= 10f;
-        }
-        while (sfx > 1f)
-        {
-            sfx /= 10f;
-        }
-        return master * sfx;
+        sfxSource.PlayOneShot(clip);
     }
 }
