@@ -96,7 +96,7 @@ namespace UnityEngine
             {
                 if (type.IsInstanceOfType(g)) yield return g;
                 foreach (Component c in g.m_Components.ToArray())
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c) && (includeInactive || !(c is Behaviour b) || b.enabled)) yield return c;
+                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
             }
         }
 
