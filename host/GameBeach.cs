@@ -215,12 +215,7 @@ namespace Host
             UI("AutoScrollZoneRight", root.transform, 910, 0, 100, 1080).Add<AutoScrollZone>().beachScrollButton = rightButton;
 
             // ---- the map and collection log buttons, the last-tutorial button ----
-            GameObject mapButton = UI("MapButton", root.transform, 860, 300, 140, 140);
-            mapButton.Image("MapButton");
-            mapButton.Group(1f);
-            mapButton.Add<LanleLor.TooltipDemo.ReactToPointer>();
-            OpenMap openMap = mapButton.Add<OpenMap>();
-            mapButton.Add<Button>().onClick.AddPersistentListener(openMap, "OpenMapOnClick");
+            GameObject mapButton = MapButton(root.transform, 860, 300);
             result.ArrowSpawnPointMapButton = UI("ArrowSpawnPointMapButtonBeach", root.transform, 860, 180, 10, 10).transform;
 
             GameObject collectionLog = UI("CollectionLogButton", root.transform, 860, 460, 100, 100);
@@ -229,29 +224,11 @@ namespace Host
             CollectionLogButton logButton = collectionLog.Add<CollectionLogButton>();
             collectionLog.Add<Button>().onClick.AddPersistentListener(logButton, "OpenCollectionLog");
 
-            GameObject lastTutorial = UI("DisplayLastTutorialButton", root.transform, 740, 460, 100, 100);
-            lastTutorial.Image("DisplayLastTutorialButton");
-            lastTutorial.Group(0f);
-            DisplayLastTutorialButton last = lastTutorial.Add<DisplayLastTutorialButton>();
-            lastTutorial.Add<Button>().onClick.AddPersistentListener(last, "DisplayLastTutorial");
-            lastTutorial.SetActive(false);
+            GameObject lastTutorial = LastTutorialButton(root.transform, 740, 460);
             result.DisplayLastTutorialButton = lastTutorial;
 
             // ---- the HUD: day, gold, tickets, signatures ----
-            GameObject dayInfo = UI("DayInfo", root.transform, -820, 480, 220, 70);
-            dayInfo.Image("DayInfo").raycastTarget = false;
-            Label("DayInfoText", dayInfo.transform, "", 0, 0, 200, 60);
-            dayInfo.Add<DayInfo>();
-            GameObject goldInfo = UI("GoldInfo", root.transform, -580, 480, 220, 70);
-            goldInfo.Image("GoldInfo").raycastTarget = false;
-            goldInfo.Group(1f);
-            Label("GoldAmountText", goldInfo.transform, "", 20, 0, 160, 60);
-            GameObject ticketInfo = UI("TicketInfo", root.transform, -340, 480, 220, 70);
-            ticketInfo.Image("TicketInfo").raycastTarget = false;
-            Label("TicketAmountText", ticketInfo.transform, "", 20, 0, 160, 60);
-            GameObject signatureInfo = UI("SignatureInfo", root.transform, -100, 480, 220, 70);
-            signatureInfo.Image("SignatureInfo").raycastTarget = false;
-            Label("SignatureAmountText", signatureInfo.transform, "", 20, 0, 160, 60);
+            Hud(root.transform);
 
             // ---- the scripts' fields ----
             scroll.scrollableParent = content;

@@ -87,6 +87,19 @@ namespace Host
 
             GameBeach beach = GameBeach.Build(canvas.transform, musicPlayer, sounds);
 
+            // the stall ("Store"): its sounds, its root and prefabs, GameManagerTB's stall fields and tuning values
+            foreach (string s in GameStore.Sounds) sounds[s] = Sound(s, audio, false);
+            GameStore store = GameStore.Build(canvas.transform, sounds);
+            game.storeParent = store.Root;
+            game.endOfDayPanelPrefab = GameStore.EndOfDayPanel();
+            game.smacksounds = new List<AudioSource> { sounds["Smack1"], sounds["Smack2"] };
+            game.DIYStoreUpgrades = Assets.Table<DIYStoreUpgradesList>();
+            game.baseBargainSuccessChance = 25;
+            game.priceIncreasePercentage = 10;
+            game.instantLeaveChance = 10;
+            game.patienceLostUponRejection = 5;
+            game.baseCustomerPatience = 20;
+
             GameObject notificationSpotInside = UI("NotificationSpotInside", canvas.transform, 760, 300, 10, 10);
             GameObject notificationSpotOutside = UI("NotificationSpotOutside", canvas.transform, 1200, 300, 10, 10);
 
@@ -134,7 +147,7 @@ namespace Host
             game.currentScene = beach.Root;
             game.currentBeachParent = beach.Root;
             game.displayLastTutorialButton = beach.DisplayLastTutorialButton;
-            game.displayLastTutorialButtons = new List<GameObject> { beach.DisplayLastTutorialButton };
+            game.displayLastTutorialButtons = new List<GameObject> { beach.DisplayLastTutorialButton, store.DisplayLastTutorialButton };
             game.arrowSpawnPointMapButtonBeach = beach.ArrowSpawnPointMapButton;
             game.notificationSpotInside = notificationSpotInside.transform;
             game.notificationSpotOutside = notificationSpotOutside.transform;

@@ -93,7 +93,8 @@ public class AnnoyingGuitarGuy : MonoBehaviour, IPointerClickHandler
 
     private void Start()
     {
-        // Music starts 0.75 s after spawn and is stopped in OnDestroy.
+        // Music starts 0.75 s after spawn and is stopped in OnDestroy, where his drain on the
+        // other customers' patience ends too.
         LeanTween.delayedCall(0.75f, () =>
         {
             GameManagerTB.Instance.yaBuGeceGel.Play();
@@ -103,5 +104,6 @@ public class AnnoyingGuitarGuy : MonoBehaviour, IPointerClickHandler
     private void OnDestroy()
     {
         GameManagerTB.Instance.yaBuGeceGel.Stop();
+        GameManagerTB.Instance.isAnnoyingGuitarGuyPresent = false;
     }
 }
