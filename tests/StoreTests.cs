@@ -14,6 +14,9 @@ namespace Tests
     public class StoreTests
     {
         const string Six = "\"itemsOnTheCounterIDs\":[101,102,103,104,106,107],\"itemsOnTheCounterPrices\":[8,10,15,4,14,6]";
+        /// <summary>The save's other lists, as a saved day writes them (a list missing from the file loads as null).</summary>
+        const string Lists = ",\"discoveredItems\":[],\"ownedDIYUpgrades\":[],\"itemsOnDryingSlots\":[],\"ownedElectronicsUpgrades\":[],\"pollutantsCleaned\":[],"
+            + "\"ownedLawUpgrades\":[],\"completedQuests\":[],\"npcHeartLevels\":[],\"npcChatProgresses\":[],\"npcCompletionInfoList\":[],\"signaturesCollected\":[],\"seaShellsOnBoard\":[]";
         const string Two = "\"itemsOnTheCounterIDs\":[101,103],\"itemsOnTheCounterPrices\":[8,15]";
 
         /// <summary>Continues a saved day 2 with 150 gold and the counter given, then goes to the stall. The setup
@@ -301,7 +304,7 @@ namespace Tests
         [Fact]
         public void T7_RaccoonsLeaveAfterThreeSmacksOrStealACounterItem()
         {
-            using (TestGame game = AtTheStall(Six, NobodyComes, full: true))
+            using (TestGame game = AtTheStall(Six + Lists, NobodyComes, full: true))
             {
                 GameObject raccoons = Visit(game, "ThiefRaccoons");
                 string path = PathOf(raccoons.transform);
@@ -315,6 +318,15 @@ namespace Tests
                 Assert.Equal(5, StoreManager.Instance.itemsOnTheCounter.Count(i => i != null));
                 Assert.Equal(StoreManager.Instance.itemsOnTheCounter.Select(i => i.GetComponent<BeachItemInfo>().id), GameManagerTB.Instance.itemsOnTheCounterIDs);
                 Assert.Equal(StoreManager.Instance.itemsOnTheCounter.Select(i => i.GetComponent<BeachItemInfo>().price), GameManagerTB.Instance.itemsOnTheCounterPrices);
+
+                // The next day on the beach saves the counter as the thief left it.
+                int[] ids = GameManagerTB.Instance.itemsOnTheCounterIDs.ToArray();
+                GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, GameManagerTB.Instance.beachParent);
+                GameManagerTB.Instance.isProceedingToNextDay = true;
+                game.Do("wait 4");
+                string saved = File.ReadAllText(Path.Combine(game.DataDir, "Game.json"));
+                Assert.Contains("\"itemsOnTheCounterIDs\":[" + string.Join(",", ids) + "]", saved);
+                Assert.Contains("\"currentDay\":3", saved);
             }
         }
     }
