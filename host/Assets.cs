@@ -38,13 +38,12 @@ namespace Host
             return (T)s_Tables[name == null ? typeof(T).Name : typeof(T).Name + "." + name];
         }
 
-        /// <summary>A blank placeholder sprite with that name (the art is missing).</summary>
-        public static Sprite Sprite(string name)
+        /// <summary>A blank placeholder sprite with that name (the art is missing), as large as the object that shows
+        /// it first (Unity's default UI size when none is given).</summary>
+        public static Sprite Sprite(string name, float width = 100f, float height = 100f)
         {
             if (s_Sprites.TryGetValue(name, out Sprite s)) return s;
-            Texture2D texture = new Texture2D(4, 4);
-            s = UnityEngine.Sprite.Create(texture, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
-            s.name = name;
+            s = UnityEngine.Sprite.Placeholder(name, Math.Max(1, (int)width), Math.Max(1, (int)height));
             return s_Sprites[name] = s;
         }
 

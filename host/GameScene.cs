@@ -164,13 +164,14 @@ namespace Host
             }
         }
 
-        /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row.</summary>
+        /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row, as large as
+        /// the object showing it (a find 100x100, a pollutant 200x140).</summary>
         static void Pictures()
         {
             foreach (BeachItem item in Assets.Table<BeachItemList>().items)
                 if (item.Image == null) item.Image = Assets.Sprite("Item" + item.ItemId);
             foreach (Pollutant pollutant in Assets.Table<PollutantList>().pollutants)
-                if (pollutant.Image == null) pollutant.Image = Assets.Sprite("Pollutant" + pollutant.Id);
+                if (pollutant.Image == null) pollutant.Image = Assets.Sprite("Pollutant" + pollutant.Id, 200, 140);
             foreach (Collection collection in Assets.Table<CollectionList>().collections)
                 if (collection.Image == null) collection.Image = Assets.Sprite("Collection" + collection.Id);
         }

@@ -118,10 +118,7 @@ namespace Host
         /// <summary>The main camera and the event system every scene has.</summary>
         public static void Common()
         {
-            GameObject camera = Obj("Main Camera", null, 960, 540);
-            camera.transform.position = new Vector3(960, 540, -10);
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
+            SceneCamera("Main Camera").tag = "MainCamera";
             GameObject events = Obj("EventSystem", null);
             events.AddComponent<EventSystem>();
         }

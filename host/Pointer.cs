@@ -7,13 +7,18 @@ namespace Host
 {
     public static class Pointer
     {
-        /// <summary>The screen point of an object: the centre of its rect, of its collider, or its position.</summary>
+        /// <summary>The screen point of an object: the centre of its rect, of its collider, or its position, seen by
+        /// its canvas's camera (none for an overlay canvas, whose world is the screen) or the main camera.</summary>
         public static Vector2 PointOf(GameObject go)
         {
-            if (go.transform is RectTransform rt) return rt.TransformPoint(rt.rect.center);
+            Vector3 world;
             Collider2D col = go.GetComponent<Collider2D>();
-            if (col != null) return col.bounds.center;
-            return go.transform.position;
+            if (go.transform is RectTransform rt) world = rt.TransformPoint(rt.rect.center);
+            else if (col != null) world = col.bounds.center;
+            else world = go.transform.position;
+            Canvas canvas = go.GetComponentInParent<Canvas>(true);
+            Camera cam = canvas == null ? Camera.main : canvas.rootCanvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : canvas.rootCanvas.worldCamera;
+            return RectTransformUtility.WorldToScreenPoint(cam, world);
         }
 
         public static void MoveTo(GameHost host, GameObject go)

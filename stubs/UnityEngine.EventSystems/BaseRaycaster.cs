@@ -3,8 +3,8 @@
 // The contract, for every raycaster (GraphicRaycaster for UI, Physics2DRaycaster for world objects...):
 // - While enabled on an active object, a raycaster is in the registry (OnEnable/OnDisable here: a subclass that
 //   needs them overrides them and calls base). EventSystem.RaycastAll asks each registered raycaster in turn.
-// - Raycast(eventData, list) APPENDS a RaycastResult for each object under eventData.position (a screen point;
-//   screen == world here), top-most first within this raycaster, and never clears the list. Each result sets:
+// - Raycast(eventData, list) APPENDS a RaycastResult for each object under eventData.position (a screen point),
+//   top-most first within this raycaster, and never clears the list. Each result sets:
 //   gameObject (the hit), module (this raycaster), distance (from the camera along its view; 0 for overlay UI),
 //   index (the result's place among this raycaster's hits), depth (drawing order: higher is drawn later; world
 //   raycasters may leave 0), sortingLayer (the layer's order value, 0 for Default), sortingOrder (the renderer's

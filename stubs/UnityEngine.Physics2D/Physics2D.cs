@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Physics2D: the world's settings (gravity, layer collisions) and the point queries.
-// One world unit is one pixel here, so gravity is Unity's -9.81 units/s² times PixelsPerUnit (100).
+// Stand-in for UnityEngine.Physics2D: the world's settings (gravity, layer collisions) and the point queries, in
+// Unity's world units.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,13 +8,11 @@ namespace UnityEngine
 {
     public static class Physics2D
     {
-        /// <summary>Stand-in constant (not Unity API): pixels (world units here) per Unity world unit.</summary>
-        public const float PixelsPerUnit = 100f;
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
         public const int AllLayers = ~0;
 
-        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f * PixelsPerUnit);
+        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
         public static bool queriesHitTriggers { get; set; } = true;
 
         /// <summary>Colliders read their transforms whenever they are tested, so there is nothing to bring up to

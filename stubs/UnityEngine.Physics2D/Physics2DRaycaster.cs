@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.EventSystems.Physics2DRaycaster: the EventSystem's raycaster for 2D colliders seen by
-// the camera (screen == world here). It hits the colliders under the pointer on the layers of the camera's culling
+// the camera. It hits the colliders under the pointer on the layers of the camera's culling
 // mask and eventMask (triggers too while Physics2D.queriesHitTriggers), top-most first: the SpriteRenderer's
 // sortingOrder, then nearest the camera. Colliders under a screen-overlay canvas are not hit: in Unity they lie in
 // the canvas's pixel space, not where the camera looks (the GraphicRaycaster finds those objects).

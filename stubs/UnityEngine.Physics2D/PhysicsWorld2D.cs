@@ -13,7 +13,7 @@ namespace UnityEngine
     internal static class PhysicsWorld2D
     {
         const float TriggerEpsilon = 1e-4f;
-        const float ContactOffset = 0.01f * Physics2D.PixelsPerUnit; // Unity's default contact offset, in pixels
+        const float ContactOffset = 0.01f; // Unity's default contact offset
         const int Iterations = 4;
 
         sealed class Contact
@@ -186,7 +186,7 @@ namespace UnityEngine
             {
                 if (!now.TryGetValue(kv.Key, out Contact c)) exits.Add(kv.Value);
                 else if (c.Trigger != kv.Value.Trigger) { exits.Add(kv.Value); enters.Add(c); }
-                else stays.Add(kv.Value);
+                else stays.Add(c);
             }
             foreach (KeyValuePair<long, Contact> kv in now)
                 if (!s_Contacts.ContainsKey(kv.Key)) enters.Add(kv.Value);

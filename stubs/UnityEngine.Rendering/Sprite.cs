@@ -51,11 +51,11 @@ namespace UnityEngine
         }
 
         /// <summary>Stand-in hook (not Unity API): a blank named sprite of that size over its own texture, centred
-        /// pivot, one pixel per unit (one world unit is one pixel here).</summary>
+        /// pivot, Unity's default 100 pixels per unit.</summary>
         public static Sprite Placeholder(string name, int width, int height)
         {
             Texture2D t = new Texture2D(width, height) { name = name };
-            Sprite s = Create(t, new Rect(0, 0, width, height), new Vector2(0.5f, 0.5f), 1f);
+            Sprite s = Create(t, new Rect(0, 0, width, height), new Vector2(0.5f, 0.5f));
             s.name = name;
             return s;
         }

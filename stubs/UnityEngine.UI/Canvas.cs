@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.Canvas: the root of a UI tree. Its graphics are drawn (and raycast by its
 // GraphicRaycaster) in hierarchy order, sorted against other canvases by sortingOrder. A root canvas in a screen
-// mode covers the screen: when enabled (or its mode or scale changes) its RectTransform is placed at the screen's
-// centre with the screen's size, as Unity drives it (one unit one pixel; screen == world).
+// mode covers the screen, as Unity drives it (when enabled, when its settings change, and each frame): its rect
+// has the screen's size. Screen Space - Overlay lies in screen pixels, centred on the screen; Screen Space - Camera
+// (with a worldCamera; without one it acts as an overlay) is scaled by 2 x orthographicSize / Screen.height and
+// centred planeDistance in front of its camera.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -21,10 +23,10 @@ namespace UnityEngine
         string m_SortingLayerName = "Default";
 
         public RenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; PlaceOnScreen(); } }
-        public Camera worldCamera { get { return m_Camera; } set { m_Camera = value; } }
+        public Camera worldCamera { get { return m_Camera; } set { m_Camera = value; PlaceOnScreen(); } }
         public float scaleFactor { get { return m_ScaleFactor; } set { m_ScaleFactor = value > 0f ? value : m_ScaleFactor; PlaceOnScreen(); } }
         public float referencePixelsPerUnit { get { return m_ReferencePixelsPerUnit; } set { m_ReferencePixelsPerUnit = value; } }
-        public float planeDistance { get { return m_PlaneDistance; } set { m_PlaneDistance = value; } }
+        public float planeDistance { get { return m_PlaneDistance; } set { m_PlaneDistance = value; PlaceOnScreen(); } }
         public bool pixelPerfect { get; set; }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
         /// <summary>A nested canvas sorts on its own sortingOrder only when this is set; otherwise it takes its root's.</summary>
@@ -76,12 +78,28 @@ namespace UnityEngine
             if (!(transform is RectTransform rt)) return;
             rt.pivot = new Vector2(0.5f, 0.5f);
             rt.sizeDelta = new Vector2(Screen.width / m_ScaleFactor, Screen.height / m_ScaleFactor);
+            if (m_RenderMode == RenderMode.ScreenSpaceCamera && m_Camera != null)
+            {
+                float scale = m_ScaleFactor * 2f * m_Camera.orthographicSize / Screen.height;
+                rt.localScale = new Vector3(scale, scale, scale);
+                rt.position = m_Camera.transform.position + m_Camera.transform.forward * m_PlaneDistance;
+                return;
+            }
             rt.localScale = new Vector3(m_ScaleFactor, m_ScaleFactor, m_ScaleFactor);
             rt.position = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, rt.position.z);
         }
 
-        void IEngineBehaviour.OnEngineEnable() { PlaceOnScreen(); }
-        void IEngineBehaviour.OnEngineDisable() { }
-        void IEngineBehaviour.OnEngineDestroy() { }
+        static readonly List<Canvas> s_Enabled = new List<Canvas>();
+
+        static Canvas()
+        {
+            Engine.OnReset += () => s_Enabled.Clear();
+            // A camera canvas follows its camera each frame.
+            Engine.OnFrameStart += () => { foreach (Canvas c in s_Enabled.ToArray()) if (c.m_RenderMode == RenderMode.ScreenSpaceCamera) c.PlaceOnScreen(); };
+        }
+
+        void IEngineBehaviour.OnEngineEnable() { s_Enabled.Add(this); PlaceOnScreen(); }
+        void IEngineBehaviour.OnEngineDisable() { s_Enabled.Remove(this); }
+        void IEngineBehaviour.OnEngineDestroy() { s_Enabled.Remove(this); }
     }
 }

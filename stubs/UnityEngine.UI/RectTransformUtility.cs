@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine.RectTransformUtility: screen points against rects. Screen == world here (one unit one
-// pixel), so a screen point is the line along z through (x, y); it meets the rect's plane at the world point.
-// The camera may be null (overlay canvases) and gives the same answer.
+// Stand-in for UnityEngine.RectTransformUtility: screen points against rects. A screen point is the camera's ray
+// along z through it; it meets the rect's plane at the world point. With no camera (overlay canvases) the screen
+// point is the world point itself.
 namespace UnityEngine
 {
     public static class RectTransformUtility
