@@ -26,6 +26,7 @@ namespace Host
             Engine.Reset();
             Assets.Load();
             Engine.SceneBuilder = Scenes.Build;
+            Engine.BuildOrder = Scenes.BuildOrder;
             Engine.LoadSceneNow("MainMenu");
             host.Frames(2);
             return host;
@@ -52,20 +53,24 @@ namespace Host
                 case "click": return WithTarget(words, 2, t => { Pointer.Click(this, t); });
                 case "hold": return WithTarget(words, 3, t => { Pointer.Hold(this, t, Seconds(words[2])); });
                 case "drag":
-                    if (words.Length < 3) return Error("usage: drag PATH TARGET");
+                    if (words.Length < 3) return Error("usage: drag PATH TARGET [S] [K...]");
                     GameObject to = Resolve(words[2]);
                     if (to == null) return Error("no object at " + words[2]);
-                    return WithTarget(words, 3, t => { Pointer.Drag(this, t, to); });
+                    float rest = 0f;
+                    int first = words.Length > 3 && float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out rest) ? 4 : 3;
+                    List<KeyCode> held = Keys(words, first);
+                    if (held == null) return false;
+                    return WithTarget(words, 3, t => { Pointer.Drag(this, t, to, rest, held); });
                 case "move": return WithTarget(words, 2, t => { Pointer.MoveTo(this, t); });
                 case "key":
                     if (words.Length < 2) return Error("usage: key K [K...]");
-                    List<KeyCode> keys = new List<KeyCode>();
-                    foreach (string k in words.Skip(1))
-                    {
-                        if (!Enum.TryParse(k, true, out KeyCode code)) return Error("unknown key " + k);
-                        keys.Add(code);
-                    }
+                    List<KeyCode> keys = Keys(words, 1);
+                    if (keys == null) return false;
                     Pointer.Keys(this, keys);
+                    return true;
+                case "wheel":
+                    if (words.Length < 2 || !int.TryParse(words[1], out int notches)) return Error("usage: wheel N");
+                    Pointer.Wheel(this, notches);
                     return true;
                 case "wait":
                     if (words.Length < 2) return Error("usage: wait S");
@@ -91,6 +96,18 @@ namespace Host
             return true;
         }
 
+        /// <summary>The key names from words[first] on; null (after the error line) at an unknown one.</summary>
+        List<KeyCode> Keys(string[] words, int first)
+        {
+            List<KeyCode> keys = new List<KeyCode>();
+            foreach (string k in words.Skip(first))
+            {
+                if (!Enum.TryParse(k, true, out KeyCode code)) { Error("unknown key " + k); return null; }
+                keys.Add(code);
+            }
+            return keys;
+        }
+
         bool Error(string message)
         {
             m_Out.WriteLine("error: " + message);
@@ -102,9 +119,20 @@ namespace Host
             return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0f;
         }
 
+        /// <summary>The words of a line, split on blanks; a word in double quotes may hold blanks.</summary>
         static string[] Split(string line)
         {
-            return line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            List<string> words = new List<string>();
+            StringBuilder word = null;
+            bool quoted = false;
+            foreach (char c in line)
+            {
+                if (c == '"') { quoted = !quoted; word = word ?? new StringBuilder(); }
+                else if (char.IsWhiteSpace(c) && !quoted) { if (word != null) words.Add(word.ToString()); word = null; }
+                else (word = word ?? new StringBuilder()).Append(c);
+            }
+            if (word != null) words.Add(word.ToString());
+            return words.ToArray();
         }
 
         /// <summary>An active object by a path of names from a root; "Name#2" is the second sibling of that name.</summary>

@@ -40,10 +40,13 @@ namespace Host
             host.Frames(1);
         }
 
-        public static void Drag(GameHost host, GameObject from, GameObject to)
+        /// <summary>Presses on an object with the keys held, drags it onto the target, rests there at least two
+        /// fixed steps (or the given seconds) so that physics sees it there, then releases.</summary>
+        public static void Drag(GameHost host, GameObject from, GameObject to, float seconds, List<KeyCode> keys)
         {
             Vector2 start = PointOf(from), end = PointOf(to);
             Input.SetMousePosition(start);
+            foreach (KeyCode k in keys) Input.Press(k);
             host.Frames(1);
             Input.Press(KeyCode.Mouse0);
             host.Frames(1);
@@ -53,7 +56,12 @@ namespace Host
                 Input.SetMousePosition(Vector2.Lerp(start, end, i / (float)steps));
                 host.Frames(1);
             }
+            float rested = Time.fixedTime + 2f * Time.fixedDeltaTime - 1e-4f;
+            if (seconds > 0f) host.Wait(seconds);
+            for (int i = 0; i < 60 && Time.timeScale > 0f && Time.fixedTime < rested; i++) host.Frames(1);
             Input.Release(KeyCode.Mouse0);
+            host.Frames(1);
+            foreach (KeyCode k in keys) Input.Release(k);
             host.Frames(1);
         }
 
@@ -62,6 +70,13 @@ namespace Host
             foreach (KeyCode k in keys) Input.Press(k);
             host.Frames(1);
             foreach (KeyCode k in keys) Input.Release(k);
+            host.Frames(1);
+        }
+
+        /// <summary>Turns the mouse wheel by notches (negative: down) with the pointer where it is.</summary>
+        public static void Wheel(GameHost host, int notches)
+        {
+            Input.Scroll(new Vector2(0f, notches));
             host.Frames(1);
         }
     }

@@ -5,6 +5,9 @@ namespace Host
 {
     public static class Scenes
     {
+        /// <summary>The build settings' scene list: a scene's build index is its place here.</summary>
+        public static readonly string[] BuildOrder = { "MainMenu", "Game", "PackingDesk", "Trouble", "Arcade", "PlanetMenu" };
+
         public static void Build(string name)
         {
             switch (name)

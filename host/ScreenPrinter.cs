@@ -1,8 +1,10 @@
-// `show`: prints the active objects, indented, with their text, sprite, button state and tooltip message.
+// `show`: prints the active objects, indented, with their text, sprite, button state, tooltip message and the
+// animation a Spine object plays on track 0; then the labels the scripts' OnGUI drew this frame.
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
+using Spine.Unity;
 
 namespace Host
 {
@@ -13,6 +15,7 @@ namespace Host
             StringBuilder sb = new StringBuilder();
             foreach (GameObject root in Engine.Roots())
                 if (root.activeInHierarchy) Append(sb, root, 0);
+            foreach (string label in GUI.Labels) sb.Append("GUI label \"").Append(label).Append("\"\n");
             return sb.ToString();
         }
 
@@ -41,6 +44,9 @@ namespace Host
             if (group != null && group.alpha <= 0f) sb.Append(" (transparent)");
             LanleLor.TooltipDemo.ReactToPointer tip = go.GetComponent<LanleLor.TooltipDemo.ReactToPointer>();
             if (tip != null && tip.enabled && !string.IsNullOrEmpty(tip.TooltipMessage)) sb.Append(" tooltip=\"").Append(tip.TooltipMessage).Append('"');
+            SkeletonGraphic spine = go.GetComponent<SkeletonGraphic>();
+            Spine.TrackEntry track = spine != null && spine.enabled && spine.IsValid ? spine.AnimationState.GetCurrent(0) : null;
+            if (track != null) sb.Append(" animation=").Append(track.Animation.Name);
             return sb.ToString();
         }
 

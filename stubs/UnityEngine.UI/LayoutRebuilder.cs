@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI.LayoutRebuilder: there is no automatic layout here (layout groups and fitters only
-// hold their values), so a forced rebuild has nothing to arrange; it still requires a rect, as Unity does.
+// Stand-in for UnityEngine.UI.LayoutRebuilder: a forced rebuild arranges the active layout groups on the rect and
+// under it now, outer ones first; it requires a rect, as Unity does. (Groups rebuild by themselves on a change.)
 using System;
 
 namespace UnityEngine.UI
@@ -9,6 +9,8 @@ namespace UnityEngine.UI
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
         {
             if (layoutRoot == null) throw new ArgumentNullException(nameof(layoutRoot));
+            foreach (LayoutGroup group in layoutRoot.GetComponentsInChildren<LayoutGroup>())
+                if (group.isActiveAndEnabled) group.Rebuild();
         }
 
         public static void MarkLayoutForRebuild(RectTransform rect) { }

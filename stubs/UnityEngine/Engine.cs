@@ -27,6 +27,8 @@ namespace UnityEngine
 
         /// <summary>Builds the scene of that name (the host's part: what Unity loads from scene files).</summary>
         public static Action<string> SceneBuilder;
+        /// <summary>The scenes in the build, in build order: a scene's build index is its place here.</summary>
+        public static string[] BuildOrder = new string[0];
         /// <summary>Runs every frame after the scripts' Update (tweens, animation states).</summary>
         public static event Action OnUpdate;
         /// <summary>Runs at each fixed step after FixedUpdate (physics).</summary>
@@ -237,6 +239,8 @@ namespace UnityEngine
             RunInvokes();
             OnUpdate?.Invoke();
             ForEachLive("LateUpdate");
+            GUI.BeginFrame();
+            ForEachLive("OnGUI");
             ResumeCoroutines(typeof(WaitForEndOfFrame));
             for (int i = 0; i < s_DestroyQueue.Count; i++)
             {
@@ -418,6 +422,7 @@ namespace UnityEngine
             Time.Reset();
             Application.Reset();
             Input.Reset();
+            GUI.BeginFrame();
             OnReset?.Invoke();
         }
     }
