@@ -87,6 +87,13 @@ namespace Host
 
             GameBeach beach = GameBeach.Build(canvas.transform, musicPlayer, sounds);
 
+            // ---- the map's places: the workshop and the junk store (their issues fill them) ----
+            GameWorkshop workshop = GameWorkshop.Build(canvas.transform);
+            GameJunkStore junkStore = GameJunkStore.Build(canvas.transform);
+            game.homeParent = workshop.Root;
+            game.workshopDryingSlots = workshop.DryingSlots;
+            game.junkSceneParent = junkStore.Root;
+
             GameObject notificationSpotInside = UI("NotificationSpotInside", canvas.transform, 760, 300, 10, 10);
             GameObject notificationSpotOutside = UI("NotificationSpotOutside", canvas.transform, 1200, 300, 10, 10);
 
@@ -162,6 +169,9 @@ namespace Host
                 game.npcChatProgresses[id] = 0;
                 game.npcCompletionInfoList[id] = false;
             }
+
+            // ---- the map, last: every place's map button gets it ----
+            GameMap.Build(game, canvas.transform, audio);
         }
 
         /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row.</summary>

@@ -13,6 +13,8 @@ public class OpenMap : MonoBehaviour
 {
     public GameObject mapPrefab;
     public GameObject mapCloseButton;
+    // Set by this button's click, so only the clicked OpenMap builds the map at the curtain's event.
+    private bool isOpeningMap;
 
     private void OnEnable()
     {
@@ -25,8 +27,8 @@ public class OpenMap : MonoBehaviour
 
     private void Start()
     {
-        // These handlers are attached to the shared curtain and never removed here, so every
-        // OpenMap that reached Start reacts to each curtain animation.
+        // These handlers are attached to the shared curtain and never removed here; every OpenMap
+        // that reached Start hears each curtain animation, and only the clicked one builds the map.
         GameManagerTB.Instance.transitionCurtainToMap.GetComponent<SkeletonGraphic>().AnimationState.Event += new AnimationState.TrackEntryEventDelegate(HandleEvent);
         GameManagerTB.Instance.transitionCurtainToMap.GetComponent<SkeletonGraphic>().AnimationState.Complete += new AnimationState.TrackEntryDelegate(OnAnimationComplete);
     }
@@ -59,6 +61,7 @@ public class OpenMap : MonoBehaviour
 
         // Show curtain, Map appears behind it
         GameManagerTB.Instance.isSceneTransitionInProgress = true;
+        isOpeningMap = true;
         GameManagerTB.Instance.transitionCurtainToMap.SetActive(true);
 
         // Choose transition curtain animation randomly
@@ -92,8 +95,9 @@ public class OpenMap : MonoBehaviour
     /// </summary>
     private void HandleEvent(TrackEntry trackEntry, Spine.Event e)
     {
-        if(e.Data.Name == "transition")
+        if(e.Data.Name == "transition" && isOpeningMap)
         {
+            isOpeningMap = false;
             EnableMap();
         }
     }
