@@ -215,7 +215,7 @@ namespace Host
             UI("AutoScrollZoneRight", root.transform, 910, 0, 100, 1080).Add<AutoScrollZone>().beachScrollButton = rightButton;
 
             // ---- the map and collection log buttons, the last-tutorial button ----
-            GameObject mapButton = MapButton(root.transform, 860, 300);
+            GameObject mapButton = GameMap.MapButton(root.transform);
             result.ArrowSpawnPointMapButton = UI("ArrowSpawnPointMapButtonBeach", root.transform, 860, 180, 10, 10).transform;
 
             GameObject collectionLog = UI("CollectionLogButton", root.transform, 860, 460, 100, 100);
@@ -228,7 +228,7 @@ namespace Host
             result.DisplayLastTutorialButton = lastTutorial;
 
             // ---- the HUD: day, gold, tickets, signatures ----
-            Hud(root.transform);
+            GameMap.Hud(root.transform);
 
             // ---- the scripts' fields ----
             scroll.scrollableParent = content;

@@ -42,7 +42,7 @@ namespace Host
 
             // ---- the upgrades on show, hidden until owned (StoreManager.OnEnable) ----
             foreach (DIYStoreUpgrade upgrade in Assets.Table<DIYStoreUpgradesList>().upgrades)
-                if (upgrade.StoreImage == null) upgrade.StoreImage = Assets.Sprite("DIYUpgrade" + upgrade.Id);
+                if (upgrade.StoreImage == null) upgrade.StoreImage = Assets.Sprite("DIYUpgrade" + upgrade.Id, 160, 160);
             GameObject upgrades = UI("Upgrades", root.transform, 0, 0, 1920, 1080);
             for (int i = 0; i < s_Upgrades.Length; i++)
             {
@@ -92,10 +92,10 @@ namespace Host
             randomEvents.eventPrefab = Crab();
 
             // ---- the map button, the last-tutorial button, the HUD ----
-            GameObject mapButton = MapButton(root.transform, 860, 300);
+            GameObject mapButton = GameMap.MapButton(root.transform);
             GameObject lastTutorial = LastTutorialButton(root.transform, 740, 460);
             result.DisplayLastTutorialButton = lastTutorial;
-            Hud(root.transform);
+            GameMap.Hud(root.transform);
 
             // ---- the scripts' fields ----
             spawner.initialDelay = 1f;

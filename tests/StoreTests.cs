@@ -14,6 +14,8 @@ namespace Tests
     public class StoreTests
     {
         const string Six = "\"itemsOnTheCounterIDs\":[101,102,103,104,106,107],\"itemsOnTheCounterPrices\":[8,10,15,4,14,6]";
+        const string Shop = "GameCanvas/Beach(Scrollable)/Map(Clone)/ScrollableParent/Shop";
+
         /// <summary>The save's other lists, as a saved day writes them (a list missing from the file loads as null).</summary>
         const string Lists = ",\"discoveredItems\":[],\"ownedDIYUpgrades\":[],\"itemsOnDryingSlots\":[],\"ownedElectronicsUpgrades\":[],\"pollutantsCleaned\":[],"
             + "\"ownedLawUpgrades\":[],\"completedQuests\":[],\"npcHeartLevels\":[],\"npcChatProgresses\":[],\"npcCompletionInfoList\":[],\"signaturesCollected\":[],\"seaShellsOnBoard\":[]";
@@ -30,8 +32,10 @@ namespace Tests
             if (full) Application.SetVersionForTest("1.0.0");
             game.Do("click Menu/MainPanel/ContinueButton").Do("wait 2");
             setup?.Invoke(GameManagerTB.Instance.storeParent.GetComponentInChildren<CustomerSpawner>(true));
-            GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, GameManagerTB.Instance.storeParent);
-            game.Do("wait 3");
+            game.Do("click GameCanvas/Beach(Scrollable)/MapButton").Do("wait 3");
+            // The full game greets the clean beach with a popup over the map first.
+            if (full) game.Do("click GameCanvas/Beach(Scrollable)/Map(Clone)/Beach1CompletePopup(Clone)/CloseButton").Do("wait 1");
+            game.Do("click " + Shop).Do("wait 3");
             return game;
         }
 
@@ -69,9 +73,6 @@ namespace Tests
             return go.GetComponentInChildren<SkeletonGraphic>().AnimationState.GetCurrent(0).Animation.Name;
         }
 
-        // Until the map issue's tables land, Continue throws in SyncAllAchievements (BeachManager.cs:973).
-        static void NoExceptions() { Assert.All(Engine.Exceptions, e => Assert.Contains("SyncAllAchievements", e.ToString())); }
-
         static bool Achieved(string id) { return SteamUserStats.GetAchievement(id, out bool done) && done; }
 
         [Fact]
@@ -87,7 +88,7 @@ namespace Tests
                 Assert.Contains("MapButton sprite=MapButton [button, disabled]", stall);
                 Assert.Equal(4, CustomerSpawner.Instance.numOfCustomersToSpawnToday);
                 Assert.Equal(new[] { 8, 10, 15, 4, 14, 6 }, StoreManager.Instance.itemsOnTheCounter.Select(i => i.GetComponent<BeachItemInfo>().price));
-                NoExceptions();
+                game.AssertNoExceptions();
             }
         }
 
@@ -185,7 +186,65 @@ namespace Tests
         }
 
         [Fact]
-        public void T3_T6_OutOfPatienceTheCustomerFreesTheItemAndTheLastOneEndsTheDay()
+        public void T5_TheAskedItemDraggedOntoTheCustomerIsSoldAtTheOffer()
+        {
+            using (TestGame game = AtTheStall())
+            {
+                game.Do("wait 1");
+                Customer customer = UnityEngine.Object.FindObjectOfType<Customer>();
+                GameObject item = customer.itemToBuy;
+                int id = item.GetComponent<BeachItemInfo>().id, gold = GameManagerTB.Instance.goldAmount;
+                game.Do("drag " + PathOf(item.transform) + " " + PathOf(customer.transform)).Do("wait 0.2");
+                Assert.Contains("+ " + customer.priceOffered, game.Show("GameCanvas/Store"));
+                game.Do("wait 2");
+
+                Assert.Equal(gold + customer.priceOffered, GameManagerTB.Instance.goldAmount);
+                Assert.True(item == null);
+                Assert.DoesNotContain(id, GameManagerTB.Instance.itemsOnTheCounterIDs);
+                Assert.Equal(5, GameManagerTB.Instance.itemsOnTheCounterPrices.Count);
+                Assert.Equal(5, StoreManager.Instance.itemsOnTheCounter.Count);
+                game.Do("wait 1");
+                Assert.True(customer == null);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void AnotherItemGoesBackAndAnEmptyDiscTakesIt()
+        {
+            using (TestGame game = AtTheStall())
+            {
+                game.Do("wait 1");
+                Customer customer = UnityEngine.Object.FindObjectOfType<Customer>();
+                GameObject other = StoreManager.Instance.itemsOnTheCounter.First(i => i.GetComponent<BeachItemInfo>().id != customer.requestedItemId);
+                Transform slot = other.transform.parent;
+                game.Do("drag " + PathOf(other.transform) + " " + PathOf(customer.transform)).Do("wait 1");
+                Assert.Same(slot, other.transform.parent);
+                Assert.False(customer.isBuying);
+
+                game.Do("drag " + PathOf(other.transform) + " GameCanvas/Store/ItemSlots/ItemSlot7").Do("wait 1");
+                Assert.Equal("ItemSlot7", other.transform.parent.name);
+                Assert.Equal(0, slot.childCount);
+            }
+        }
+
+        [Fact]
+        public void T6_SellingTheLastItemEndsTheStallDay()
+        {
+            using (TestGame game = AtTheStall("\"itemsOnTheCounterIDs\":[101],\"itemsOnTheCounterPrices\":[8]"))
+            {
+                game.Do("wait 1");
+                Customer customer = UnityEngine.Object.FindObjectOfType<Customer>();
+                game.Do("drag GameCanvas/Store/ItemSlots/ItemSlot1/BeachItem(Clone) " + PathOf(customer.transform)).Do("wait 1");
+
+                Assert.Empty(GameManagerTB.Instance.itemsOnTheCounterIDs);
+                Assert.NotNull(game.Find("GameCanvas/Store/EndOfDayPanel(Clone)"));
+                Assert.Contains("MapButton sprite=MapButton [button]", game.Show("GameCanvas/Store/MapButton"));
+            }
+        }
+
+        [Fact]
+        public void T3_OutOfPatienceTheCustomerFreesTheItemAndTheLastOneEndsTheDay()
         {
             using (TestGame game = AtTheStall(Two))
             {
@@ -201,6 +260,11 @@ namespace Tests
                 Assert.Contains("MapButton sprite=MapButton [button]", game.Show("GameCanvas/Store/MapButton"));
                 game.Do("click GameCanvas/Store/EndOfDayPanel(Clone)/CloseButton").Do("wait 1");
                 Assert.Null(game.Find("GameCanvas/Store/EndOfDayPanel(Clone)"));
+
+                // The stall is set up once a day: the map's Shop refuses a second time.
+                game.Do("click GameCanvas/Store/MapButton").Do("wait 3").Do("click " + Shop.Replace("Beach(Scrollable)", "Store")).Do("wait 3");
+                Assert.NotNull(game.Find("GameCanvas/Store/Map(Clone)/YouHaveAlreadySetUpStallMessage(Clone)"));
+                Assert.False(GameManagerTB.Instance.isSceneTransitionInProgress);
             }
         }
 
@@ -327,6 +391,30 @@ namespace Tests
                 string saved = File.ReadAllText(Path.Combine(game.DataDir, "Game.json"));
                 Assert.Contains("\"itemsOnTheCounterIDs\":[" + string.Join(",", ids) + "]", saved);
                 Assert.Contains("\"currentDay\":3", saved);
+            }
+        }
+
+        [Fact]
+        public void T7_TheCrabPaysOnceWhenCaught()
+        {
+            using (TestGame game = AtTheStall(Six, NobodyComes, true))
+            {
+                RandomEventManager.Instance.StartRandomEvent();
+                game.Do("wait 2.2");
+                GameObject crab = GameObject.Find("Crab(Clone)");
+                Assert.Equal("dancing", Animation(crab));
+                Assert.False(Achieved("ach47"));
+                int gold = GameManagerTB.Instance.goldAmount;
+                game.Do("click " + PathOf(crab.transform)).Do("click " + PathOf(crab.transform));
+                Assert.Equal(gold + 25, GameManagerTB.Instance.goldAmount);
+                Assert.True(Achieved("ach47"));
+                game.Do("wait 6");
+                Assert.Null(GameObject.Find("Crab(Clone)"));
+
+                GameManagerTB.Instance.ownedDIYUpgrades.Add(1118);
+                RandomEventManager.Instance.StartRandomEvent();
+                game.Do("wait 1").Do("click " + PathOf(GameObject.Find("Crab(Clone)").transform));
+                Assert.Equal(gold + 75, GameManagerTB.Instance.goldAmount);
             }
         }
     }
