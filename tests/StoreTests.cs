@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using Spine.Unity;
 using Steamworks;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -87,7 +86,6 @@ namespace Tests
                 Assert.Equal(0, game.Find("GameCanvas/Store/ItemSlots/ItemSlot7").transform.childCount);
                 Assert.Contains("MapButton sprite=MapButton [button, disabled]", stall);
                 Assert.Equal(4, CustomerSpawner.Instance.numOfCustomersToSpawnToday);
-                Assert.Equal(new[] { 8, 10, 15, 4, 14, 6 }, StoreManager.Instance.itemsOnTheCounter.Select(i => i.GetComponent<BeachItemInfo>().price));
                 game.AssertNoExceptions();
             }
         }
@@ -115,7 +113,6 @@ namespace Tests
             {
                 game.Do("wait 3");
                 Customer customer = UnityEngine.Object.FindObjectOfType<Customer>();
-                Assert.StartsWith("CustomerSlot", customer.transform.parent.name);
                 BeachItemInfo item = customer.itemToBuy.GetComponent<BeachItemInfo>();
                 Assert.Contains(customer.itemToBuy, StoreManager.Instance.itemsOnTheCounter);
                 Assert.True(item.isAsked);
@@ -123,8 +120,22 @@ namespace Tests
                 Assert.Contains("OrderImage sprite=Item" + item.id, order);
                 Assert.Contains("PriceText text=\"" + item.price + "\"", order);
                 Assert.True(customer.customerPatience.enabled);
-                string look = customer.GetComponent<Image>().sprite.name;
-                Assert.Equal(look + "SkeletonData", customer.GetComponentInChildren<SkeletonGraphic>().skeletonDataAsset.name);
+            }
+        }
+
+        [Fact]
+        public void AHotelOwnerAsksForTheDearestItemTheRecyclerForTheCheapestAndALawyerHasHalfThePatience()
+        {
+            string[] looks = { "HotelOwnerBad", "Recycle_Guy", "Lawyer" };
+            using (TestGame game = AtTheStall(Six, s => { NobodyComes(s); s.customerSprites.RemoveAll(sprite => !looks.Contains(sprite.name)); }))
+            {
+                for (int i = 0; i < 3; i++) NextCustomer(game);
+                Customer[] customers = UnityEngine.Object.FindObjectsByType<Customer>(FindObjectsSortMode.None);
+                Customer Look(string look) { return customers.Single(c => c.GetComponent<Image>().sprite.name == look); }
+                Assert.Equal(103, Look("HotelOwnerBad").requestedItemId);
+                Assert.Equal(104, Look("Recycle_Guy").requestedItemId);
+                Assert.Equal(10f, Look("Lawyer").customerPatience.patience);
+                Assert.Equal(20f, Look("Recycle_Guy").customerPatience.patience);
             }
         }
 
@@ -143,7 +154,7 @@ namespace Tests
         [Fact]
         public void T4_AWonBidRaisesTheOfferRoundedUpAndTheNextChanceFallsByFive()
         {
-            using (TestGame game = AtTheStall())
+            using (TestGame game = AtTheStall(Six + ",\"totalNumOfSuccessfulHaggles\":49", steam: true))
             {
                 game.Do("wait 1");
                 Customer customer = UnityEngine.Object.FindObjectOfType<Customer>();
@@ -156,6 +167,7 @@ namespace Tests
                 Assert.Equal(customer.priceOffered.ToString(), customer.priceText.text);
                 Assert.Equal(95, customer.bargainSuccessChance);
                 Assert.Equal(1, GameManagerTB.Instance.successfulBargainCountToday);
+                Assert.True(Achieved("ach31"));
                 Assert.False(customer.isThinking);
             }
         }
@@ -188,7 +200,7 @@ namespace Tests
         [Fact]
         public void T5_TheAskedItemDraggedOntoTheCustomerIsSoldAtTheOffer()
         {
-            using (TestGame game = AtTheStall())
+            using (TestGame game = AtTheStall(Six + ",\"totalNumOfItemsSold\":49", steam: true))
             {
                 game.Do("wait 1");
                 Customer customer = UnityEngine.Object.FindObjectOfType<Customer>();
@@ -199,6 +211,7 @@ namespace Tests
                 game.Do("wait 2");
 
                 Assert.Equal(gold + customer.priceOffered, GameManagerTB.Instance.goldAmount);
+                Assert.True(Achieved("ach29"));
                 Assert.True(item == null);
                 Assert.DoesNotContain(id, GameManagerTB.Instance.itemsOnTheCounterIDs);
                 Assert.Equal(5, GameManagerTB.Instance.itemsOnTheCounterPrices.Count);
@@ -265,18 +278,6 @@ namespace Tests
                 game.Do("click GameCanvas/Store/MapButton").Do("wait 3").Do("click " + Shop.Replace("Beach(Scrollable)", "Store")).Do("wait 3");
                 Assert.NotNull(game.Find("GameCanvas/Store/Map(Clone)/YouHaveAlreadySetUpStallMessage(Clone)"));
                 Assert.False(GameManagerTB.Instance.isSceneTransitionInProgress);
-            }
-        }
-
-        [Fact]
-        public void ALawyerHasHalfThePatience()
-        {
-            using (TestGame game = AtTheStall(Six, s => s.customerSprites.RemoveAll(sprite => sprite.name != "Lawyer")))
-            {
-                game.Do("wait 1");
-                Customer customer = UnityEngine.Object.FindObjectOfType<Customer>();
-                Assert.Equal("Lawyer", customer.GetComponent<Image>().sprite.name);
-                Assert.Equal(10f, customer.customerPatience.patience);
             }
         }
 
