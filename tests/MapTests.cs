@@ -40,7 +40,8 @@ namespace Tests
                 Assert.Single(Object.FindObjectsByType<Map>(FindObjectsInactive.Include, FindObjectsSortMode.None));
                 Assert.Equal(beach.Find("DayInfo").GetSiblingIndex() - 1, beach.Find("Map(Clone)").GetSiblingIndex());
                 Assert.Equal("Day 1", Text("GameCanvas/DayInfoMap/DayInfoText"));
-                Assert.Equal("100", Text("GameCanvas/GoldInfoMap/GoldAmountText"));
+                // The tide has washed the sand's creatures out by now (+1 gold each): the copy follows the HUD.
+                Assert.Equal(Text(Beach + "/GoldInfo/GoldAmountText"), Text("GameCanvas/GoldInfoMap/GoldAmountText"));
                 Assert.False(game.Find("GameCanvas/TransitionCanvas") != null && GameManagerTB.Instance.isSceneTransitionInProgress);
                 game.AssertNoExceptions();
             }
