@@ -91,7 +91,8 @@ namespace Tests
             {
                 Save.instance.PlayerPrefs.SetInt("ClickToHoldToggle", 1);
                 game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
-                DigSpot[] spots = ItemSpawner.instance.itemSpawnPoints.Select(s => s.GetComponent<DigSpot>()).ToArray();
+                // The spots on the screen (the sand is wider).
+                DigSpot[] spots = ItemSpawner.instance.itemSpawnPoints.Select(s => s.GetComponent<DigSpot>()).Where(s => Mathf.Abs(s.transform.position.x) < 9f).ToArray();
                 DigSpot full = spots.First(s => s.transform.childCount == 1);
                 DigSpot empty = spots.First(s => s.transform.childCount == 0);
 
