@@ -88,6 +88,8 @@ namespace Host
             Button back = Button("BackButton", settingsPanel, null, null, 0, -450, 240, 60);
             back.onClick.AddPersistentListener(menu, "OpenPanel", first);
             Label("Text", screens[5].transform, "Loading...", 0, 0, 400, 80);
+            // The pause menu's own MainPanel, always active: Quit puts the demo's feedback popup in it.
+            if (pause) UI("MainPanel", canvas.transform, 0, 0, 1920, 1080);
 
             menu.Set("Background", background)
                 .Set("Screens", screens)

@@ -1199,11 +1199,10 @@ public class GameManagerTB : MonoBehaviour
     }
 
     /// <summary>
-    /// Computes one quest's progress as a fraction from 0 to 1 and sets the house alert on the map
-    /// from it. Each call overwrites the alert, so after several calls only the last quest tracked
-    /// decides whether the alert shows. Map(Clone) must exist when this runs, because the alert is
-    /// found through it. An id with no matching branch leaves the value at 0, so the alert is
-    /// hidden.
+    /// Computes one quest's progress as a fraction from 0 to 1 and lights the house alert on the
+    /// map when it is done and unclaimed. Map(Clone) must exist when this runs, because the alert is
+    /// found through it. An id with no matching branch leaves the value at 0, so it lights
+    /// nothing.
     /// </summary>
     public void TrackProgress(int id)
     {
@@ -1662,16 +1661,12 @@ public class GameManagerTB : MonoBehaviour
 
         // Make sure progress is not more than 100% (1.0F)
         value = value >= 1 ? 1 : value;
-        // The alert shows only for a quest that is at 100%, not yet in completedQuests, and not in
-        // a demo build. Any other outcome hides it, even if another quest is still waiting to be
-        // claimed.
+        // The alert shows for a quest that is at 100%, not yet in completedQuests, and not in a
+        // demo build. It is only switched on here (each map starts with it off), so any such
+        // quest keeps it lit.
         if (value == 1 && !Instance.completedQuests.Contains(id) & !DemoManager.instance.IsDemo())
         {
             GameObject.Find("Map(Clone)").transform.Find("ScrollableParent").Find("Home").Find("AlertHouse").gameObject.SetActive(true);
-        }
-        else
-        {
-            GameObject.Find("Map(Clone)").transform.Find("ScrollableParent").Find("Home").Find("AlertHouse").gameObject.SetActive(false);
         }
     }
 

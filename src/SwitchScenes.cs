@@ -311,14 +311,18 @@ public class SwitchScenes : MonoBehaviour
 
                 case "Hotel":
                     // With law upgrade 1304 owned, the owner's lines are skipped. The demolish
-                    // panel opens only while didDemolishHotel is false, and this branch does not
-                    // clear the flag.
+                    // panel opens only while didDemolishHotel is false and keeps the flag set until
+                    // the demolition ends; the demolished hotel clears it.
                     if (GameManagerTB.Instance.ownedLawUpgrades.Contains(1304))
                     {
                         if (!GameManagerTB.Instance.didDemolishHotel)
                         {
                             GameObject panel = Instantiate(GameManagerTB.Instance.demolishHotelPanelPrefab, GameObject.Find("Map(Clone)").transform);
                             LeanTween.alphaCanvas(panel.GetComponent<CanvasGroup>(), 1f, 0.25f);
+                        }
+                        else
+                        {
+                            GameManagerTB.Instance.isSceneTransitionInProgress = false;
                         }
                     }
                     else

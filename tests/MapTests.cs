@@ -21,6 +21,24 @@ namespace Tests
             return game;
         }
 
+        /// <summary>A saved game continued from the main menu (the full game when full is set, by the test's own switch).</summary>
+        static TestGame Continue(string saveJson, bool full = false, bool steam = false)
+        {
+            TestGame game = new TestGame();
+            File.WriteAllText(Path.Combine(game.DataDir, "Game.json"), saveJson);
+            game.Start();
+            if (full) Application.SetVersionForTest("1.0.0");
+            if (steam) Steamworks.SteamStandIn.Enable();
+            game.Do("click Menu/MainPanel/ContinueButton").Do("wait 2");
+            return game;
+        }
+
+        static void OpenMap(TestGame game)
+        {
+            GameObject.Find(Beach + "/MapButton").GetComponent<OpenMap>().OpenMapOnClick();
+            game.Do("wait 3");
+        }
+
         static string Text(string path) { return GameObject.Find(path).GetComponent<TMP_Text>().text; }
 
         /// <summary>Clicks a map place by name (names with spaces included).</summary>
@@ -60,6 +78,197 @@ namespace Tests
                 Assert.True(GameManagerTB.Instance.dayInfoMap.activeSelf);
                 Assert.True(GameManagerTB.Instance.mapAmb1.isPlaying);
                 Assert.Single(GameObject.Find("GameCanvas").GetComponentsInChildren<OpenMap>(true).Where(o => o.mapPrefab != null).Select(o => o.mapPrefab).Distinct());
+            }
+        }
+
+        [Fact]
+        public void ACleanBeachShowsItsPopupOnceAndTheAlertLightsForAnyUnclaimedQuest()
+        {
+            using (TestGame game = Continue("{\"currentDay\":4,\"pollutantsCleaned\":[2001,2002,2003,2004],\"ownedLawUpgrades\":[1301]}", true))
+            {
+                OpenMap(game);
+                Assert.NotNull(GameObject.Find(M + "/Beach1CompletePopup(Clone)"));
+                // Quest 6032 (permit 1301) is done and unclaimed; the last quest isn't.
+                Assert.True(GameObject.Find(P + "/Home").transform.Find("AlertHouse").gameObject.activeSelf);
+                Assert.True(GameObject.Find(P + "/LAW Store").GetComponent<Coffee.UIEffects.UIEffect>().enabled);
+                Assert.True(GameObject.Find(P + "/Electronics Store").GetComponent<Coffee.UIEffects.UIEffect>().enabled);
+
+                game.Do("click " + M + "/Beach1CompletePopup(Clone)/CloseButton").Do("wait 1");
+                ClickPlace(game, "Workshop");
+                game.Do("wait 3").Do("click GameCanvas/Home/MapButton").Do("wait 3");
+                Assert.NotNull(GameObject.Find("GameCanvas/Home/Map(Clone)"));
+                Assert.Null(GameObject.Find("Beach1CompletePopup(Clone)"));
+            }
+        }
+
+        [Fact]
+        public void TheDemoShowsNoPopupNorAlertAndADemolishedHotelIsGone()
+        {
+            using (TestGame game = Continue("{\"currentDay\":4,\"pollutantsCleaned\":[2001,2002,2003,2004],\"ownedLawUpgrades\":[1301],\"didDemolishHotel\":true}"))
+            {
+                OpenMap(game);
+                Assert.Null(GameObject.Find("Beach1CompletePopup(Clone)"));
+                Assert.False(GameObject.Find(P + "/Home").transform.Find("AlertHouse").gameObject.activeSelf);
+                Assert.Null(GameObject.Find(P + "/Hotel"));
+                Assert.Equal(1f, GameObject.Find(P + "/MapBackground/CleanMapBackground").GetComponent<CanvasGroup>().alpha);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheMapScrollsWithinItsLimitsByArrowsKeysAndDrag()
+        {
+            using (TestGame game = NewGame())
+            {
+                game.Do("click " + Beach + "/MapButton").Do("wait 3");
+                Transform content = GameObject.Find(P).transform;
+                ScrollMap scroll = GameObject.Find(M).GetComponent<ScrollMap>();
+
+                game.Do("click " + M + "/RightArrowButton").Do("wait 1");
+                Assert.Equal(-128f, content.localPosition.x, 1);
+                game.Do("hold " + M + "/RightArrowButton 3");
+                Assert.Equal(scroll.MinX, content.localPosition.x, 1);
+                Assert.True(scroll.MinX < -128f);
+                Assert.Null(GameObject.Find(M + "/RightArrowButton"));
+                game.Do("key A").Do("wait 1");
+                Assert.Equal(scroll.MinX + 128f, content.localPosition.x, 1);
+
+                float before = content.localPosition.x;
+                Pointer.Drag(game.Host, GameObject.Find(P + "/MapBackground"), GameObject.Find(M + "/RightArrowButton"));
+                Assert.True(content.localPosition.x > before);
+
+                before = content.localPosition.x;
+                ClickPlace(game, "Beach");
+                game.Do("wait 1").Do("key D").Do("wait 1");
+                Assert.NotNull(GameObject.Find("NewDayWarningPanel(Clone)"));
+                Assert.Equal(before, content.localPosition.x, 1);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void RefusedPlacesShowTheirMessageAndLeaveTheMapClickable()
+        {
+            using (TestGame game = NewGame())
+            {
+                game.Do("click " + Beach + "/MapButton").Do("wait 3");
+
+                ClickPlace(game, "LAW Store");
+                Assert.False(GameManagerTB.Instance.isSceneTransitionInProgress);
+                Assert.NotNull(GameObject.Find(P + "/LAW Store/AvailableInFullGameMessage(Clone)"));
+
+                ClickPlace(game, "Electronics Store");
+                Assert.False(GameManagerTB.Instance.isSceneTransitionInProgress);
+                Assert.Equal("Unlocks on Day 3", Text(P + "/Electronics Store/UnlocksOnDayXWarningMessage(Clone)"));
+
+                ClickPlace(game, "Shop");
+                Assert.False(GameManagerTB.Instance.isSceneTransitionInProgress);
+                Assert.NotNull(GameObject.Find(M + "/YouHaveNoItemsToSellMessage(Clone)"));
+
+                ClickPlace(game, "Hotel");
+                Assert.False(GameManagerTB.Instance.isSceneTransitionInProgress);
+                int line = GameObject.Find(M + "/HotelBossMessage(Clone)").GetComponent<HotelBossMessageInfo>().hotelBossLine.Id;
+                Assert.InRange(line, 5001, 5006);
+                game.Do("wait 1");
+                Assert.Equal(GameManagerTB.Instance.hotelBossLines.GetHotelBossLineById(line).Text, Text(M + "/HotelBossMessage(Clone)/Box/TutorialText"));
+
+                ClickPlace(game, "Workshop");
+                game.Do("wait 3");
+                Assert.Same(GameManagerTB.Instance.homeParent, GameManagerTB.Instance.currentScene);
+            }
+        }
+
+        [Fact]
+        public void TheBeachStartsTheNextDayAfterTheWarningWithItsReminder()
+        {
+            using (TestGame game = NewGame())
+            {
+                GameManagerTB.Instance.trashItemsCollectedFromBeach.Add(1);
+                game.Do("click " + Beach + "/MapButton").Do("wait 3");
+                ClickPlace(game, "Beach");
+                game.Do("wait 1");
+                Assert.NotNull(GameObject.Find("NewDayWarningPanel(Clone)/Panel/NotificationContainer/RecyclingCenterNotification"));
+
+                game.Do("click " + M + "/NewDayWarningPanel(Clone)/Panel/MapConfirmButton").Do("wait 4");
+                Assert.Equal("Day 2", Text(Beach + "/DayInfo/DayInfoText"));
+                Assert.Contains("\"currentDay\":2", File.ReadAllText(Path.Combine(game.DataDir, "Game.json")));
+                Assert.False(GameManagerTB.Instance.isSceneTransitionInProgress);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void DemolishingTheHotelShowsThreePostcardsAndTheCleanMap()
+        {
+            using (TestGame game = Continue("{\"currentDay\":5,\"ownedLawUpgrades\":[1304]}", true, true))
+            {
+                OpenMap(game);
+                ClickPlace(game, "Hotel");
+                game.Do("wait 1").Do("click " + M + "/DemolishHotelPanel(Clone)/Box/AcceptButton").Do("wait 10");
+
+                Assert.True(GameManagerTB.Instance.didDemolishHotel);
+                Assert.Equal(1f, GameObject.Find(P + "/MapBackground/CleanMapBackground").GetComponent<CanvasGroup>().alpha);
+                Assert.Equal(3, GameObject.Find(M + "/PostcardPanel(Clone)").GetComponentsInChildren<Transform>().Count(t => t.name == "Postcard(Clone)"));
+                Assert.True(Steamworks.SteamUserStats.GetAchievement("ach48", out bool achieved) && achieved);
+
+                game.Do("click " + M + "/PostcardPanel(Clone)/CloseButton").Do("wait 1");
+                Assert.Null(GameObject.Find("PostcardPanel(Clone)"));
+                // The demolished hotel stays on this map; a click on it leaves the map clickable.
+                ClickPlace(game, "Hotel");
+                Assert.False(GameManagerTB.Instance.isSceneTransitionInProgress);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheGoldCheatShowsOnTheHudAndItsMapCopy()
+        {
+            using (TestGame game = NewGame())
+            {
+                game.Do("click " + Beach + "/MapButton").Do("wait 3").Do("key LeftShift Alpha0");
+                Assert.Equal("350", Text(Beach + "/GoldInfo/GoldAmountText"));
+                Assert.Equal("350", Text("GameCanvas/GoldInfoMap/GoldAmountText"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ContinueRestoresTheSavedDay()
+        {
+            using (TestGame game = Continue("{\"currentDay\":3,\"goldAmount\":250,\"ticketAmount\":2,\"ownedElectronicsUpgrades\":[1201]}"))
+            {
+                Assert.Equal("Day 3", Text(Beach + "/DayInfo/DayInfoText"));
+                Assert.Equal("250", Text(Beach + "/GoldInfo/GoldAmountText"));
+                Assert.Equal("2", Text(Beach + "/TicketInfo/TicketAmountText"));
+                Assert.NotNull(GameObject.Find(Beach + "/MetalDetectorSlot"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ThePauseMenuGoesBackToTheMainMenuAndQuitAsksTheDemoForFeedback()
+        {
+            using (TestGame game = Continue("{\"currentDay\":3}"))
+            {
+                game.Do("key Escape").Do("wait 1").Do("click MenuCanvas/PausePanel/QuitButton").Do("wait 1");
+                Assert.NotNull(GameObject.Find("MenuCanvas/MainPanel/DemoFeedbackPopup(Clone)"));
+                Assert.False(Application.QuitRequested);
+
+                Object.Destroy(GameObject.Find("DemoFeedbackPopup(Clone)"));
+                game.Do("wait 1").Do("click MenuCanvas/PausePanel/MainMenuButton").Do("wait 3");
+                Assert.Equal("MainMenu", Engine.ActiveSceneName);
+                Assert.NotNull(GameObject.Find("Menu/MainPanel/ContinueButton"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void QuitInTheFullGameQuits()
+        {
+            using (TestGame game = Continue("{\"currentDay\":3}", true))
+            {
+                game.Do("key Escape").Do("wait 1").Do("click MenuCanvas/PausePanel/QuitButton");
+                Assert.True(Application.QuitRequested);
             }
         }
     }
