@@ -1,7 +1,6 @@
 // M1-M7 (map and travel), S3 (Continue) and S9 (back to the menu, quit), through the host's scenes and input.
 using System.IO;
 using System.Linq;
-using Host;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -41,10 +40,9 @@ namespace Tests
 
         static string Text(string path) { return GameObject.Find(path).GetComponent<TMP_Text>().text; }
 
-        /// <summary>Clicks a map place by name (names with spaces included).</summary>
         static void ClickPlace(TestGame game, string place)
         {
-            Pointer.Click(game.Host, GameObject.Find(P + "/" + place));
+            game.Do("click \"" + P + "/" + place + "\"");
         }
 
         [Fact]
@@ -135,7 +133,7 @@ namespace Tests
                 Assert.Equal(scroll.MinX + 128f, content.localPosition.x, 1);
 
                 float before = content.localPosition.x;
-                Pointer.Drag(game.Host, GameObject.Find(P + "/MapBackground"), GameObject.Find(M + "/RightArrowButton"));
+                game.Do("drag " + P + "/MapBackground " + M + "/RightArrowButton");
                 Assert.True(content.localPosition.x > before);
 
                 before = content.localPosition.x;
@@ -226,9 +224,11 @@ namespace Tests
         {
             using (TestGame game = NewGame())
             {
-                game.Do("click " + Beach + "/MapButton").Do("wait 3").Do("key LeftShift Alpha0");
-                Assert.Equal("350", Text(Beach + "/GoldInfo/GoldAmountText"));
-                Assert.Equal("350", Text("GameCanvas/GoldInfoMap/GoldAmountText"));
+                game.Do("click " + Beach + "/MapButton").Do("wait 3");
+                string gold = (GameManagerTB.Instance.goldAmount + 250).ToString("N0");
+                game.Do("key LeftShift Alpha0");
+                Assert.Equal(gold, Text(Beach + "/GoldInfo/GoldAmountText"));
+                Assert.Equal(gold, Text("GameCanvas/GoldInfoMap/GoldAmountText"));
                 game.AssertNoExceptions();
             }
         }
