@@ -87,7 +87,7 @@ namespace Host
 
             GameBeach beach = GameBeach.Build(canvas.transform, musicPlayer, sounds);
 
-            // the stall ("Store"): its sounds, its root and prefabs, GameManagerTB's stall fields and tuning values
+            // ---- the stall ("Store"): its sounds, root and prefabs, GameManagerTB's stall fields and tuning values ----
             foreach (string s in GameStore.Sounds) sounds[s] = Sound(s, audio, false);
             GameStore store = GameStore.Build(canvas.transform, sounds);
             game.storeParent = store.Root;
