@@ -81,6 +81,28 @@ namespace Tests
         }
 
         [Fact]
+        public void TheTutorialPointsAtTheWorkshopFirstAndTheStallAfterTheHome()
+        {
+            using (TestGame game = new TestGame().Start())
+            {
+                Save.instance.PlayerPrefs.SetInt("TutorialToggle", 1);
+                game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
+                OpenMap(game);
+                Assert.NotNull(GameObject.Find(P + "/ArrowSpawnPointWorkshop/TutorialArrowTB(Clone)"));
+                Assert.True(GameObject.Find(P + "/Workshop").GetComponent<UnityEngine.UI.Button>().interactable);
+                Assert.False(GameObject.Find(P + "/Beach").GetComponent<UnityEngine.UI.Button>().interactable);
+
+                GameManagerTB.Instance.didVisitHome = true;
+                OpenMap(game);
+                Assert.Equal(4015, GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().currentTutorialId);
+                Assert.NotNull(GameObject.Find(P + "/ArrowSpawnPointShop/TutorialArrowTB(Clone)"));
+                Assert.True(GameObject.Find(P + "/Shop").GetComponent<UnityEngine.UI.Button>().interactable);
+                Assert.False(GameObject.Find(P + "/Workshop").GetComponent<UnityEngine.UI.Button>().interactable);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
         public void ACleanBeachShowsItsPopupOnceAndTheAlertLightsForAnyUnclaimedQuest()
         {
             using (TestGame game = Continue("{\"currentDay\":4,\"pollutantsCleaned\":[2001,2002,2003,2004],\"ownedLawUpgrades\":[1301]}", true))
@@ -170,6 +192,16 @@ namespace Tests
                 Assert.InRange(line, 5001, 5006);
                 game.Do("wait 1");
                 Assert.Equal(GameManagerTB.Instance.hotelBossLines.GetHotelBossLineById(line).Text, Text(M + "/HotelBossMessage(Clone)/Box/TutorialText"));
+
+                // The owner turned hippie: his lines 5007-5011 and his hippie skeleton.
+                Object.Destroy(GameObject.Find(M + "/HotelBossMessage(Clone)"));
+                GameManagerTB.Instance.didHotelOwnerBecomeHippie = true;
+                game.Do("wait 1");
+                ClickPlace(game, "Hotel");
+                game.Do("wait 1");
+                GameObject hippie = GameObject.Find(M + "/HotelBossMessage(Clone)");
+                Assert.InRange(hippie.GetComponent<HotelBossMessageInfo>().hotelBossLine.Id, 5007, 5011);
+                Assert.Equal("HotelOwnerHippieSkeletonData", hippie.GetComponentInChildren<Spine.Unity.SkeletonGraphic>().skeletonDataAsset.name);
 
                 ClickPlace(game, "Workshop");
                 game.Do("wait 3");
