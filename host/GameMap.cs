@@ -226,7 +226,7 @@ namespace Host
             });
         }
 
-        static Image TimerFill(Transform parent, string name)
+        public static Image TimerFill(Transform parent, string name)
         {
             GameObject timer = UI(name, parent, 300, -70, 60, 60);
             timer.Image(name).raycastTarget = false;

@@ -89,10 +89,23 @@ namespace Host
 
             // ---- the map's places: the workshop and the junk store (their issues fill them) ----
             GameWorkshop workshop = GameWorkshop.Build(canvas.transform);
-            GameJunkStore junkStore = GameJunkStore.Build(canvas.transform);
+            GameJunkStore junkStore = GameJunkStore.Build(canvas.transform, audio);
             game.homeParent = workshop.Root;
             game.workshopDryingSlots = workshop.DryingSlots;
             game.junkSceneParent = junkStore.Root;
+
+            // ---- the hospital, the junk store's greeting and tutorial arrow, the town square: tables and prefabs ----
+            game.nurseLines = Assets.Table<NurseLineList>();
+            game.careUnitAnimals = Assets.Table<CareUnitAnimalList>();
+            game.junkmanLines = Assets.Table<JunkmanLineList>();
+            game.npcList = Assets.Table<NPCList>();
+            game.townSquareLineList = Assets.Table<TownSquareLineList>();
+            game.arrowSpawnPointMapButtonJunkStore = junkStore.ArrowSpawnPointMapButton;
+            GameHospital hospital = GameHospital.Build(canvas.transform, audio);
+            game.hospitalParent = hospital.Root;
+            GameTownSquare townSquare = GameTownSquare.Build(game, canvas.transform, audio);
+            game.townSquareParent = townSquare.Root;
+            List<GameObject> placeTutorialButtons = new List<GameObject> { hospital.DisplayLastTutorialButton, junkStore.DisplayLastTutorialButton, townSquare.DisplayLastTutorialButton };
 
             GameObject notificationSpotInside = UI("NotificationSpotInside", canvas.transform, 760, 300, 10, 10);
             GameObject notificationSpotOutside = UI("NotificationSpotOutside", canvas.transform, 1200, 300, 10, 10);
@@ -142,6 +155,7 @@ namespace Host
             game.currentBeachParent = beach.Root;
             game.displayLastTutorialButton = beach.DisplayLastTutorialButton;
             game.displayLastTutorialButtons = new List<GameObject> { beach.DisplayLastTutorialButton };
+            game.displayLastTutorialButtons.AddRange(placeTutorialButtons);
             game.arrowSpawnPointMapButtonBeach = beach.ArrowSpawnPointMapButton;
             game.notificationSpotInside = notificationSpotInside.transform;
             game.notificationSpotOutside = notificationSpotOutside.transform;

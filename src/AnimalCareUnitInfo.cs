@@ -187,7 +187,7 @@ public class AnimalCareUnitInfo : MonoBehaviour
 
     /// <summary>
     /// While the map or the nurse greeting is open, both the tooltip and the donation button are
-    /// turned off, checked by name every frame.
+    /// turned off, checked by name every frame; otherwise the button follows the donation and the gold.
     /// </summary>
     private void Update()
     {
@@ -199,7 +199,8 @@ public class AnimalCareUnitInfo : MonoBehaviour
         else
         {
             ((Behaviour)GetComponent<ReactToPointer>()).enabled = true;
-            ((Component)transform.Find("DonationButton")).GetComponent<Button>().interactable = true;
+            // Stays off once donated, or while the donation is more than the gold.
+            ((Component)transform.Find("DonationButton")).GetComponent<Button>().interactable = !didDonate && animal.Donation <= GameManagerTB.Instance.goldAmount;
         }
     }
 }

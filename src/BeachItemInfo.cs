@@ -909,6 +909,18 @@ public class BeachItemInfo : MonoBehaviour, IDragHandler, IPointerUpHandler, IBe
                         }
                         UpdateLEDIndicator(activeRecyclingBin);
                         activeRecyclingBin.GetComponent<RecyclingBinTB>().QueueSortBounce();
+
+                        //Check tutorial status: the tutorial's items sorted, the hidden map button comes back
+                        if (GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().enabled && !JunkStoreManager.Instance.mapButton.GetComponent<Button>().interactable
+                            && JunkStoreManager.Instance.spawnPointsParent.GetComponentsInChildren<BeachItemInfo>().All(other => other.isSorted || !JunkStoreManager.Instance.tutorialItems.Contains(other.item.ItemId)))
+                        {
+                            LeanTween.alphaCanvas(JunkStoreManager.Instance.mapButton.GetComponent<CanvasGroup>(), 1f, 0.25f);
+                            JunkStoreManager.Instance.mapButton.GetComponent<Button>().interactable = true;
+                            IngameText text = GameManagerTB.Instance.ingameTexts.GetIngameTextByText("Map");
+                            string localizedText = (string)text.GetType().GetField("Text" + GameManagerTB.Instance.localizationSuffixManager.AddSuffixForLocalization(GameManagerTB.Instance.currentLanguageIndex)).GetValue(text);
+                            JunkStoreManager.Instance.mapButton.GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = localizedText;
+                            Instantiate(GameManagerTB.Instance.tutorialArrowPrefab, GameManagerTB.Instance.arrowSpawnPointMapButtonJunkStore);
+                        }
                     });
                 }
             }

@@ -66,9 +66,11 @@ public class JunkStoreManager : MonoBehaviour
 
             // Tutorial stock is added only on the first visit while the tutorial is enabled. The
             // map button is hidden and disabled meanwhile.
+            bool tutorialVisit = false;
             if (GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().enabled && GameManagerTB.Instance.didVisitJunkStore == false)
             {
                 GameManagerTB.Instance.didVisitJunkStore = true;
+                tutorialVisit = true;
 
                 mapButton.GetComponent<Button>().interactable = false;
                 mapButton.GetComponent<CanvasGroup>().alpha = 0;
@@ -98,6 +100,13 @@ public class JunkStoreManager : MonoBehaviour
             // The categories list must hold at least one entry. With the exclusive upper bound the
             // index ranges 0 to Count-1.
             selectedCategory = categories[Random.Range(0, categories.Count)];
+
+            // The junkman greets with a random line naming the category, except on the tutorial visit.
+            if (!tutorialVisit)
+            {
+                GameObject junkmanGreetingInfo = Instantiate(junkmanGreetingInfoPrefab, transform);
+                junkmanGreetingInfo.GetComponent<JunkmanGreetingInfo>().junkmanLine = GameManagerTB.Instance.junkmanLines.junkmanLines[Random.Range(0, GameManagerTB.Instance.junkmanLines.junkmanLines.Count)];
+            }
 
             // Each id spawns one item, so duplicate ids give duplicate items.
             foreach (var itemId in GameManagerTB.Instance.trashItemsCollectedFromBeach)

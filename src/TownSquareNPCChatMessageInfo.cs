@@ -74,6 +74,15 @@ public class TownSquareNPCChatMessageInfo : MonoBehaviour
         }
     }
     
+    /// <summary>
+    /// The chat's answer buttons: "Good" or "Bad", then the popup closes.
+    /// </summary>
+    public void Respond(string response)
+    {
+        responseType = response;
+        FadeAndDestroyObject();
+    }
+
     public void FadeAndDestroyObject()
     {
         if (canClose)
@@ -96,6 +105,7 @@ public class TownSquareNPCChatMessageInfo : MonoBehaviour
                     if (responseType == "Good")
                     {
                         GameManagerTB.Instance.DisplayInPlaceHeartChangeIndicator(1, TownSquareManager.Instance.interactedNPCSlot, 1f);
+                        TownSquareManager.Instance.interactedNPCSlot.GetChild(0).GetComponent<TownSquareNPCInfo>().IncreaseHeartLevel(1);
                     } else if (responseType == "Bad")
                     {
                         

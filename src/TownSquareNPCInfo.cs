@@ -95,6 +95,45 @@ public class TownSquareNPCInfo : MonoBehaviour
         }
     }
     
+    /// <summary>
+    /// ChatButton ("Chat") and HeartButton ("Heart"), once a day per NPC: opens the message under
+    /// the manager with this NPC's name, skeleton and line. The line is the NPC's row of the line
+    /// table at its chat progress, which a chat moves on.
+    /// </summary>
+    public void Interact(string interaction)
+    {
+        if (alreadyInteracted)
+        {
+            return;
+        }
+        alreadyInteracted = true;
+        transform.Find(interaction + "Button").GetComponent<Button>().interactable = false;
+
+        TownSquareManager.Instance.selectedInteraction = interaction;
+        TownSquareManager.Instance.interactedNPCSlot = transform.parent;
+
+        List<TownSquareLine> lines = GameManagerTB.Instance.townSquareLineList.townSquareLines.Where(line => line.NPCId == npc.Id).ToList();
+        TownSquareLine townSquareLine = lines[GameManagerTB.Instance.npcChatProgresses[npc.Id] % lines.Count];
+        if (interaction == "Chat")
+        {
+            GameManagerTB.Instance.npcChatProgresses[npc.Id]++;
+        }
+
+        var message = Instantiate(GameManagerTB.Instance.townSquareNPCChatMessagePrefab, TownSquareManager.Instance.transform).GetComponent<TownSquareNPCChatMessageInfo>();
+        message.npcNameText.text = localizedName;
+        message.npcMessageText.text = LocalizeLine(townSquareLine, "Line");
+        message.goodResponseText.text = LocalizeLine(townSquareLine, "GoodResponse");
+        message.badResponseText.text = LocalizeLine(townSquareLine, "BadResponse");
+        message.npcImage.sprite = npc.PortraitImage;
+        message.npcSkeletonGraphic.skeletonDataAsset = skeletonGraphic.skeletonDataAsset;
+        message.npcSkeletonGraphic.Initialize(true);
+    }
+
+    private static string LocalizeLine(TownSquareLine line, string field)
+    {
+        return ((string)line.GetType().GetField(field + LocalizationSuffixManager.Instance.AddSuffixForLocalization(GameManagerTB.Instance.currentLanguageIndex)).GetValue(line)).Replace("/z", ",").Replace("：", ":").Replace("！", "! ").Replace("？", "?").Replace("（", "(").Replace("）", ")").Replace("；", ";");
+    }
+
     public void IncreaseHeartLevel(int amount)
     {
         // First throws if npcHeartLevels has no entry for npc.Id.
