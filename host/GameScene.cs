@@ -162,6 +162,16 @@ namespace Host
                 game.npcChatProgresses[id] = 0;
                 game.npcCompletionInfoList[id] = false;
             }
+
+            // ---- the beach fair: its root (off until the map's "Beach Fair"), its prefabs, the seashell sounds ----
+            GameBeachFair fair = GameBeachFair.Build(canvas.transform);
+            fair.Root.transform.SetSiblingIndex(beach.Root.transform.GetSiblingIndex() + 1);
+            fair.Root.GetComponentInChildren<OpenMap>(true).mapPrefab = beach.Root.GetComponentInChildren<OpenMap>(true).mapPrefab;
+            game.beachFairParent = fair.Root;
+            game.displayLastTutorialButtons.Add(fair.DisplayLastTutorialButton);
+            game.youHaveNoItemsTicketsMessagePrefab = GameBeachFair.NoTicketsMessage();
+            game.seaShellMinigamePanelPrefab = GameBeachFair.SeaShellPanel();
+            game.seaShellSounds = new[] { Sound("SeashellMerge", audio, false) };
         }
 
         /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row.</summary>

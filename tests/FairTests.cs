@@ -1,0 +1,210 @@
+// The beach fair (F1-F8, T8): the daily booth, tickets, each booth's rounds and pays, the seashell board.
+using System.Collections.Generic;
+using System.Linq;
+using EasyUI.PickerWheelUI;
+using Spine.Unity;
+using Steamworks;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class FairTests
+    {
+        const string Fair = "GameCanvas/BeachFair/";
+
+        /// <summary>A new game, then the fair with the booth of that index pinned as the day's, as the map's "Beach Fair" goes.</summary>
+        static TestGame AtTheFair(int booth, int tickets = 0, bool tutorials = false)
+        {
+            TestGame game = new TestGame().Start();
+            game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
+            // Tutorials on, past the beach's own (its chain runs on the beach).
+            GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().enabled = tutorials;
+            BeachFairManager fair = GameManagerTB.Instance.beachFairParent.GetComponent<BeachFairManager>();
+            if (booth >= 0) fair.minigamePrefabs = new List<GameObject> { fair.minigamePrefabs[booth] };
+            GameManagerTB.Instance.ticketAmount = tickets;
+            GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, GameManagerTB.Instance.beachFairParent);
+            game.Do("wait 3");
+            return game;
+        }
+
+        static int Gold { get { return GameManagerTB.Instance.goldAmount; } }
+
+        static bool MapLocked { get { return !BeachFairManager.Instance.mapButton.GetComponent<Button>().interactable; } }
+
+        [Fact]
+        public void TheVendorSellsATicketForAHundredGold()
+        {
+            using (TestGame game = AtTheFair(-1))
+            {
+                GameManagerTB.Instance.goldAmount = 150;
+                game.Do("click " + Fair + "TicketVendor");
+                Assert.Equal("50", GameObject.Find("GoldAmountText").GetComponent<TMP_Text>().text);
+                Assert.Equal("1", GameObject.Find("TicketAmountText").GetComponent<TMP_Text>().text);
+                game.Do("click " + Fair + "TicketVendor");
+                Assert.Equal(50, Gold);
+                Assert.Equal(1, GameManagerTB.Instance.ticketAmount);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheFirstVisitWithTutorialsGetsTheTutorialWheelAndANewDayANewBooth()
+        {
+            using (TestGame game = AtTheFair(-1, 0, true))
+            {
+                GameObject booth = game.Find(Fair + "WheelOfFortuneMinigameTutorialVersion(Clone)");
+                Assert.NotNull(booth);
+                Assert.True(MapLocked);
+                game.Do("click " + Fair + "WheelOfFortuneMinigameTutorialVersion(Clone)/SpinButton").Do("wait 5");
+                Assert.False(MapLocked);
+                Assert.True(GameManagerTB.Instance.didVisitBeachFair);
+
+                // Back to the beach for the next day (as its confirmation does), then to the fair again.
+                GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, GameManagerTB.Instance.beachParent);
+                GameManagerTB.Instance.isProceedingToNextDay = true;
+                game.Do("wait 4");
+                Assert.Contains("\"didVisitBeachFair\":true", System.IO.File.ReadAllText(System.IO.Path.Combine(game.DataDir, "Game.json")));
+                GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, GameManagerTB.Instance.beachFairParent);
+                game.Do("wait 4");
+                Assert.True(booth == null);
+                GameObject today = BeachFairManager.Instance.currentMinigame;
+                Assert.Contains(BeachFairManager.Instance.minigamePrefabs, p => p.name + "(Clone)" == today.name);
+                Assert.False(MapLocked);
+            }
+        }
+
+        [Fact]
+        public void ARoundSpendsATicketAndWithNoneTheMessageShowsOnce()
+        {
+            SteamStandIn.Enable();
+            using (TestGame game = AtTheFair(4))
+            {
+                string play = Fair + "ShootADuckMinigame(Clone)/PlayButton";
+                game.Do("click " + play).Do("click " + play);
+                Assert.Equal(1, GameManagerTB.Instance.beachFairParent.transform.Cast<Transform>().Count(t => t.name == "YouHaveNoTicketsMessagePrefab(Clone)"));
+                Assert.Equal(0, GameManagerTB.Instance.totalNumOfBeachFairGamesPlayed);
+                game.Do("wait 3").Do("click " + Fair + "YouHaveNoTicketsMessagePrefab(Clone)").Do("wait 1");
+                Assert.Null(game.Find(Fair + "YouHaveNoTicketsMessagePrefab(Clone)"));
+
+                GameManagerTB.Instance.ticketAmount = 2;
+                GameManagerTB.Instance.totalNumOfBeachFairGamesPlayed = 14;
+                game.Do("click " + play);
+                Assert.Equal(1, GameManagerTB.Instance.ticketAmount);
+                Assert.Equal(15, GameManagerTB.Instance.totalNumOfBeachFairGamesPlayed);
+                Assert.True(MapLocked);
+                Assert.Contains("- 1", game.Show(Fair + "ShootADuckMinigame(Clone)"));
+                Assert.True(SteamUserStats.GetAchievement("ach43", out bool ach43) && ach43);
+                Assert.False(SteamUserStats.GetAchievement("ach51", out bool ach51) && ach51);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void CoconutsPayForThreeAlike()
+        {
+            using (TestGame game = AtTheFair(0, 1))
+            {
+                string b = Fair + "CoconutMinigame(Clone)/";
+                int before = Gold;
+                game.Do("click " + b + "PlayButton");
+                CoconutMinigameManager manager = CoconutMinigameManager.Instance;
+                for (int i = 1; i <= 9 && !manager.gameEnded; i++) game.Do("click " + b + "CoconutHolder" + i + "/Coconut");
+                Assert.True(manager.gameEnded);
+                string won = manager.coconuts.Where(c => c.isRevealed).GroupBy(c => c.reward.name).Single(g => g.Count() == 3).Key;
+                Assert.Equal(before + int.Parse(won.Substring(4)), Gold);
+                Assert.False(MapLocked);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ThePearlPaysMoreInAStreakAndAMissResetsIt()
+        {
+            using (TestGame game = AtTheFair(3, 3))
+            {
+                string b = Fair + "OysterShuffleMinigame(Clone)/";
+                OysterShuffleMinigameManager manager = GameObject.Find("OysterShuffleMinigame(Clone)").GetComponent<OysterShuffleMinigameManager>();
+                int gold = Gold;
+                foreach (int pay in new[] { 50, 55 })
+                {
+                    game.Do("click " + b + "PlayButton").Do("wait 1");
+                    Oyster pearl = manager.oysters.Single(o => o.HasPearl);
+                    Assert.Equal("close2open full", pearl.GetComponentInChildren<SkeletonGraphic>().AnimationState.GetCurrent(0).Animation.Name);
+                    game.Do("click " + b + pearl.name);
+                    Assert.Equal(gold, Gold);
+                    game.Do("wait 6").Do("click " + b + pearl.name).Do("wait 4");
+                    Assert.Equal(gold += pay, Gold);
+                }
+                game.Do("click " + b + "PlayButton").Do("wait 7");
+                game.Do("click " + b + manager.oysters.First(o => !o.HasPearl).name).Do("wait 4");
+                Assert.Equal(gold, Gold);
+                Assert.Equal(5, manager.shuffleCount);
+                Assert.False(MapLocked);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void RaisedDucksPayWhenShotAndLoweredOnesDoNot()
+        {
+            using (TestGame game = AtTheFair(4, 1))
+            {
+                string b = Fair + "ShootADuckMinigame(Clone)/";
+                int gold = Gold, shots = 0;
+                game.Do("click " + b + "PlayButton");
+                for (int i = 0; i < 64; i++)
+                {
+                    foreach (DuckTarget duck in GameObject.Find("ShootADuckMinigame(Clone)").GetComponentsInChildren<DuckTarget>())
+                    {
+                        bool raised = duck.isUp && duck.canBeShot && !LeanTween.isTweening(duck.gameObject);
+                        if (!raised && (duck.isUp || LeanTween.isTweening(duck.gameObject))) continue;
+                        game.Do("click " + b + duck.name);
+                        if (raised) shots++;
+                        Assert.Equal(gold + 10 * shots, Gold);
+                    }
+                    game.Do("wait 0.25");
+                }
+                Assert.True(shots > 0);
+                Assert.False(MapLocked);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheTenthSpinAfterNineLossesIsATriple()
+        {
+            using (TestGame game = AtTheFair(5, 1))
+            {
+                string b = Fair + "SlotMachineMinigame(Clone)/";
+                SlotMachineMinigameManager manager = GameObject.Find("SlotMachineMinigame(Clone)").GetComponent<SlotMachineMinigameManager>();
+                Host.Builder.Set(manager, "spinsSinceLastWin", 9);
+                int gold = Gold;
+                game.Do("click " + b + "MachineHandle").Do("wait 6");
+                int[] r = manager.reelResults;
+                Assert.True(r[0] == r[1] && r[1] == r[2]);
+                Assert.Equal(gold + new[] { 100, 150, 300, 50 }[r[0]], Gold);
+                Assert.Equal(0, GameManagerTB.Instance.ticketAmount);
+                Assert.False(MapLocked);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheWheelPaysTheLandedPieceAndKeepsTheTickets()
+        {
+            using (TestGame game = AtTheFair(6, 2))
+            {
+                string b = Fair + "WheelOfFortuneMinigame(Clone)/";
+                int gold = Gold;
+                game.Do("click " + b + "SpinButton").Do("wait 5");
+                int won = Gold - gold;
+                Assert.Contains(GameObject.Find("WheelOfFortuneMinigame(Clone)").GetComponent<PickerWheel>().wheelPieces, p => p.Amount == won);
+                Assert.Equal(2, GameManagerTB.Instance.ticketAmount);
+                game.AssertNoExceptions();
+            }
+        }
+    }
+}
