@@ -87,6 +87,13 @@ namespace Host
 
             GameBeach beach = GameBeach.Build(canvas.transform, musicPlayer, sounds);
 
+            // ---- the map's places: the workshop and the junk store (their issues fill them) ----
+            GameWorkshop workshop = GameWorkshop.Build(canvas.transform);
+            GameJunkStore junkStore = GameJunkStore.Build(canvas.transform);
+            game.homeParent = workshop.Root;
+            game.workshopDryingSlots = workshop.DryingSlots;
+            game.junkSceneParent = junkStore.Root;
+
             GameObject notificationSpotInside = UI("NotificationSpotInside", canvas.transform, 760, 300, 10, 10);
             GameObject notificationSpotOutside = UI("NotificationSpotOutside", canvas.transform, 1200, 300, 10, 10);
 
@@ -166,21 +173,24 @@ namespace Host
             // ---- the beach fair: its root (off until the map's "Beach Fair"), its prefabs, the seashell sounds ----
             GameBeachFair fair = GameBeachFair.Build(canvas.transform);
             fair.Root.transform.SetSiblingIndex(beach.Root.transform.GetSiblingIndex() + 1);
-            fair.Root.GetComponentInChildren<OpenMap>(true).mapPrefab = beach.Root.GetComponentInChildren<OpenMap>(true).mapPrefab;
             game.beachFairParent = fair.Root;
             game.displayLastTutorialButtons.Add(fair.DisplayLastTutorialButton);
             game.youHaveNoItemsTicketsMessagePrefab = GameBeachFair.NoTicketsMessage();
             game.seaShellMinigamePanelPrefab = GameBeachFair.SeaShellPanel();
             game.seaShellSounds = new[] { Sound("SeashellMerge", audio, false) };
+
+            // ---- the map, last: every place's map button gets it ----
+            GameMap.Build(game, canvas.transform, audio);
         }
 
-        /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row.</summary>
+        /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row, as large as
+        /// the object showing it (a find 100x100, a pollutant 200x140).</summary>
         static void Pictures()
         {
             foreach (BeachItem item in Assets.Table<BeachItemList>().items)
                 if (item.Image == null) item.Image = Assets.Sprite("Item" + item.ItemId);
             foreach (Pollutant pollutant in Assets.Table<PollutantList>().pollutants)
-                if (pollutant.Image == null) pollutant.Image = Assets.Sprite("Pollutant" + pollutant.Id);
+                if (pollutant.Image == null) pollutant.Image = Assets.Sprite("Pollutant" + pollutant.Id, 200, 140);
             foreach (Collection collection in Assets.Table<CollectionList>().collections)
                 if (collection.Image == null) collection.Image = Assets.Sprite("Collection" + collection.Id);
         }

@@ -88,6 +88,8 @@ namespace Host
             Button back = Button("BackButton", settingsPanel, null, null, 0, -450, 240, 60);
             back.onClick.AddPersistentListener(menu, "OpenPanel", first);
             Label("Text", screens[5].transform, "Loading...", 0, 0, 400, 80);
+            // The pause menu's own MainPanel, always active: Quit puts the demo's feedback popup in it.
+            if (pause) UI("MainPanel", canvas.transform, 0, 0, 1920, 1080);
 
             menu.Set("Background", background)
                 .Set("Screens", screens)
@@ -118,10 +120,7 @@ namespace Host
         /// <summary>The main camera and the event system every scene has.</summary>
         public static void Common()
         {
-            GameObject camera = Obj("Main Camera", null, 960, 540);
-            camera.transform.position = new Vector3(960, 540, -10);
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
+            SceneCamera("Main Camera").tag = "MainCamera";
             GameObject events = Obj("EventSystem", null);
             events.AddComponent<EventSystem>();
         }
