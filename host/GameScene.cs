@@ -197,6 +197,15 @@ namespace Host
                 game.npcCompletionInfoList[id] = false;
             }
 
+            // ---- the beach fair: its root (off until the map's "Beach Fair"), its prefabs, the seashell sounds ----
+            GameBeachFair fair = GameBeachFair.Build(canvas.transform);
+            fair.Root.transform.SetSiblingIndex(beach.Root.transform.GetSiblingIndex() + 1);
+            game.beachFairParent = fair.Root;
+            game.displayLastTutorialButtons.Add(fair.DisplayLastTutorialButton);
+            game.youHaveNoItemsTicketsMessagePrefab = GameBeachFair.NoTicketsMessage();
+            game.seaShellMinigamePanelPrefab = GameBeachFair.SeaShellPanel();
+            game.seaShellSounds = new[] { Sound("SeashellMerge", audio, false) };
+
             // ---- the map, last: every place's map button gets it ----
             GameMap.Build(game, canvas.transform, audio);
         }
