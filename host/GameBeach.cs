@@ -224,7 +224,7 @@ namespace Host
             CollectionLogButton logButton = collectionLog.Add<CollectionLogButton>();
             collectionLog.Add<Button>().onClick.AddPersistentListener(logButton, "OpenCollectionLog");
 
-            GameObject lastTutorial = LastTutorialButton(root.transform, 740, 460);
+            GameObject lastTutorial = LastTutorialButton(root.transform);
             result.DisplayLastTutorialButton = lastTutorial;
 
             // ---- the HUD: day, gold, tickets, signatures ----

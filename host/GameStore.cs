@@ -93,7 +93,7 @@ namespace Host
 
             // ---- the map button, the last-tutorial button, the HUD ----
             GameObject mapButton = GameMap.MapButton(root.transform);
-            GameObject lastTutorial = LastTutorialButton(root.transform, 740, 460);
+            GameObject lastTutorial = LastTutorialButton(root.transform);
             result.DisplayLastTutorialButton = lastTutorial;
             GameMap.Hud(root.transform);
 
