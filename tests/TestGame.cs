@@ -23,6 +23,8 @@ namespace Tests
 
         public TestGame Start()
         {
+            // The same seed for every test, so a run repeats itself.
+            UnityEngine.Random.InitState(1);
             Host = GameHost.Start(Output);
             return this;
         }

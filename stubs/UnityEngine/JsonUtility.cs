@@ -135,8 +135,13 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Fields(target.GetType()))
             {
-                if (!d.TryGetValue(f.Name, out object raw)) continue;
                 if (typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                // Unity's serializer leaves no serialized list or array null, even one the JSON lacks.
+                if (!d.TryGetValue(f.Name, out object raw))
+                {
+                    if (f.GetValue(target) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType)) f.SetValue(target, ConvertValue(null, f.FieldType, null));
+                    continue;
+                }
                 f.SetValue(target, ConvertValue(raw, f.FieldType, f.GetValue(target)));
             }
         }
