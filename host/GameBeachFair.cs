@@ -26,17 +26,12 @@ namespace Host
             BeachFairManager fair = root.Add<BeachFairManager>();
             UI("Background", root.transform, 0, 0, 1920, 1080).Image("BeachFairBackground");
 
-            GameObject vendor = UI("TicketVendor", root.transform, -780, -300, 220, 260);
+            GameObject vendor = UI("TicketVendor", root.transform, -820, -150, 200, 240);
             vendor.Image("TicketVendor");
             TicketVendor seller = vendor.Add<TicketVendor>();
             vendor.Add<Button>().onClick.AddPersistentListener(seller, "SellTicket");
 
-            GameObject mapButton = UI("MapButton", root.transform, 860, 300, 140, 140);
-            mapButton.Image("MapButton");
-            mapButton.Group(1f);
-            mapButton.Add<LanleLor.TooltipDemo.ReactToPointer>();
-            OpenMap openMap = mapButton.Add<OpenMap>();
-            mapButton.Add<Button>().onClick.AddPersistentListener(openMap, "OpenMapOnClick");
+            GameObject mapButton = GameMap.MapButton(root.transform);
 
             GameObject lastTutorial = UI("DisplayLastTutorialButton", root.transform, 740, 460, 100, 100);
             lastTutorial.Image("DisplayLastTutorialButton");
@@ -46,17 +41,7 @@ namespace Host
             lastTutorial.SetActive(false);
             result.DisplayLastTutorialButton = lastTutorial;
 
-            // The HUD, as on the beach: the map opens just under GoldInfo (OpenMap.EnableMap).
-            GameObject dayInfo = UI("DayInfo", root.transform, -820, 480, 220, 70);
-            dayInfo.Image("DayInfo").raycastTarget = false;
-            Label("DayInfoText", dayInfo.transform, "", 0, 0, 200, 60);
-            dayInfo.Add<DayInfo>();
-            GameObject goldInfo = UI("GoldInfo", root.transform, -580, 480, 220, 70);
-            goldInfo.Image("GoldInfo").raycastTarget = false;
-            Label("GoldAmountText", goldInfo.transform, "", 20, 0, 160, 60);
-            GameObject ticketInfo = UI("TicketInfo", root.transform, -340, 480, 220, 70);
-            ticketInfo.Image("TicketInfo").raycastTarget = false;
-            Label("TicketAmountText", ticketInfo.transform, "", 20, 0, 160, 60);
+            GameMap.Hud(root.transform);
 
             SkeletonGraphic confetti = GamePrefabs.SkeletonChild("Confetti", root.transform,
                 SkeletonDataAsset.Create("ConfettiSkeletonData").AddAnimation("animation", 2f), null, 1920, 1080);

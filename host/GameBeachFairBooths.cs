@@ -59,7 +59,7 @@ namespace Host
             {
                 GameObject go = UI("FishingMinigame", null, 0, 0, 1920, 1080);
                 FishingMinigameManager manager = go.Add<FishingMinigameManager>();
-                GameObject pond = UI("Pond", go.transform, 0, -180, 1600, 560);
+                GameObject pond = UI("Pond", go.transform, 80, -180, 1440, 560);
                 pond.Image("Pond");
                 GameObject rail = UI("Rail", go.transform, 0, 400, 1500, 20);
                 rail.Image("Rail").raycastTarget = false;

@@ -60,6 +60,8 @@ public class BeachFairManager : MonoBehaviour
             if (prefab != null)
             {
                 currentMinigame = Instantiate(prefab, minigameParent != null ? minigameParent : transform);
+                // Under the map button and the HUD, so the map (opened just under GoldInfo) covers the booth.
+                currentMinigame.transform.SetSiblingIndex(mapButton.transform.GetSiblingIndex());
             }
 
             // The tutorial wheel's spin end (SpinButton) unlocks the map again.

@@ -15,18 +15,19 @@ namespace Tests
     {
         const string Fair = "GameCanvas/BeachFair/";
 
-        /// <summary>A new game, then the fair with the booth of that index pinned as the day's, as the map's "Beach Fair" goes.</summary>
+        /// <summary>A new game, then the fair through the map, with the booth of that index pinned as the day's.</summary>
         static TestGame AtTheFair(int booth, int tickets = 0, bool tutorials = false)
         {
             TestGame game = new TestGame().Start();
             game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
-            // Tutorials on, past the beach's own (its chain runs on the beach).
+            // Tutorials on, as far as the map's step to the fair (the beach's own chain runs on the beach).
             GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().enabled = tutorials;
+            GameManagerTB.Instance.didOpenMap = GameManagerTB.Instance.didVisitJunkStore = tutorials;
             BeachFairManager fair = GameManagerTB.Instance.beachFairParent.GetComponent<BeachFairManager>();
             if (booth >= 0) fair.minigamePrefabs = new List<GameObject> { fair.minigamePrefabs[booth] };
             GameManagerTB.Instance.ticketAmount = tickets;
-            GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, GameManagerTB.Instance.beachFairParent);
-            game.Do("wait 3");
+            game.Do("click GameCanvas/Beach(Scrollable)/MapButton").Do("wait 3");
+            game.Do("click \"GameCanvas/Beach(Scrollable)/Map(Clone)/ScrollableParent/Beach Fair\"").Do("wait 3");
             return game;
         }
 
@@ -121,6 +122,53 @@ namespace Tests
         }
 
         [Fact]
+        public void AFishUnderTheHookPaysAndAMissBringsTheButtonsBack()
+        {
+            using (TestGame game = AtTheFair(1, 2))
+            {
+                string b = Fair + "FishingMinigame(Clone)/";
+                FishingMinigameManager manager = FishingMinigameManager.Instance;
+                Transform hook = manager.hook.transform;
+                int before = Gold;
+                game.Do("click " + b + "PlayButton");
+                while (manager.fishSpots.All(s => Mathf.Abs(s.transform.localPosition.x - hook.localPosition.x) < 200)) game.Host.Frames(1);
+                game.Do("click " + b + "Pond").Do("wait 3");
+                Assert.Equal(before, Gold);
+                Assert.True(game.Find(b + "PlayButton").GetComponent<Button>().interactable);
+                Assert.False(MapLocked);
+
+                game.Do("click " + b + "PlayButton");
+                GameObject spot = null;
+                while (spot == null) { game.Host.Frames(1); spot = manager.fishSpots.FirstOrDefault(s => Mathf.Abs(s.transform.localPosition.x - hook.localPosition.x) < 20); }
+                int reward = spot.GetComponentInChildren<Fish>().rewardValue;
+                game.Do("click " + b + "Pond").Do("wait 6");
+                Assert.Equal(before + reward, Gold);
+                Assert.All(manager.fishSpots, s => Assert.Equal(1, s.transform.childCount));
+                Assert.False(MapLocked);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheBasketCatchesFruitAndTheBoundaryTakesTheRest()
+        {
+            using (TestGame game = AtTheFair(2, 1))
+            {
+                string b = Fair + "FruitCollectorMinigame(Clone)/";
+                int before = Gold;
+                Random.InitState(3);
+                game.Do("click " + b + "PlayButton").Do("drag " + b + "Basket " + b + "FruitSpawnPoint 16");
+                int caught = FruitCollectorMinigameManager.Instance.fruitsCollected;
+                Assert.True(caught > 0);
+                Assert.Equal(caught.ToString(), game.Find(b + "ScoreText").GetComponent<TMP_Text>().text);
+                Assert.Equal(before + 5 * caught, Gold);
+                Assert.Empty(GameManagerTB.Instance.beachFairParent.GetComponentsInChildren<Fruit>());
+                Assert.False(MapLocked);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
         public void ThePearlPaysMoreInAStreakAndAMissResetsIt()
         {
             using (TestGame game = AtTheFair(3, 3))
@@ -203,6 +251,103 @@ namespace Tests
                 int won = Gold - gold;
                 Assert.Contains(GameObject.Find("WheelOfFortuneMinigame(Clone)").GetComponent<PickerWheel>().wheelPieces, p => p.Amount == won);
                 Assert.Equal(2, GameManagerTB.Instance.ticketAmount);
+                game.AssertNoExceptions();
+            }
+        }
+
+        const string Board = "GameCanvas/Beach(Scrollable)/Map(Clone)/SeaShellMinigamePanel(Clone)/";
+
+        /// <summary>A new game on day 3 with the map open over the beach, then the seashell board.</summary>
+        static TestGame AtTheBoard(TestGame game)
+        {
+            game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
+            GameManagerTB.Instance.day = 3;
+            return OpenBoard(game);
+        }
+
+        static TestGame OpenBoard(TestGame game)
+        {
+            game.Do("click GameCanvas/Beach(Scrollable)/MapButton").Do("wait 3");
+            return game.Do("click GameCanvas/Beach(Scrollable)/Map(Clone)/ScrollableParent/SeaShellMinigame").Do("wait 1");
+        }
+
+        static string Shell(int tile)
+        {
+            Transform shell = GameObject.Find(Board + "Tiles/Tile" + tile).transform.Cast<Transform>().FirstOrDefault(t => t.CompareTag("SeaShell"));
+            return shell == null ? "" : shell.name.Replace("(Clone)", "");
+        }
+
+        static string Moves { get { return GameObject.Find(Board + "MovesLeftText").GetComponent<TMP_Text>().text; } }
+
+        [Fact]
+        public void TileClicksSpawnShellsEqualOnesMergeAndTheBoardIsKept()
+        {
+            using (TestGame game = AtTheBoard(new TestGame().Start()))
+            {
+                Assert.Equal("16", Moves);
+                Assert.Equal(4023, TutorialManagerTB.Instance.currentTutorialId);
+                game.Do("wait 2").Do("click GameCanvas/TutorialMessage(Clone)").Do("wait 1");
+
+                for (int i = 1; i <= 5; i++) game.Do("click " + Board + "Tiles/Tile" + i);
+                Assert.Equal("11", Moves);
+                int a = Enumerable.Range(1, 5).First(i => Enumerable.Range(i + 1, 5 - i).Any(j => Shell(j) == Shell(i)));
+                int b = Enumerable.Range(a + 1, 5 - a).First(j => Shell(j) == Shell(a));
+                int level = int.Parse(Shell(a)), gold = Gold;
+                Assert.InRange(level, 1, 4);
+                game.Do("drag " + Board + "Tiles/Tile" + a + "/" + level + "(Clone) " + Board + "Tiles/Tile" + b).Do("wait 1");
+                Assert.Equal("", Shell(a));
+                Assert.Equal((level + 1).ToString(), Shell(b));
+                Assert.Equal(gold + 1, Gold);
+                Assert.Equal((gold + 1).ToString(), GameObject.Find("GameCanvas/GoldInfoMap/GoldAmountText").GetComponent<TMP_Text>().text);
+
+                string[] board = Enumerable.Range(1, 16).Select(Shell).ToArray();
+                game.Do("click " + Board + "ClosePanel").Do("wait 1");
+                Assert.Null(game.Find(Board));
+                game.Do("click GameCanvas/Beach(Scrollable)/Map(Clone)/ScrollableParent/SeaShellMinigame").Do("wait 1");
+                Assert.Equal(board, Enumerable.Range(1, 16).Select(Shell).ToArray());
+                Assert.Equal("11", Moves);
+                Assert.Null(game.Find("GameCanvas/TutorialMessage(Clone)"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void MergesPayByLevelMovesRunOutAndTheBoardIsSavedAtTheDayChange()
+        {
+            using (TestGame game = new TestGame().Start())
+            {
+                game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
+                GameManagerTB g = GameManagerTB.Instance;
+                g.day = 5;
+                g.didVisitSeaShellMinigame = true;
+                g.seaShellsOnBoard = new List<string> { "5", "5", "16", "16" };
+                g.seaShellsOnBoard.AddRange(Enumerable.Repeat("", 12));
+                g.lastInteractedDayMergeMinigame = 5;
+                g.movesLeft = 0;
+                OpenBoard(game);
+                Assert.Equal("0", Moves);
+                game.Do("click " + Board + "Tiles/Tile5");
+                Assert.Equal("", Shell(5));
+
+                int gold = Gold;
+                game.Do("drag " + Board + "Tiles/Tile1/5(Clone) " + Board + "Tiles/Tile2").Do("wait 1");
+                Assert.Equal(gold += 2, Gold);
+                game.Do("drag " + Board + "Tiles/Tile3/16(Clone) " + Board + "Tiles/Tile4").Do("wait 1");
+                Assert.Equal(gold += 100, Gold);
+                Assert.Equal(new[] { "", "6", "", "" }, Enumerable.Range(1, 4).Select(Shell).ToArray());
+                game.Do("click " + Board + "ClosePanel").Do("wait 1");
+
+                // The next day: the board is saved, and the moves refill (24 with DIY 1120, +10 at heart 7, +2 from fruit).
+                g.ownedDIYUpgrades.Add(1120);
+                g.npcHeartLevels[9003] = 7;
+                g.extraMoveInSeashellMergeByFruit = 2;
+                g.SceneTransition(g.currentScene, g.beachParent);
+                g.isProceedingToNextDay = true;
+                game.Do("wait 4");
+                Assert.Contains("\"seaShellsOnBoard\":[\"\",\"6\",\"\"", System.IO.File.ReadAllText(System.IO.Path.Combine(game.DataDir, "Game.json")));
+                OpenBoard(game);
+                Assert.Equal("6", Shell(2));
+                Assert.Equal("36", Moves);
                 game.AssertNoExceptions();
             }
         }
