@@ -33,12 +33,7 @@ namespace Host
 
             GameObject mapButton = GameMap.MapButton(root.transform);
 
-            GameObject lastTutorial = UI("DisplayLastTutorialButton", root.transform, 740, 460, 100, 100);
-            lastTutorial.Image("DisplayLastTutorialButton");
-            lastTutorial.Group(0f);
-            DisplayLastTutorialButton last = lastTutorial.Add<DisplayLastTutorialButton>();
-            lastTutorial.Add<Button>().onClick.AddPersistentListener(last, "DisplayLastTutorial");
-            lastTutorial.SetActive(false);
+            GameObject lastTutorial = LastTutorialButton(root.transform);
             result.DisplayLastTutorialButton = lastTutorial;
 
             GameMap.Hud(root.transform);
