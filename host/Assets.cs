@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Host
@@ -36,6 +37,18 @@ namespace Host
         public static T Table<T>(string name = null) where T : ScriptableObject
         {
             return (T)s_Tables[name == null ? typeof(T).Name : typeof(T).Name + "." + name];
+        }
+
+        /// <summary>Runs the table's context-menu item of that name, as the editor's inspector does; false when the table
+        /// or the item is missing.</summary>
+        public static bool RunContextMenu(string table, string item)
+        {
+            if (!s_Tables.TryGetValue(table, out ScriptableObject asset)) return false;
+            MethodInfo method = asset.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+                .FirstOrDefault(m => m.GetCustomAttributes<ContextMenu>().Any(a => a.menuItem == item));
+            if (method == null) return false;
+            method.Invoke(asset, null);
+            return true;
         }
 
         /// <summary>A blank placeholder sprite with that name (the art is missing), as large as the object that shows

@@ -18,8 +18,8 @@ namespace Host
 
         GameHost(TextWriter output) { m_Out = output; }
 
-        /// <summary>Starts the game as the player does: a fresh engine, the data, then the "MainMenu" scene.</summary>
-        public static GameHost Start(TextWriter output)
+        /// <summary>Starts the game as the player does: a fresh engine, the data, then the scene of that name.</summary>
+        public static GameHost Start(TextWriter output, string scene = "MainMenu")
         {
             GameHost host = new GameHost(output);
             Debug.Sink = line => host.m_Out.WriteLine(line);
@@ -27,7 +27,7 @@ namespace Host
             Assets.Load();
             Engine.SceneBuilder = Scenes.Build;
             Engine.BuildOrder = Scenes.BuildOrder;
-            Engine.LoadSceneNow("MainMenu");
+            Engine.LoadSceneNow(scene);
             host.Frames(2);
             return host;
         }
@@ -81,6 +81,10 @@ namespace Host
                     GameObject target = Resolve(words[1]);
                     if (target == null) return Error("no object at " + words[1]);
                     m_Out.Write(ScreenPrinter.Print(target));
+                    return true;
+                case "sync":
+                    if (words.Length < 2) return Error("usage: sync TABLE");
+                    if (!Assets.RunContextMenu(words[1], "Sync")) return Error("no table " + words[1] + " with a Sync menu");
                     return true;
                 default:
                     return Error("unknown command " + words[0]);

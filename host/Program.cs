@@ -1,4 +1,4 @@
-// The start: builds the "MainMenu" scene, then reads the player's commands from standard input, one a line,
+// The start: builds the scene named by the first argument ("MainMenu" when none), then reads the player's commands from standard input, one a line,
 // until `quit` or the end of input.
 using System;
 
@@ -8,7 +8,7 @@ namespace Host
     {
         public static int Main(string[] args)
         {
-            GameHost host = GameHost.Start(Console.Out);
+            GameHost host = GameHost.Start(Console.Out, args.Length > 0 ? args[0] : "MainMenu");
             string line;
             while (!host.Quit && (line = Console.ReadLine()) != null)
             {

@@ -21,11 +21,11 @@ namespace Tests
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         }
 
-        public TestGame Start()
+        public TestGame Start(string scene = "MainMenu")
         {
             // The same seed for every test, so a run repeats itself.
             UnityEngine.Random.InitState(1);
-            Host = GameHost.Start(Output);
+            Host = GameHost.Start(Output, scene);
             return this;
         }
 
