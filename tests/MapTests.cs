@@ -70,7 +70,8 @@ namespace Tests
             {
                 game.Do("click " + Beach + "/MapButton").Do("wait 3");
                 ClickPlace(game, "Workshop");
-                game.Do("wait 3").Do("click GameCanvas/Home/MapButton").Do("wait 3");
+                // Escape in the workshop opens its map.
+                game.Do("wait 3").Do("key Escape").Do("wait 3");
 
                 Assert.Single(Object.FindObjectsByType<Map>(FindObjectsInactive.Include, FindObjectsSortMode.None));
                 Assert.NotNull(game.Find("GameCanvas/Home/Map(Clone)"));
