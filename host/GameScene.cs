@@ -87,12 +87,38 @@ namespace Host
 
             GameBeach beach = GameBeach.Build(canvas.transform, musicPlayer, sounds);
 
+            // the stall ("Store"): its sounds, its root and prefabs, GameManagerTB's stall fields and tuning values
+            foreach (string s in GameStore.Sounds) sounds[s] = Sound(s, audio, false);
+            GameStore store = GameStore.Build(canvas.transform, sounds);
+            game.storeParent = store.Root;
+            game.endOfDayPanelPrefab = GameStore.EndOfDayPanel();
+            game.smacksounds = new List<AudioSource> { sounds["Smack1"], sounds["Smack2"] };
+            game.DIYStoreUpgrades = Assets.Table<DIYStoreUpgradesList>();
+            game.baseBargainSuccessChance = 25;
+            game.priceIncreasePercentage = 10;
+            game.instantLeaveChance = 10;
+            game.patienceLostUponRejection = 5;
+            game.baseCustomerPatience = 20;
+
             // ---- the map's places: the workshop and the junk store (their issues fill them) ----
             GameWorkshop workshop = GameWorkshop.Build(canvas.transform);
-            GameJunkStore junkStore = GameJunkStore.Build(canvas.transform);
+            GameJunkStore junkStore = GameJunkStore.Build(canvas.transform, audio);
             game.homeParent = workshop.Root;
             game.workshopDryingSlots = workshop.DryingSlots;
             game.junkSceneParent = junkStore.Root;
+
+            // ---- the hospital, the junk store's greeting and tutorial arrow, the town square: tables and prefabs ----
+            game.nurseLines = Assets.Table<NurseLineList>();
+            game.careUnitAnimals = Assets.Table<CareUnitAnimalList>();
+            game.junkmanLines = Assets.Table<JunkmanLineList>();
+            game.npcList = Assets.Table<NPCList>();
+            game.townSquareLineList = Assets.Table<TownSquareLineList>();
+            game.arrowSpawnPointMapButtonJunkStore = junkStore.ArrowSpawnPointMapButton;
+            GameHospital hospital = GameHospital.Build(canvas.transform, audio);
+            game.hospitalParent = hospital.Root;
+            GameTownSquare townSquare = GameTownSquare.Build(game, canvas.transform, audio);
+            game.townSquareParent = townSquare.Root;
+            List<GameObject> placeTutorialButtons = new List<GameObject> { hospital.DisplayLastTutorialButton, junkStore.DisplayLastTutorialButton, townSquare.DisplayLastTutorialButton };
 
             GameObject notificationSpotInside = UI("NotificationSpotInside", canvas.transform, 760, 300, 10, 10);
             GameObject notificationSpotOutside = UI("NotificationSpotOutside", canvas.transform, 1200, 300, 10, 10);
@@ -141,7 +167,8 @@ namespace Host
             game.currentScene = beach.Root;
             game.currentBeachParent = beach.Root;
             game.displayLastTutorialButton = beach.DisplayLastTutorialButton;
-            game.displayLastTutorialButtons = new List<GameObject> { beach.DisplayLastTutorialButton };
+            game.displayLastTutorialButtons = new List<GameObject> { beach.DisplayLastTutorialButton, store.DisplayLastTutorialButton };
+            game.displayLastTutorialButtons.AddRange(placeTutorialButtons);
             game.arrowSpawnPointMapButtonBeach = beach.ArrowSpawnPointMapButton;
             game.notificationSpotInside = notificationSpotInside.transform;
             game.notificationSpotOutside = notificationSpotOutside.transform;
@@ -169,6 +196,15 @@ namespace Host
                 game.npcChatProgresses[id] = 0;
                 game.npcCompletionInfoList[id] = false;
             }
+
+            // ---- the beach fair: its root (off until the map's "Beach Fair"), its prefabs, the seashell sounds ----
+            GameBeachFair fair = GameBeachFair.Build(canvas.transform);
+            fair.Root.transform.SetSiblingIndex(beach.Root.transform.GetSiblingIndex() + 1);
+            game.beachFairParent = fair.Root;
+            game.displayLastTutorialButtons.Add(fair.DisplayLastTutorialButton);
+            game.youHaveNoItemsTicketsMessagePrefab = GameBeachFair.NoTicketsMessage();
+            game.seaShellMinigamePanelPrefab = GameBeachFair.SeaShellPanel();
+            game.seaShellSounds = new[] { Sound("SeashellMerge", audio, false) };
 
             // ---- the map, last: every place's map button gets it ----
             GameMap.Build(game, canvas.transform, audio);
