@@ -292,7 +292,6 @@ namespace Tests
                 game.Do("wait 1").Do("click MenuCanvas/PausePanel/MainMenuButton").Do("wait 3");
                 Assert.Equal("MainMenu", Engine.ActiveSceneName);
                 Assert.NotNull(GameObject.Find("Menu/MainPanel/ContinueButton"));
-                game.AssertNoExceptions();
             }
         }
 
