@@ -19,10 +19,15 @@ namespace Host
 
         const int DigSpotCount = 16;
 
-        public static GameBeach Build(Transform canvas, Music music, Dictionary<string, AudioSource> sounds)
+        public ItemSpawner Spawner;
+        public GameObject Content;
+
+        /// <summary>A beach or island named name, with its four pollutants from firstPollutant and its music.</summary>
+        public static GameBeach Build(Transform canvas, Music music, Dictionary<string, AudioSource> sounds,
+            string name = "Beach(Scrollable)", int firstPollutant = 2001, string musicName = "beach_2")
         {
             GameBeach result = new GameBeach();
-            GameObject root = UI("Beach(Scrollable)", canvas, 0, 0, 1920, 1080);
+            GameObject root = UI(name, canvas, 0, 0, 1920, 1080);
             result.Root = root;
             BeachManager beach = root.Add<BeachManager>();
             ScrollBeach scroll = root.Add<ScrollBeach>();
@@ -42,9 +47,9 @@ namespace Host
             float[] pollutantX = { -1000, -400, 400, 1000 };
             for (int i = 0; i < 4; i++)
             {
-                GameObject p = UI("Pollutant" + (2001 + i), content.transform, pollutantX[i], 300, 200, 140);
+                GameObject p = UI("Pollutant" + (firstPollutant + i), content.transform, pollutantX[i], 300, 200, 140);
                 PollutantInfo info = p.Add<PollutantInfo>();
-                info.id = 2001 + i;
+                info.id = firstPollutant + i;
                 info.pollutantImage = p.Image();
                 p.Group(1f);
                 p.Add<LanleLor.TooltipDemo.ReactToPointer>();
@@ -97,6 +102,8 @@ namespace Host
             spawner.trailerItems = new List<int> { 140, 105, 108, 110 };
             spawner.items = Assets.Table<BeachItemList>();
             spawner.itemPrefab = GamePrefabs.BeachItem();
+            // The finds dug out are put just under this marker (DigSpot), over the sand and the spots.
+            UI("Tool", content.transform, 0, 0, 10, 10).tag = "Tool";
 
             // ---- the tools, in their slots at the bottom left ----
             GameObject holders = UI("ToolHolderFront", root.transform, -900, -440, 10, 10);
@@ -108,6 +115,8 @@ namespace Host
                 if (i >= 2) holder.SetActive(false);
             }
 
+            // The held shovel digs just under this marker's previous sibling (Shovel.rake): over the sand, under the tools.
+            Transform shovelLayer = UI("ShovelLayer", root.transform, 0, 0, 10, 10).transform;
             GameObject shovelSlot = UI("ShovelSlot", root.transform, -870, -380, 10, 10);
             GameObject shovelObject = UI("Shovel", shovelSlot.transform, 0, 0, 80, 200);
             shovelObject.transform.localRotation = Quaternion.Euler(0, 0, 180);
@@ -130,16 +139,14 @@ namespace Host
             rakeObject.Add<BoxCollider2D>().isTrigger = true;
             rakeObject.Add<LanleLor.TooltipDemo.ReactToPointer>();
             Rake rake = rakeObject.Add<Rake>();
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject tooth = UI("RakeTooth" + (i + 1), rakeObject.transform, -30 + 30 * i, 0, 20, 20);
-                CircleCollider2D toothCollider = tooth.Add<CircleCollider2D>();
-                toothCollider.radius = 15f;
-                toothCollider.isTrigger = true;
-                tooth.Add<RevealDigSpot>().revealDigSpotAudios = new[] { sounds["RevealDigSpot1"], sounds["RevealDigSpot2"] };
-                rake.rakeTeeth.Add(tooth);
-            }
-            shovel.rake = rakeObject.transform;
+            // The teeth: one collider across the rake's head, found by name by the fruits that reveal spots.
+            GameObject teeth = UI("Teeth", rakeObject.transform, 0, 90, 100, 40);
+            CircleCollider2D teethCollider = teeth.Add<CircleCollider2D>();
+            teethCollider.radius = 50f;
+            teethCollider.isTrigger = true;
+            teeth.Add<RevealDigSpot>().revealDigSpotAudios = new[] { sounds["RevealDigSpot1"], sounds["RevealDigSpot2"] };
+            rake.rakeTeeth.Add(teeth);
+            shovel.rake = shovelLayer;
 
             GameObject metalSlot = UI("MetalDetectorSlot", root.transform, -650, -380, 10, 10);
             GameObject metalDetector = MetalDetector(metalSlot.transform);
@@ -160,13 +167,15 @@ namespace Host
             rescueBag.Add<RescueBagBeach>();
             rescueBag.SetActive(false);
 
-            GameObject trashBinObject = UI("TrashBin", root.transform, 680, -380, 160, 200);
+            // The bins and the bag rest at 0.4 scale, as the finds leaving them scale them back (BeachItemInfo).
+            GameObject trashBinObject = UI("TrashBin", root.transform, 680, -380, 400, 500);
+            trashBinObject.transform.localScale = Vector3.one * 0.4f;
             trashBinObject.tag = "TrashBin";
             trashBinObject.Image("TrashBin");
             trashBinObject.Group(1f);
             trashBinObject.Add<BoxCollider2D>().isTrigger = true;
             trashBinObject.Add<LanleLor.TooltipDemo.ReactToPointer>();
-            UI("Lid", trashBinObject.transform, 0, 90, 160, 40).Image("TrashBinLid").raycastTarget = false;
+            UI("Lid", trashBinObject.transform, 0, 0, 400, 500).Image("TrashBinLid").raycastTarget = false;
             TextMeshProUGUI trashBinCapacity = Label("TrashBinCapacityText", root.transform, "0/4", 680, -500, 120, 40);
             trashBinCapacity.gameObject.Group(1f);
             TrashBin trashBin = trashBinObject.Add<TrashBin>();
@@ -176,7 +185,8 @@ namespace Host
             trashBin.scrollableParent = content.transform;
             GameObject emptyTrashBin = Button("EmptyButtonTrashBin", root.transform, trashBin, "EmptyTrashBin", 680, -250, 140, 40).gameObject;
 
-            GameObject treasureBagObject = UI("TreasureBag", root.transform, 860, -380, 140, 180);
+            GameObject treasureBagObject = UI("TreasureBag", root.transform, 860, -380, 350, 450);
+            treasureBagObject.transform.localScale = Vector3.one * 0.4f;
             treasureBagObject.tag = "TreasureBag";
             treasureBagObject.Image("TreasureBag");
             treasureBagObject.Group(1f);
@@ -211,8 +221,9 @@ namespace Host
             GameObject right = UI("ScrollButtonRight", root.transform, 900, 60, 80, 160);
             right.Image("ScrollButtonRight");
             BeachScrollButton rightButton = right.Add<BeachScrollButton>();
-            UI("AutoScrollZoneLeft", root.transform, -910, 0, 100, 1080).Add<AutoScrollZone>().beachScrollButton = leftButton;
-            UI("AutoScrollZoneRight", root.transform, 910, 0, 100, 1080).Add<AutoScrollZone>().beachScrollButton = rightButton;
+            // The edge zones stop above the tool slots and the bins, so taking a tool doesn't scroll the beach.
+            UI("AutoScrollZoneLeft", root.transform, -910, 150, 100, 700).Add<AutoScrollZone>().beachScrollButton = leftButton;
+            UI("AutoScrollZoneRight", root.transform, 910, 150, 100, 700).Add<AutoScrollZone>().beachScrollButton = rightButton;
 
             // ---- the map and collection log buttons, the last-tutorial button ----
             GameObject mapButton = UI("MapButton", root.transform, 860, 300, 140, 140);
@@ -236,6 +247,8 @@ namespace Host
             lastTutorial.Add<Button>().onClick.AddPersistentListener(last, "DisplayLastTutorial");
             lastTutorial.SetActive(false);
             result.DisplayLastTutorialButton = lastTutorial;
+            result.Spawner = spawner;
+            result.Content = content;
 
             // ---- the HUD: day, gold, tickets, signatures ----
             GameObject dayInfo = UI("DayInfo", root.transform, -820, 480, 220, 70);
@@ -263,7 +276,7 @@ namespace Host
             drag.Set("rake", rake);
             spawner.mapButton = mapButton;
 
-            beach.beachMusic = Assets.Clip("beach_2", 120f);
+            beach.beachMusic = Assets.Clip(musicName, 120f);
             beach.metalDetector = metalDetector;
             beach.metalDetectorSlot = metalSlot;
             beach.sonarScannerSlot = sonarSlot;
@@ -286,6 +299,31 @@ namespace Host
             beach.emptyButtonTreasureBag = emptyTreasureBag;
             beach.toolHolderFrontParent = holders.transform;
             return result;
+        }
+
+        /// <summary>GameManagerTB.splashPrefab: the splash where a creature goes back into the sea.</summary>
+        public static GameObject Splash()
+        {
+            return Prefab(() =>
+            {
+                GameObject go = UI("Splash", null, 0, 0, 200, 200);
+                go.Image("Splash").raycastTarget = false;
+                return go;
+            });
+        }
+
+        /// <summary>GameManagerTB.wishlistPanelPrefab: the demo's day-4 invitation to wishlist the full game.</summary>
+        public static GameObject WishlistPanel()
+        {
+            return Prefab(() =>
+            {
+                GameObject go = UI("WishlistPanel", null, 0, 0, 800, 500);
+                go.Image("WishlistPanel");
+                go.Group(0f);
+                Label("Text", go.transform, "Enjoying the demo? Wishlist the full game!", 0, 100, 700, 120);
+                Button("CloseButton", go.transform, go.Add<CloseButton>(), "ClosePanel", 360, 210, 60, 60);
+                return go;
+            });
         }
 
         /// <summary>The metal detector (bought at the electronics store): its tooltip target first, then the search
@@ -327,6 +365,7 @@ namespace Host
             GamePrefabs.SkeletonChild("SkeletonGraphic (SonarScanner)", go.transform, GamePrefabs.SonarSkeleton(), "idle", 100, 160);
             SonarScanner sonar = go.Add<SonarScanner>();
             sonar.sonarScannerText = Label("SonarScannerText", go.transform, "", 0, 100, 120, 40);
+            sonar.sonarScannerText.gameObject.Group(0f);
             sonar.sonarScannerAudio = sounds["SonarPing"];
             sonar.sonarWavePrefab = Prefab(() =>
             {

@@ -162,6 +162,30 @@ namespace Host
                 game.npcChatProgresses[id] = 0;
                 game.npcCompletionInfoList[id] = false;
             }
+
+            // Beach and islands: the three islands beside the beach, the fruits, the rock and the beach's messages.
+            List<GameBeach> islands = GameIslands.Build(canvas.transform, musicPlayer, sounds);
+            for (int i = 0; i < islands.Count; i++) islands[i].Root.transform.SetSiblingIndex(beach.Root.transform.GetSiblingIndex() + 1 + i);
+            game.island1Parent = islands[0].Root;
+            game.island2Parent = islands[1].Root;
+            game.island3Parent = islands[2].Root;
+            foreach (GameBeach island in islands)
+            {
+                game.beachParents.Add(island.Root);
+                game.displayLastTutorialButtons.Add(island.DisplayLastTutorialButton);
+            }
+            game.fruits = Assets.Table<FruitList>();
+            foreach (TropicalIslandFruit fruit in game.fruits.fruits)
+                fruit.Image = fruit.PanelImage = Assets.Sprite("Fruit" + fruit.FruitId);
+            game.electronicsStoreUpgrades = Assets.Table<ElectronicsUpgradesList>();
+            game.tropicalIslandFruitPrefab = GameIslands.TropicalFruit();
+            game.tropicalIslandFruitPanelPrefab = GameIslands.FruitPanel();
+            game.fruitEffectPopupPrefab = GameIslands.FruitEffectPopup();
+            game.rockPrefab = GameIslands.Rock();
+            game.splashPrefab = GameBeach.Splash();
+            game.throwIntoSeaMessagePrefab = GamePrefabs.WarningMessage("ThrowIntoSeaMessage", "Put it back into the sea!");
+            game.needsMedicalAssistanceMessagePrefab = GamePrefabs.WarningMessage("NeedsMedicalAssistanceMessage", "It needs medical assistance!");
+            game.wishlistPanelPrefab = GameBeach.WishlistPanel();
         }
 
         /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row.</summary>

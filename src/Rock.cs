@@ -9,7 +9,7 @@ public class Rock : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         // Only one minigame manager exists at a time. Clicks while it is open do nothing.
-        if (GameObject.Find("RockBreakingMinigameManager(Clone)") == null)
+        if (GameObject.Find("RockBreakingMinigame(Clone)") == null)
         {
             GameObject instance = Instantiate(rockBreakingMinigameManagerPrefab, GameManagerTB.Instance.currentScene.transform);
             LeanTween.alphaCanvas(instance.GetComponent<CanvasGroup>(), 1, 0.5f);
