@@ -50,6 +50,7 @@ namespace Host
                 GameObject p = UI("Pollutant" + (firstPollutant + i), content.transform, pollutantX[i], 300, 200, 140);
                 PollutantInfo info = p.Add<PollutantInfo>();
                 info.id = firstPollutant + i;
+                info.thresholdToClean = Assets.Table<PollutantList>().GetPollutantById(info.id).ThresholdToClean;
                 info.pollutantImage = p.Image();
                 p.Group(1f);
                 p.Add<LanleLor.TooltipDemo.ReactToPointer>();
