@@ -37,7 +37,9 @@ namespace Host
             ScrollBeachByDrag drag = content.Add<ScrollBeachByDrag>();
             UI("Sand", content.transform, 0, 0, 2560, 1080).Image("Sand");
 
-            GameObject tide = UI("Tide", content.transform, 0, -520, 2560, 120);
+            // The sea along the top of the sand: Tide rises from here to world y 10 and back, so the creatures
+            // left on the sand below stay out of its reach.
+            GameObject tide = UI("Tide", content.transform, 0, 480, 2560, 240);
             tide.tag = "Tide";
             tide.Image("Tide").raycastTarget = false;
             tide.Add<BoxCollider2D>().isTrigger = true;

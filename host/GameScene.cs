@@ -87,6 +87,13 @@ namespace Host
 
             GameBeach beach = GameBeach.Build(canvas.transform, musicPlayer, sounds);
 
+            // ---- the map's places: the workshop and the junk store (their issues fill them) ----
+            GameWorkshop workshop = GameWorkshop.Build(canvas.transform);
+            GameJunkStore junkStore = GameJunkStore.Build(canvas.transform);
+            game.homeParent = workshop.Root;
+            game.workshopDryingSlots = workshop.DryingSlots;
+            game.junkSceneParent = junkStore.Root;
+
             GameObject notificationSpotInside = UI("NotificationSpotInside", canvas.transform, 760, 300, 10, 10);
             GameObject notificationSpotOutside = UI("NotificationSpotOutside", canvas.transform, 1200, 300, 10, 10);
 
@@ -177,7 +184,6 @@ namespace Host
             game.fruits = Assets.Table<FruitList>();
             foreach (TropicalIslandFruit fruit in game.fruits.fruits)
                 fruit.Image = fruit.PanelImage = Assets.Sprite("Fruit" + fruit.FruitId);
-            game.electronicsStoreUpgrades = Assets.Table<ElectronicsUpgradesList>();
             game.tropicalIslandFruitPrefab = GameIslands.TropicalFruit();
             game.tropicalIslandFruitPanelPrefab = GameIslands.FruitPanel();
             game.fruitEffectPopupPrefab = GameIslands.FruitEffectPopup();
@@ -186,15 +192,19 @@ namespace Host
             game.throwIntoSeaMessagePrefab = GamePrefabs.WarningMessage("ThrowIntoSeaMessage", "Put it back into the sea!");
             game.needsMedicalAssistanceMessagePrefab = GamePrefabs.WarningMessage("NeedsMedicalAssistanceMessage", "It needs medical assistance!");
             game.wishlistPanelPrefab = GameBeach.WishlistPanel();
+
+            // ---- the map, last: every place's map button gets it ----
+            GameMap.Build(game, canvas.transform, audio);
         }
 
-        /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row.</summary>
+        /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row, as large as
+        /// the object showing it (a find 100x100, a pollutant 200x140).</summary>
         static void Pictures()
         {
             foreach (BeachItem item in Assets.Table<BeachItemList>().items)
                 if (item.Image == null) item.Image = Assets.Sprite("Item" + item.ItemId);
             foreach (Pollutant pollutant in Assets.Table<PollutantList>().pollutants)
-                if (pollutant.Image == null) pollutant.Image = Assets.Sprite("Pollutant" + pollutant.Id);
+                if (pollutant.Image == null) pollutant.Image = Assets.Sprite("Pollutant" + pollutant.Id, 200, 140);
             foreach (Collection collection in Assets.Table<CollectionList>().collections)
                 if (collection.Image == null) collection.Image = Assets.Sprite("Collection" + collection.Id);
         }
