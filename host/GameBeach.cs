@@ -77,8 +77,9 @@ namespace Host
 
             GameObject trashPoints = UI("TrashSpawnPoints", content.transform, 0, 0, 2560, 1080);
             List<Transform> trashSpawnPoints = new List<Transform>();
+            // The creatures' spots lie between the tool slots and the bins, so a creature is never under either.
             for (int i = 0; i < 8; i++)
-                trashSpawnPoints.Add(UI("TrashSpawnPoint" + (i + 1), trashPoints.transform, -1100 + 310 * i, -400, 10, 10).transform);
+                trashSpawnPoints.Add(UI("TrashSpawnPoint" + (i + 1), trashPoints.transform, -320 + 100 * i, -400, 10, 10).transform);
 
             GameObject binPoints = UI("TrashBinSpawnPoints", content.transform, 0, 0, 2560, 1080);
             GameObject bagPoints = UI("TreasureBagSpawnPoints", content.transform, 0, 0, 2560, 1080);
@@ -110,11 +111,14 @@ namespace Host
 
             // ---- the tools, in their slots at the bottom left ----
             GameObject holders = UI("ToolHolderFront", root.transform, -900, -440, 10, 10);
+            // The shovel's and the rake's holders, then the electronics store's, which it shows from the last child
+            // back (BeachManager moves ToolHolderFront3 and ToolHolderFront2 by name).
+            int[] holderNumbers = { 1, 4, 5, 2, 3 };
+            float[] holderX = { 27.5f, 137.5f, 467.5f, 247.5f, 357.5f };
             for (int i = 0; i < 5; i++)
             {
-                GameObject holder = UI("ToolHolderFront" + (i + 1), holders.transform, 27.5f + 110 * i, -5.5f, 100, 100);
+                GameObject holder = UI("ToolHolderFront" + holderNumbers[i], holders.transform, holderX[i], -5.5f, 100, 100);
                 holder.Image("ToolHolderFront").raycastTarget = false;
-                // The shovel's and the rake's holders; the electronics store's tools show the others.
                 if (i >= 2) holder.SetActive(false);
             }
 

@@ -11,12 +11,13 @@ namespace Tests
     public class BeachTests
     {
         const string B = "GameCanvas/Beach(Scrollable)";
+        const string ClickToHold = "{\"keys\":[\"ClickToHoldToggle\"],\"values\":[\"1\"]}";
 
         /// <summary>A new game on the beach; full makes it the full game (a test's own version switch).</summary>
         static TestGame NewGame(bool full = false, bool clickToHold = true)
         {
             TestGame game = new TestGame();
-            File.WriteAllText(Path.Combine(game.DataDir, "Prefs.json"), clickToHold ? "{\"keys\":[\"ClickToHoldToggle\"],\"values\":[\"1\"]}" : "{}");
+            File.WriteAllText(Path.Combine(game.DataDir, "Prefs.json"), clickToHold ? ClickToHold : "{}");
             game.Start();
             if (full) Application.SetVersionForTest("0.9.3");
             game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
@@ -38,6 +39,7 @@ namespace Tests
             foreach (string list in s_SaveLists)
                 if (!save.Contains("\"" + list + "\"")) save += ",\"" + list + "\":[]";
             File.WriteAllText(Path.Combine(game.DataDir, "Game.json"), "{" + save + "}");
+            File.WriteAllText(Path.Combine(game.DataDir, "Prefs.json"), ClickToHold);
             game.Start();
             if (full) Application.SetVersionForTest("0.9.3");
             game.Do("click Menu/MainPanel/ContinueButton").Do("wait 2");
@@ -53,6 +55,35 @@ namespace Tests
         }
 
         static string Text(string path) { return GameObject.Find(path).GetComponent<TMP_Text>().text; }
+
+        /// <summary>The path of the first dig spot on the screen (the sand is wider) whose buried find matches (or, with
+        /// null, an empty one).</summary>
+        static string Spot(string place, System.Func<BeachItem, bool> find)
+        {
+            DigSpot spot = GameObject.Find(place).GetComponentsInChildren<DigSpot>().First(s => Mathf.Abs(s.transform.position.x) < 9f && (find == null
+                ? s.transform.childCount == 0 : s.transform.childCount > 0 && find(s.GetComponentInChildren<BeachItemInfo>().item)));
+            return place + "/ScrollableParent/DigSpots/" + spot.name;
+        }
+
+        /// <summary>Goes on to the next day on the beach until ready holds (the finds and creatures are random).</summary>
+        static void DayWhere(TestGame game, System.Func<bool> ready)
+        {
+            for (int i = 0; i < 12 && !ready(); i++) NextDayAt(game, GameManagerTB.Instance.beachParent);
+            Assert.True(ready());
+        }
+
+        static int FindsOnScreen(System.Func<BeachItem, bool> find)
+        {
+            return ItemSpawner.instance.itemSpawnPoints.Count(s => Mathf.Abs(s.transform.position.x) < 9f && s.transform.childCount > 0 && find(s.GetComponentInChildren<BeachItemInfo>().item));
+        }
+
+        /// <summary>Rakes a spot open and digs it out with the shovel, as the player does with click-to-hold, dropping
+        /// each tool over its slot (over the spot, the click would take the find).</summary>
+        static void Dig(TestGame game, string place, string spot)
+        {
+            game.Do("click " + place + "/RakeSlot/Rake").Do("move " + spot).Do("wait 3").Do("click " + place + "/RakeSlot").Do("wait 1");
+            game.Do("click " + place + "/ShovelSlot/Shovel").Do("move " + spot).Do("wait 3").Do("click " + place + "/ShovelSlot").Do("wait 1");
+        }
 
         [Fact]
         public void Island1IsTheNextDayWithItsFindsTutorialAndMusic()
@@ -186,6 +217,177 @@ namespace Tests
                 game.Do("wait 3");
                 Assert.Null(game.Find(rock));
                 Assert.Null(game.Find("GameCanvas/Island3/ScrollableParent/RockSpawnPoint/BeachItem(Clone)"));
+                game.AssertNoExceptions();
+            }
+        }
+            [Fact]
+        public void TheRakeShowsASpotWithAFindAndTheShovelDigsItOut()
+        {
+            using (TestGame game = NewGame())
+            {
+                string find = Spot(B, i => true), empty = Spot(B, null);
+                game.Do("click " + B + "/ShovelSlot/Shovel").Do("move " + find).Do("wait 3").Do("click " + find).Do("wait 1");
+                Assert.Equal(1, game.Find(find).transform.childCount);
+
+                game.Do("click " + B + "/RakeSlot/Rake").Do("move " + empty).Do("wait 3").Do("click " + empty).Do("wait 1");
+                Assert.False(game.Find(empty).GetComponent<DigSpot>().isRevealed);
+                game.Do("click " + B + "/RakeSlot/Rake").Do("move " + find).Do("wait 3").Do("click " + find).Do("wait 1");
+                Assert.True(game.Find(find).GetComponent<DigSpot>().isRevealed);
+                Assert.Equal(1f, game.Find(find).GetComponent<CanvasGroup>().alpha);
+
+                int id = game.Find(find).GetComponentInChildren<BeachItemInfo>().item.ItemId;
+                game.Do("click " + B + "/ShovelSlot/Shovel").Do("move " + find).Do("wait 3").Do("click " + find).Do("wait 1");
+                Assert.Equal(0, game.Find(find).transform.childCount);
+                BeachItemInfo dug = game.Find(B + "/ScrollableParent/BeachItem(Clone)").GetComponent<BeachItemInfo>();
+                Assert.False(dug.isBuried);
+                Assert.Contains(id, GameManagerTB.Instance.discoveredItems);
+                Assert.NotNull(game.Find(B + "/DiscoveryNotification(Clone)"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheMetalDetectorLightsGreenOverMetalAndRedOverTheRest()
+        {
+            using (TestGame game = Continue("\"currentDay\":5,\"ownedElectronicsUpgrades\":[1201]", full: false))
+            {
+                DayWhere(game, () => FindsOnScreen(i => i.Metal) > 0 && FindsOnScreen(i => !i.Metal) > 0);
+                string coil = B + "/MetalDetectorSlot/MetalDetector/SearchCoil";
+                string metal = Spot(B, i => i.Metal), other = Spot(B, i => !i.Metal);
+                game.Do("click " + coil).Do("move " + metal).Do("wait 3");
+                Assert.Equal("LightGreenBright", MetalDetectorSearchCoil(game).greenLight.sprite.name);
+                Assert.True(game.Find(metal).GetComponent<DigSpot>().isRevealed);
+                game.Do("move " + other).Do("wait 3");
+                Assert.Equal("LightRedBright", MetalDetectorSearchCoil(game).redLight.sprite.name);
+                Assert.False(game.Find(other).GetComponent<DigSpot>().isRevealed);
+                game.AssertNoExceptions();
+            }
+        }
+
+        static MetalDetectorSearchCoil MetalDetectorSearchCoil(TestGame game) { return Object.FindObjectsByType<MetalDetectorSearchCoil>(FindObjectsSortMode.None).Single(); }
+
+        [Fact]
+        public void TheSonarCountsTheBuriedFindsOncePerScan()
+        {
+            using (TestGame game = Continue("\"currentDay\":5,\"ownedElectronicsUpgrades\":[1203]", full: false))
+            {
+                string sonar = B + "/SonarScannerSlot/SonarScanner";
+                int buried = GameManagerTB.Instance.beachParent.GetComponentsInChildren<BeachItemInfo>().Count(i => i.isBuried);
+                game.Do("click " + sonar).Do("wait 1").Do("click " + sonar).Do("wait 1.8");
+                Assert.Equal(buried.ToString(), Text(B + "/SonarScannerSlot/SonarScanner/SonarScannerText"));
+                Assert.Equal(1f, game.Find(B + "/SonarScannerSlot/SonarScanner/SonarScannerText").GetComponent<CanvasGroup>().alpha);
+                game.Do("wait 1.5");
+                Assert.Equal(0f, game.Find(B + "/SonarScannerSlot/SonarScanner/SonarScannerText").GetComponent<CanvasGroup>().alpha);
+                game.AssertNoExceptions();
+            }
+        }
+            [Fact]
+        public void FindsGoIntoTheBinUntilItIsFullAndComeBackWhenEmptied()
+        {
+            using (TestGame game = NewGame())
+            {
+                DayWhere(game, () => FindsOnScreen(i => true) >= 5);
+                for (int i = 0; i < 5; i++) Dig(game, B, Spot(B, f => true));
+                Save.instance.PlayerPrefs.SetInt("ClickToHoldToggle", 0);
+                string find = B + "/ScrollableParent/BeachItem(Clone)";
+                game.Do("click " + find).Do("wait 1");
+                Assert.NotNull(game.Find(find));
+                for (int i = 1; i <= 4; i++)
+                {
+                    game.Do("drag " + find + " " + B + "/TrashBin").Do("wait 1");
+                    Assert.Equal(i + "/4", Text(B + "/TrashBinCapacityText"));
+                }
+                game.Do("drag " + find + " " + B + "/TrashBin").Do("wait 0.3");
+                Assert.Contains("The bag is full!", game.Show(B + "/TrashBin"));
+                game.Do("wait 1").Do("click " + B + "/EmptyButtonTrashBin").Do("wait 1");
+                Assert.Equal("0/4", Text(B + "/TrashBinCapacityText"));
+                Assert.Equal(5, GameManagerTB.Instance.beachParent.GetComponent<ScrollBeach>().scrollableParent.GetComponentsInChildren<BeachItemInfo>().Count(i => !i.isBuried));
+                Assert.Equal(0, GameManagerTB.Instance.numOfItemsCollectedFromBeach);
+
+                game.Do("drag " + find + " " + B + "/TreasureBag").Do("wait 1");
+                Assert.Equal("1/4", Text(B + "/TreasureBagCapacityText"));
+                Assert.Equal(1, GameManagerTB.Instance.numOfItemsCollectedFromBeach);
+                game.Do("click " + B + "/EmptyButtonTreasureBag").Do("wait 1");
+                Assert.Equal("0/4", Text(B + "/TreasureBagCapacityText"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheTidePaysForACreatureByPlaceAndTheBinWarns()
+        {
+            using (TestGame game = NewGame(full: true, clickToHold: false))
+            {
+                string[] places = { B, "GameCanvas/Island1", "GameCanvas/Island2", "GameCanvas/Island3" };
+                GameObject[] roots = { GameManagerTB.Instance.beachParent, GameManagerTB.Instance.island1Parent, GameManagerTB.Instance.island2Parent, GameManagerTB.Instance.island3Parent };
+                for (int p = 0; p < places.Length; p++)
+                {
+                    if (p > 0) NextDayAt(game, roots[p]);
+                    if (p == 1) game.Do("click GameCanvas/TutorialMessage(Clone)").Do("wait 1");
+                    TrashItem[] creatures = roots[p].GetComponentsInChildren<TrashItem>().Where(t => Mathf.Abs(t.transform.position.x) < 9f).ToArray();
+                    int gold = GameManagerTB.Instance.goldAmount;
+                    game.Do("drag \"" + places[p] + "/ScrollableParent/" + creatures[0].name + "\" " + places[p] + "/ScrollableParent/Tide").Do("wait 1");
+                    Assert.Equal(gold + p + 1, GameManagerTB.Instance.goldAmount);
+                }
+                TrashItem creature = GameManagerTB.Instance.island3Parent.GetComponentsInChildren<TrashItem>().First(t => Mathf.Abs(t.transform.position.x) < 9f);
+                game.Do("drag \"GameCanvas/Island3/ScrollableParent/" + creature.name + "\" GameCanvas/Island3/TrashBin").Do("wait 0.3");
+                Assert.NotNull(game.Find("GameCanvas/Island3/TrashBin/ThrowIntoSeaMessage(Clone)"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void InjuredCreaturesGoToTheRescueBagOnceTheIslandIsClean()
+        {
+            using (TestGame game = Continue("\"currentDay\":5,\"pollutantsCleaned\":[2005,2006,2007,2008]", full: true))
+            {
+                Save.instance.PlayerPrefs.SetInt("ClickToHoldToggle", 0);
+                DayWhere(game, () => Object.FindObjectsByType<TrashItem>(FindObjectsSortMode.None).Any(t => t.isInjured && Mathf.Abs(t.transform.position.x) < 9f));
+                TrashItem injured = Object.FindObjectsByType<TrashItem>(FindObjectsSortMode.None).First(t => t.isInjured && Mathf.Abs(t.transform.position.x) < 9f);
+                string path = "\"" + B + "/ScrollableParent/" + injured.name + "\"";
+                game.Do("drag " + path + " " + B + "/TrashBin").Do("wait 0.3");
+                Assert.NotNull(game.Find(B + "/TrashBin/NeedsMedicalAssistanceMessage(Clone)"));
+                game.Do("wait 1").Do("drag " + path + " " + B + "/RescueBag").Do("wait 1");
+                Assert.True(injured == null);
+                Assert.Equal(1, GameManagerTB.Instance.animalsRescuedToday);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheArrowsKeysAndSandScrollTheBeachWithinItsEdges()
+        {
+            using (TestGame game = NewGame())
+            {
+                Transform sand = GameManagerTB.Instance.beachParent.GetComponent<ScrollBeach>().scrollableParent.transform;
+                game.Do("hold " + B + "/ScrollButtonRight 1").Do("wait 1");
+                Assert.Equal(-320f, sand.localPosition.x, 1);
+                Assert.Null(game.Find(B + "/ScrollButtonRight"));
+                game.Do("key A").Do("wait 1");
+                Assert.Equal(-256f, sand.localPosition.x, 1);
+                game.Do("drag " + B + "/ScrollableParent/Sand " + B + "/ScrollButtonRight").Do("wait 1");
+                Assert.Equal(320f, sand.localPosition.x, 1);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheDigTimeTakesTheFirstShovelUpgradeAndTheFruit()
+        {
+            using (TestGame game = Continue("\"currentDay\":5,\"ownedElectronicsUpgrades\":[1212,1210]", full: true))
+            {
+                Assert.All(ItemSpawner.instance.itemSpawnPoints.Where(s => s.transform.childCount > 0),
+                    s => Assert.Equal(s.GetComponentInChildren<BeachItemInfo>().item.DigTime * 0.85f, s.GetComponent<DigSpot>().holdTimeRequired, 3));
+                NextDayAt(game, GameManagerTB.Instance.island2Parent);
+                string fruit = "GameCanvas/Island2/ScrollableParent/TropicalFruitSpawnPoint/TropicalFruit(Clone)";
+                game.Find(fruit).GetComponent<FruitInfo>().fruit = GameManagerTB.Instance.fruits.GetFruitById(10002);
+                game.Do("click " + fruit).Do("wait 1").Do("click GameCanvas/Island2/FruitPanel(Clone)/EatButton").Do("wait 1");
+                string spot = Spot("GameCanvas/Island2", i => true);
+                DigSpot dig = game.Find(spot).GetComponent<DigSpot>();
+                float digTime = game.Find(spot).GetComponentInChildren<BeachItemInfo>().item.DigTime;
+                game.Do("click GameCanvas/Island2/RakeSlot/Rake").Do("move " + spot).Do("wait 3").Do("click " + spot).Do("wait 1");
+                game.Do("click GameCanvas/Island2/ShovelSlot/Shovel").Do("move " + spot).Do("wait 0.1");
+                Assert.Equal(digTime * 0.85f * 0.6f, dig.holdTimeRequired, 3);
                 game.AssertNoExceptions();
             }
         }
