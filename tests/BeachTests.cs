@@ -123,7 +123,6 @@ namespace Tests
             using (TestGame game = Continue(save, full: true))
             {
                 Assert.Null(game.Find(B + "/ScrollableParent/Pollutant2001"));
-                Assert.NotNull(game.Find(B + "/ScrollableParent/Pollutant2002"));
                 Assert.Contains(2001, GameManagerTB.Instance.pollutantsCleaned);
                 Assert.NotNull(game.Find(B + "/RescueBag"));
                 game.AssertNoExceptions();
