@@ -19,10 +19,15 @@ namespace Host
 
         const int DigSpotCount = 16;
 
-        public static GameBeach Build(Transform canvas, Music music, Dictionary<string, AudioSource> sounds)
+        public ItemSpawner Spawner;
+        public GameObject Content;
+
+        /// <summary>A beach or island named name, with its four pollutants from firstPollutant and its music.</summary>
+        public static GameBeach Build(Transform canvas, Music music, Dictionary<string, AudioSource> sounds,
+            string name = "Beach(Scrollable)", int firstPollutant = 2001, string musicName = "beach_2")
         {
             GameBeach result = new GameBeach();
-            GameObject root = UI("Beach(Scrollable)", canvas, 0, 0, 1920, 1080);
+            GameObject root = UI(name, canvas, 0, 0, 1920, 1080);
             result.Root = root;
             BeachManager beach = root.Add<BeachManager>();
             ScrollBeach scroll = root.Add<ScrollBeach>();
@@ -32,7 +37,9 @@ namespace Host
             ScrollBeachByDrag drag = content.Add<ScrollBeachByDrag>();
             UI("Sand", content.transform, 0, 0, 2560, 1080).Image("Sand");
 
-            GameObject tide = UI("Tide", content.transform, 0, -520, 2560, 120);
+            // The sea along the top of the sand: Tide rises from here to world y 10 and back, so the creatures
+            // left on the sand below stay out of its reach.
+            GameObject tide = UI("Tide", content.transform, 0, 480, 2560, 240);
             tide.tag = "Tide";
             tide.Image("Tide").raycastTarget = false;
             tide.Add<BoxCollider2D>().isTrigger = true;
@@ -42,9 +49,9 @@ namespace Host
             float[] pollutantX = { -1000, -400, 400, 1000 };
             for (int i = 0; i < 4; i++)
             {
-                GameObject p = UI("Pollutant" + (2001 + i), content.transform, pollutantX[i], 300, 200, 140);
+                GameObject p = UI("Pollutant" + (firstPollutant + i), content.transform, pollutantX[i], 300, 200, 140);
                 PollutantInfo info = p.Add<PollutantInfo>();
-                info.id = 2001 + i;
+                info.id = firstPollutant + i;
                 info.pollutantImage = p.Image();
                 p.Group(1f);
                 p.Add<LanleLor.TooltipDemo.ReactToPointer>();
@@ -69,8 +76,9 @@ namespace Host
 
             GameObject trashPoints = UI("TrashSpawnPoints", content.transform, 0, 0, 2560, 1080);
             List<Transform> trashSpawnPoints = new List<Transform>();
+            // The creatures' spots lie between the tool slots and the bins, so a creature is never under either.
             for (int i = 0; i < 8; i++)
-                trashSpawnPoints.Add(UI("TrashSpawnPoint" + (i + 1), trashPoints.transform, -1100 + 310 * i, -400, 10, 10).transform);
+                trashSpawnPoints.Add(UI("TrashSpawnPoint" + (i + 1), trashPoints.transform, -320 + 100 * i, -400, 10, 10).transform);
 
             GameObject binPoints = UI("TrashBinSpawnPoints", content.transform, 0, 0, 2560, 1080);
             GameObject bagPoints = UI("TreasureBagSpawnPoints", content.transform, 0, 0, 2560, 1080);
@@ -97,17 +105,24 @@ namespace Host
             spawner.trailerItems = new List<int> { 140, 105, 108, 110 };
             spawner.items = Assets.Table<BeachItemList>();
             spawner.itemPrefab = GamePrefabs.BeachItem();
+            // The finds dug out are put just under this marker (DigSpot), over the sand and the spots.
+            UI("Tool", content.transform, 0, 0, 10, 10).tag = "Tool";
 
             // ---- the tools, in their slots at the bottom left ----
             GameObject holders = UI("ToolHolderFront", root.transform, -900, -440, 10, 10);
+            // The shovel's and the rake's holders, then the electronics store's, which it shows from the last child
+            // back (BeachManager moves ToolHolderFront3 and ToolHolderFront2 by name).
+            int[] holderNumbers = { 1, 4, 5, 2, 3 };
+            float[] holderX = { 27.5f, 137.5f, 467.5f, 247.5f, 357.5f };
             for (int i = 0; i < 5; i++)
             {
-                GameObject holder = UI("ToolHolderFront" + (i + 1), holders.transform, 27.5f + 110 * i, -5.5f, 100, 100);
+                GameObject holder = UI("ToolHolderFront" + holderNumbers[i], holders.transform, holderX[i], -5.5f, 100, 100);
                 holder.Image("ToolHolderFront").raycastTarget = false;
-                // The shovel's and the rake's holders; the electronics store's tools show the others.
                 if (i >= 2) holder.SetActive(false);
             }
 
+            // The held shovel digs just under this marker's previous sibling (Shovel.rake): over the sand, under the tools.
+            Transform shovelLayer = UI("ShovelLayer", root.transform, 0, 0, 10, 10).transform;
             GameObject shovelSlot = UI("ShovelSlot", root.transform, -870, -380, 10, 10);
             GameObject shovelObject = UI("Shovel", shovelSlot.transform, 0, 0, 80, 200);
             shovelObject.transform.localRotation = Quaternion.Euler(0, 0, 180);
@@ -130,16 +145,14 @@ namespace Host
             rakeObject.Add<BoxCollider2D>().isTrigger = true;
             rakeObject.Add<LanleLor.TooltipDemo.ReactToPointer>();
             Rake rake = rakeObject.Add<Rake>();
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject tooth = UI("RakeTooth" + (i + 1), rakeObject.transform, -30 + 30 * i, 0, 20, 20);
-                CircleCollider2D toothCollider = tooth.Add<CircleCollider2D>();
-                toothCollider.radius = 15f;
-                toothCollider.isTrigger = true;
-                tooth.Add<RevealDigSpot>().revealDigSpotAudios = new[] { sounds["RevealDigSpot1"], sounds["RevealDigSpot2"] };
-                rake.rakeTeeth.Add(tooth);
-            }
-            shovel.rake = rakeObject.transform;
+            // The teeth: one collider across the rake's head, found by name by the fruits that reveal spots.
+            GameObject teeth = UI("Teeth", rakeObject.transform, 0, 90, 100, 40);
+            CircleCollider2D teethCollider = teeth.Add<CircleCollider2D>();
+            teethCollider.radius = 50f;
+            teethCollider.isTrigger = true;
+            teeth.Add<RevealDigSpot>().revealDigSpotAudios = new[] { sounds["RevealDigSpot1"], sounds["RevealDigSpot2"] };
+            rake.rakeTeeth.Add(teeth);
+            shovel.rake = shovelLayer;
 
             GameObject metalSlot = UI("MetalDetectorSlot", root.transform, -650, -380, 10, 10);
             GameObject metalDetector = MetalDetector(metalSlot.transform);
@@ -160,13 +173,15 @@ namespace Host
             rescueBag.Add<RescueBagBeach>();
             rescueBag.SetActive(false);
 
-            GameObject trashBinObject = UI("TrashBin", root.transform, 680, -380, 160, 200);
+            // The bins and the bag rest at 0.4 scale, as the finds leaving them scale them back (BeachItemInfo).
+            GameObject trashBinObject = UI("TrashBin", root.transform, 680, -380, 400, 500);
+            trashBinObject.transform.localScale = Vector3.one * 0.4f;
             trashBinObject.tag = "TrashBin";
             trashBinObject.Image("TrashBin");
             trashBinObject.Group(1f);
             trashBinObject.Add<BoxCollider2D>().isTrigger = true;
             trashBinObject.Add<LanleLor.TooltipDemo.ReactToPointer>();
-            UI("Lid", trashBinObject.transform, 0, 90, 160, 40).Image("TrashBinLid").raycastTarget = false;
+            UI("Lid", trashBinObject.transform, 0, 0, 400, 500).Image("TrashBinLid").raycastTarget = false;
             TextMeshProUGUI trashBinCapacity = Label("TrashBinCapacityText", root.transform, "0/4", 680, -500, 120, 40);
             trashBinCapacity.gameObject.Group(1f);
             TrashBin trashBin = trashBinObject.Add<TrashBin>();
@@ -176,7 +191,8 @@ namespace Host
             trashBin.scrollableParent = content.transform;
             GameObject emptyTrashBin = Button("EmptyButtonTrashBin", root.transform, trashBin, "EmptyTrashBin", 680, -250, 140, 40).gameObject;
 
-            GameObject treasureBagObject = UI("TreasureBag", root.transform, 860, -380, 140, 180);
+            GameObject treasureBagObject = UI("TreasureBag", root.transform, 860, -380, 350, 450);
+            treasureBagObject.transform.localScale = Vector3.one * 0.4f;
             treasureBagObject.tag = "TreasureBag";
             treasureBagObject.Image("TreasureBag");
             treasureBagObject.Group(1f);
@@ -211,8 +227,9 @@ namespace Host
             GameObject right = UI("ScrollButtonRight", root.transform, 900, 60, 80, 160);
             right.Image("ScrollButtonRight");
             BeachScrollButton rightButton = right.Add<BeachScrollButton>();
-            UI("AutoScrollZoneLeft", root.transform, -910, 0, 100, 1080).Add<AutoScrollZone>().beachScrollButton = leftButton;
-            UI("AutoScrollZoneRight", root.transform, 910, 0, 100, 1080).Add<AutoScrollZone>().beachScrollButton = rightButton;
+            // The edge zones stop above the tool slots and the bins, so taking a tool doesn't scroll the beach.
+            UI("AutoScrollZoneLeft", root.transform, -910, 150, 100, 700).Add<AutoScrollZone>().beachScrollButton = leftButton;
+            UI("AutoScrollZoneRight", root.transform, 910, 150, 100, 700).Add<AutoScrollZone>().beachScrollButton = rightButton;
 
             // ---- the map and collection log buttons, the last-tutorial button ----
             GameObject mapButton = GameMap.MapButton(root.transform);
@@ -226,6 +243,8 @@ namespace Host
 
             GameObject lastTutorial = LastTutorialButton(root.transform);
             result.DisplayLastTutorialButton = lastTutorial;
+            result.Spawner = spawner;
+            result.Content = content;
 
             // ---- the HUD: day, gold, tickets, signatures ----
             GameMap.Hud(root.transform);
@@ -240,7 +259,7 @@ namespace Host
             drag.Set("rake", rake);
             spawner.mapButton = mapButton;
 
-            beach.beachMusic = Assets.Clip("beach_2", 120f);
+            beach.beachMusic = Assets.Clip(musicName, 120f);
             beach.metalDetector = metalDetector;
             beach.metalDetectorSlot = metalSlot;
             beach.sonarScannerSlot = sonarSlot;
@@ -263,6 +282,31 @@ namespace Host
             beach.emptyButtonTreasureBag = emptyTreasureBag;
             beach.toolHolderFrontParent = holders.transform;
             return result;
+        }
+
+        /// <summary>GameManagerTB.splashPrefab: the splash where a creature goes back into the sea.</summary>
+        public static GameObject Splash()
+        {
+            return Prefab(() =>
+            {
+                GameObject go = UI("Splash", null, 0, 0, 200, 200);
+                go.Image("Splash").raycastTarget = false;
+                return go;
+            });
+        }
+
+        /// <summary>GameManagerTB.wishlistPanelPrefab: the demo's day-4 invitation to wishlist the full game.</summary>
+        public static GameObject WishlistPanel()
+        {
+            return Prefab(() =>
+            {
+                GameObject go = UI("WishlistPanel", null, 0, 0, 800, 500);
+                go.Image("WishlistPanel");
+                go.Group(0f);
+                Label("Text", go.transform, "Enjoying the demo? Wishlist the full game!", 0, 100, 700, 120);
+                Button("CloseButton", go.transform, go.Add<CloseButton>(), "ClosePanel", 360, 210, 60, 60);
+                return go;
+            });
         }
 
         /// <summary>The metal detector (bought at the electronics store): its tooltip target first, then the search
@@ -304,6 +348,7 @@ namespace Host
             GamePrefabs.SkeletonChild("SkeletonGraphic (SonarScanner)", go.transform, GamePrefabs.SonarSkeleton(), "idle", 100, 160);
             SonarScanner sonar = go.Add<SonarScanner>();
             sonar.sonarScannerText = Label("SonarScannerText", go.transform, "", 0, 100, 120, 40);
+            sonar.sonarScannerText.gameObject.Group(0f);
             sonar.sonarScannerAudio = sounds["SonarPing"];
             sonar.sonarWavePrefab = Prefab(() =>
             {
