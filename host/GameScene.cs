@@ -127,15 +127,7 @@ namespace Host
             blurryVision.Image("BlurryVision").raycastTarget = false;
             blurryVision.Group(0f);
 
-            GameObject demoPanel = UI("DemoPanel", canvas.transform, 0, 0, 800, 500).Inactive();
-            demoPanel.Image("DemoPanel");
-            Label("Text", demoPanel.transform, "Thanks for playing the demo!", 0, 120, 700, 80);
-            Button("WishlistButton", demoPanel.transform, demoManager, "Wishlist", -200, -150, 180, 60);
-            Button("DiscordButton", demoPanel.transform, demoManager, "Discord", 0, -150, 180, 60);
-            GameObject qq = Button("QQButton", demoPanel.transform, demoManager, "QQ", 200, -150, 180, 60).gameObject.Inactive();
-            Button("CloseButton", demoPanel.transform, demoManager, "Close", 360, 210, 60, 60);
-            demoManager.DemoPanel = demoPanel;
-            demoManager.QQButton = qq;
+            MainMenuScene.DemoPanel(canvas.transform, demoManager);
 
             GameObject controller = Controller(canvas.transform);
             gameCanvas.Set("Controller", controller);
@@ -206,6 +198,17 @@ namespace Host
             game.seaShellMinigamePanelPrefab = GameBeachFair.SeaShellPanel();
             game.seaShellSounds = new[] { Sound("SeashellMerge", audio, false) };
 
+            // ---- settings, languages, demo, tooltips and the collection log: the translator, the FPS overlay, the
+            // beach's hover effects, the collection log's and the wishlist panel's prefabs ----
+            MainMenuScene.Localization();
+            Obj("FPS", null).Add<FPS>();
+            beach.Root.transform.Find("MapButton").gameObject.Add<HoverAnimation>();
+            beach.Root.transform.Find("CollectionLogButton").gameObject.Add<HoverAnimation>();
+            game.collectionLogPrefabNew = GameCollectionLog.Panel();
+            game.collectionLogListElementPrefabNew = GameCollectionLog.ListElement();
+            game.collectionItemListElementPrefab = GameCollectionLog.ItemCard();
+            game.wishlistPanelPrefab = GameCollectionLog.WishlistPanel(demoManager);
+
             // ---- the map, last: every place's map button gets it ----
             GameMap.Build(game, canvas.transform, audio);
         }
@@ -246,7 +249,7 @@ namespace Host
         }
 
         /// <summary>The drawn cursor and the tooltip panel, driven by ControlSystem (GameCanvas turns it on).</summary>
-        static GameObject Controller(Transform canvas)
+        public static GameObject Controller(Transform canvas)
         {
             GameObject controller = UI("Controller", canvas, 0, 0, 1920, 1080);
             LanleLor.TooltipDemo.ControlSystem control = controller.Add<LanleLor.TooltipDemo.ControlSystem>();

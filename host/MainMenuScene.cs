@@ -24,8 +24,57 @@ namespace Host
             Sound("ButtonClicked", uiAudio.transform);
             Sound("ScreenChange", uiAudio.transform);
 
+            // the texts' translator, and the pointer and tooltip before the menu (Menu.Awake finds it)
+            Localization();
+            GameObject pointerCanvas = Canvas("PointerCanvas", 20);
+            GameScene.Controller(pointerCanvas.transform);
+
             GameObject demo = Obj("DemoManager", null);
-            MenuCanvas("Menu", 0, demo.AddComponent<DemoManager>(), false);
+            DemoManager demoManager = demo.AddComponent<DemoManager>();
+            Menu menu = MenuCanvas("Menu", 0, demoManager, false);
+            DemoPanel(menu.transform, demoManager);
+
+            // the main panel's logo, community and cross-promotion buttons and the studio's logo
+            Transform main = menu.transform.Find("MainPanel");
+            GameObject logo = UI("Logo", main, 0, 330, 800, 300);
+            logo.Image("logo_eng");
+            LogoLocalizer logoLocalizer = logo.Add<LogoLocalizer>();
+            logoLocalizer.logo_eng = Assets.Sprite("logo_eng");
+            logoLocalizer.logo_eng_demo = Assets.Sprite("logo_eng_demo");
+            logoLocalizer.logo_zh_simplified = Assets.Sprite("logo_zh_simplified");
+            logoLocalizer.logo_zh_trad = Assets.Sprite("logo_zh_trad");
+            logoLocalizer.logo_jp = Assets.Sprite("logo_jp");
+            logoLocalizer.logo_kr = Assets.Sprite("logo_kr");
+            Button("BelraLioButton", main, null, null, 800, -440, 120, 120).gameObject.Add<BelraLioButton>();
+            GameObject crossPromo = UI("CrossPromo", main, -760, -300, 300, 200);
+            CrossPromo promo = crossPromo.Add<CrossPromo>();
+            Button("CozyButton", crossPromo.transform, promo, "OpenCozy", 0, 60, 280, 50);
+            Button("WitchyButton", crossPromo.transform, promo, "OpenWitchy", 0, 0, 280, 50);
+            Button("VendingButton", crossPromo.transform, promo, "OpenVending", 0, -60, 280, 50);
+            GameObject studioLogo = UI("StudioLogo", main, 640, -440, 160, 100);
+            studioLogo.Image("StudioLogo");
+            studioLogo.Add<LanleLorLogoViewController>().ReactToPointer = studioLogo.Add<LanleLor.TooltipDemo.ReactToPointer>();
+        }
+
+        /// <summary>The LocalizationManager both scenes hold, with the in-game text table.</summary>
+        public static void Localization()
+        {
+            Obj("LocalizationManager", null).Add<LocalizationManager>().ingameTexts = Assets.Table<IngameTextList>();
+        }
+
+        /// <summary>The demo's end panel, hidden until DemoManager shows it: Wishlist, Discord, QQ (languages 4 and 5)
+        /// and Close; its text a translated paragraph.</summary>
+        public static void DemoPanel(Transform canvas, DemoManager demoManager)
+        {
+            GameObject demoPanel = UI("DemoPanel", canvas, 0, 0, 800, 500).Inactive();
+            demoPanel.Image("DemoPanel");
+            Label("Text", demoPanel.transform, "Thanks for playing the demo!", 0, 120, 700, 80).gameObject.Add<LocalizedParagraph>().paragraph = Assets.Table<ParagraphSO>();
+            Button("WishlistButton", demoPanel.transform, demoManager, "Wishlist", -200, -150, 180, 60);
+            Button("DiscordButton", demoPanel.transform, demoManager, "Discord", 0, -150, 180, 60);
+            GameObject qq = Button("QQButton", demoPanel.transform, demoManager, "QQ", 200, -150, 180, 60).gameObject.Inactive();
+            Button("CloseButton", demoPanel.transform, demoManager, "Close", 360, 210, 60, 60);
+            demoManager.DemoPanel = demoPanel;
+            demoManager.QQButton = qq;
         }
 
         /// <summary>The menu, as both scenes hold it: its screens (0 main, 1 planet, 2 credits, 3 settings, 4 pause,
@@ -66,9 +115,11 @@ namespace Host
             Transform main = screens[0].transform;
             TextMeshProUGUI version = Label("VersionText", screens[first].transform, "", -840, -510, 200, 40);
             Button continueButton = Button("ContinueButton", main, menu, "Continue", 0, 120, 360, 80);
-            Label("Text", continueButton.transform, "Continue", 0, 0, 360, 80);
+            Label("Text", continueButton.transform, "Continue", 0, 0, 360, 80).gameObject.Add<LocalizedText>();
+            continueButton.gameObject.Add<ButtonSFX>();
             Button newGame = Button("NewGameButton", main, null, null, 0, 20, 360, 80);
-            Label("Text", newGame.transform, "New Game", 0, 0, 360, 80);
+            Label("Text", newGame.transform, "New Game", 0, 0, 360, 80).gameObject.Add<LocalizedText>();
+            newGame.gameObject.Add<ButtonSFX>();
             NewGameButton newGameButton = newGame.gameObject.AddComponent<NewGameButton>();
             newGame.onClick.AddPersistentListener(newGameButton, "OpenNewGameConfirmationPanel");
             newGameButton.continueButton = continueButton.gameObject;
@@ -84,7 +135,26 @@ namespace Host
             MenuButton("QuitButton", "Quit", pausePanel, -180, menu, "QuitGame", null);
 
             Transform settingsPanel = screens[3].transform;
-            Button settingsTab = Button("GeneralTab", settingsPanel, null, null, -300, 400, 240, 60);
+            // the settings' tabs (Q/E or a click): General with the language dropdown, Controls with the control icon
+            ControlSchemeTab tabs = settingsPanel.gameObject.Add<ControlSchemeTab>();
+            Button settingsTab = SettingsTab("GeneralTab", "General", settingsPanel, -300, tabs, 0);
+            Button controlsTab = SettingsTab("ControlsTab", "Controls", settingsPanel, 0, tabs, 1);
+            GameObject general = UI("GeneralContent", settingsPanel, 0, 0, 1400, 700);
+            GameObject languages = UI("LanguageDropdown", general.transform, 0, 200, 400, 60);
+            languages.Image("Dropdown");
+            TMP_Dropdown dropdown = languages.Add<TMP_Dropdown>();
+            dropdown.captionText = Label("Label", languages.transform, "", 0, 0, 380, 60);
+            dropdown.AddOptions(new System.Collections.Generic.List<string> { "English", "German" });
+            languages.Add<LocalizedDropdown>();
+            GameObject controls = UI("ControlsContent", settingsPanel, 0, 0, 1400, 700).Inactive();
+            ControlButton control = UI("ControlButton", controls.transform, 0, 200, 300, 200).Add<ControlButton>();
+            control.ControlImage = UI("ControlImage", control.transform, 0, 0, 300, 200).Image();
+            control.KeyboardControlIcon = Assets.Sprite("KeyboardControlIcon");
+            control.XboxControlIcon = Assets.Sprite("XboxControlIcon");
+            control.PlaystationControlIcon = Assets.Sprite("PlaystationControlIcon");
+            control.SteamDeckControlIcon = Assets.Sprite("SteamDeckControlIcon");
+            tabs.tabs = new[] { settingsTab.gameObject, controlsTab.gameObject };
+            tabs.contents = new[] { general, controls };
             Button back = Button("BackButton", settingsPanel, null, null, 0, -450, 240, 60);
             back.onClick.AddPersistentListener(menu, "OpenPanel", first);
             Label("Text", screens[5].transform, "Loading...", 0, 0, 400, 80);
@@ -100,7 +170,7 @@ namespace Host
                 .Set("MainPanelActiveObject", new[] { continueButton.gameObject, newGame.gameObject })
                 .Set("PausePanelActiveObject", resume.gameObject)
                 .Set("SettingsPanelActiveObject", settingsTab.gameObject)
-                .Set("SettingsTabs", new[] { settingsTab.gameObject })
+                .Set("SettingsTabs", new[] { settingsTab.gameObject, controlsTab.gameObject })
                 .Set("GlossaryTabs", new GameObject[0])
                 .Set("LevelText", new TextMeshProUGUI[0])
                 .Set("LevelBar", new Slider[0])
@@ -113,7 +183,19 @@ namespace Host
             Button button = Button(name, parent, null, null, 0, y, 360, 80);
             if (argument == null) button.onClick.AddPersistentListener(menu, method);
             else button.onClick.AddPersistentListener(menu, method, argument);
-            Label("Text", button.transform, text, 0, 0, 360, 80);
+            Label("Text", button.transform, text, 0, 0, 360, 80).gameObject.Add<LocalizedText>();
+            button.gameObject.Add<ButtonSFX>();
+            return button;
+        }
+
+        /// <summary>A settings tab: child 0 its selection mark, a click shows its content (ControlSchemeTab).</summary>
+        static Button SettingsTab(string name, string text, Transform parent, float x, ControlSchemeTab tabs, int index)
+        {
+            Button button = Button(name, parent, null, null, x, 400, 240, 60);
+            button.onClick.AddPersistentListener(tabs, "OpenPanel", index);
+            UI("Selected", button.transform, 0, -35, 240, 10).Image("TabSelected").raycastTarget = false;
+            Label("Text", button.transform, text, 0, 0, 240, 60).gameObject.Add<LocalizedText>();
+            button.gameObject.Add<ButtonSFX>();
             return button;
         }
 

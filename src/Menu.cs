@@ -189,8 +189,8 @@ public class Menu : MonoBehaviour
     private void Start()
     {
         // Time is reset here because a scene can be left with timeScale 0, e.g. after a released
-        // hold on ResetScene.
-        Time.timeScale = 1f;
+        // hold on ResetScene. The pause menu starts at the first pause, which keeps time stopped.
+        if (!isPauseMenu) Time.timeScale = 1f;
         Cursor.visible = false;
         StartCoroutine(InitializeMenuAnimations());
         OnBoot();

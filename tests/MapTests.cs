@@ -25,9 +25,9 @@ namespace Tests
         {
             TestGame game = new TestGame();
             File.WriteAllText(Path.Combine(game.DataDir, "Game.json"), saveJson);
+            if (steam) Steamworks.SteamStandIn.Enable();
             game.Start();
             if (full) Application.SetVersionForTest("1.0.0");
-            if (steam) Steamworks.SteamStandIn.Enable();
             game.Do("click Menu/MainPanel/ContinueButton").Do("wait 2");
             return game;
         }
