@@ -80,6 +80,7 @@ namespace Host
             return Prefab(() =>
             {
                 GameObject go = UI("BeachItem", null, 0, 0, 100, 100);
+                go.tag = "BeachItem";
                 Image image = go.Image();
                 go.Group(1f);
                 Shadow shadow = go.Add<Shadow>();
@@ -90,12 +91,9 @@ namespace Host
                 body.bodyType = RigidbodyType2D.Kinematic;
                 go.Add<LanleLor.TooltipDemo.ReactToPointer>();
 
-                GameObject rust = UI("RustLayer", go.transform, 0, 0, 100, 100).Inactive();
-                rust.Image("RustLayer").raycastTarget = false;
-                rust.Add<BoxCollider2D>().isTrigger = true;
-                GameObject sand = UI("SandLayer", go.transform, 0, 0, 100, 100).Inactive();
-                sand.Image("SandLayer").raycastTarget = false;
-                sand.Add<BoxCollider2D>().isTrigger = true;
+                Material brush = new Material(BrushShader.Register());
+                GameObject rust = PaintLayer("RustLayer", go.transform, brush).Inactive();
+                GameObject sand = PaintLayer("SandLayer", go.transform, brush);
                 GameObject wet = UI("WetIcon", go.transform, 40, 40, 30, 30).Inactive();
                 wet.Image("WetIcon").raycastTarget = false;
 
@@ -106,6 +104,22 @@ namespace Host
                 info.isDraggable = true;
                 return go;
             });
+        }
+
+        /// <summary>A find's sand or rust: a layer the workshop's tools erase (PaintingManager with the brush).</summary>
+        static GameObject PaintLayer(string name, Transform item, Material brush)
+        {
+            GameObject layer = UI(name, item, 0, 0, 100, 100);
+            layer.tag = name;
+            RawImage raw = layer.Add<RawImage>();
+            raw.raycastTarget = false;
+            layer.Add<BoxCollider2D>().isTrigger = true;
+            layer.Group(1f);
+            PaintingManager painting = layer.Add<PaintingManager>();
+            painting.paintCanvas = raw;
+            painting.brushMaterial = brush;
+            painting.resolution = 32;
+            return layer;
         }
 
         /// <summary>A sea creature ItemSpawner scatters on the sand (TrashItem): back to the tide, or, injured, to

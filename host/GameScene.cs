@@ -162,6 +162,11 @@ namespace Host
                 game.npcChatProgresses[id] = 0;
                 game.npcCompletionInfoList[id] = false;
             }
+
+            // The workshop, drawn over the beach, under the HUD overlays
+            GameWorkshop workshop = GameWorkshop.Build(canvas.transform, game);
+            workshop.Root.transform.SetSiblingIndex(beach.Root.transform.GetSiblingIndex() + 1);
+            workshop.SetFields(game);
         }
 
         /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row.</summary>

@@ -150,6 +150,7 @@ public class BeachItemInfo : MonoBehaviour, IDragHandler, IPointerUpHandler, IBe
         daysLeftToDry = item.DryingTime;
         isMetalItem = item.Metal;
         isPolishableItem = item.Polishable;
+        isPolishable = item.Polishable;
         isJewelableItem = item.Jewelable;
         isSewableItem = item.Sewable;
         isBatteryItem = item.Battery;

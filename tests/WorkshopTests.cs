@@ -1,0 +1,213 @@
+// The workshop and its restoration minigames (W1-W13), reached from a continued game as the map's
+// "Workshop" does (SwitchScenes: GameManagerTB.SceneTransition to homeParent).
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class WorkshopTests
+    {
+        const string Home = "GameCanvas/Home";
+        const string Slot = Home + "/RestorationSlot/BeachItem(Clone)";
+
+        /// <summary>Continues a saved game, puts the bag's finds in as the beach's treasure bag does, and goes to the workshop.</summary>
+        static TestGame Workshop(string save, params int[] bagFinds)
+        {
+            TestGame game = new TestGame();
+            File.WriteAllText(Path.Combine(game.DataDir, "Game.json"), "{\"currentDay\":3," + save + "}");
+            game.Start().Do("click Menu/MainPanel/ContinueButton").Do("wait 1.5");
+            GameManagerTB.Instance.itemsCollectedFromBeach.AddRange(bagFinds);
+            ToWorkshop(game);
+            return game;
+        }
+
+        static void ToWorkshop(TestGame game)
+        {
+            GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, GameManagerTB.Instance.homeParent);
+            game.Do("wait 2.5");
+            Engine.Exceptions.Clear();
+        }
+
+        /// <summary>Puts a find straight on the restoration slot, its sand already blown off unless said.</summary>
+        static BeachItemInfo OnSlot(TestGame game, int id, bool sandCleaned = true)
+        {
+            GameObject go = Object.Instantiate(ItemSpawner.instance.itemPrefab, GameObject.Find("RestorationSlot").transform);
+            BeachItemInfo info = go.GetComponent<BeachItemInfo>();
+            info.item = GameManagerTB.Instance.beachItems.GetItemById(id);
+            info.FillItemInfo();
+            info.isSandCleaned = sandCleaned;
+            go.transform.Find("SandLayer").gameObject.SetActive(!sandCleaned);
+            HomeManager.Instance.FilterAvailableRestorationTools();
+            game.Do("wait 0.5");
+            return info;
+        }
+
+        static string Panel(string name) { return Home + "/" + name + "(Clone)"; }
+
+        static bool Offered(string tool) { return GameObject.Find(Home + "/RestorationTools/" + tool + "/Available") != null; }
+
+        [Fact]
+        public void EnteringUnlocksBoughtToolsLaysOutTheBagAndDriesTheShelf()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1214,1219],\"itemsOnDryingSlots\":[110,-1,-1,-1,-1,-1]", 140, 91))
+            {
+                Assert.Null(GameObject.Find(Home + "/RestorationTools/Thread/GrayOverlay"));
+                Assert.True(game.Find(Home + "/RestorationTools/PumpKit/GrayOverlay").activeSelf);
+                Assert.Equal("RustSprayUpgrade", game.Find(Home + "/RestorationTools/RustSpray").GetComponent<Image>().sprite.name);
+                Assert.Contains("Days Left: 1", game.Show(Home + "/ShelfLeft"));
+                Assert.False(game.Find(Home + "/ShelfLeft/ShelfBoardLeft/DryingSlot1/BeachItem(Clone)").GetComponent<BeachItemInfo>().isDried);
+
+                game.Do("click " + Home + "/Chest").Do("wait 1");
+                Assert.Equal(-330f, game.Find(Home + "/TreasureBag").transform.localPosition.y, 1);
+                Assert.Equal(new[] { 91, 140 }, game.Find(Home + "/TreasureBag").GetComponentsInChildren<BeachItemInfo>().Select(i => i.id).OrderBy(i => i));
+
+                // The same day again: nothing dries further and the bag is not refilled.
+                ToWorkshop(game);
+                Assert.Equal(1, game.Find(Home + "/ShelfLeft/ShelfBoardLeft/DryingSlot1/BeachItem(Clone)").GetComponent<BeachItemInfo>().daysLeftToDry);
+                Assert.Equal(2, game.Find(Home + "/TreasureBag").GetComponentsInChildren<BeachItemInfo>().Length);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheFirstVisitInTheTutorialShows4010AndHidesTheMapButtonAndTheBin()
+        {
+            using (TestGame game = new TestGame().Start())
+            {
+                Save.instance.PlayerPrefs.SetInt("TutorialToggle", 1);
+                game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
+                ToWorkshop(game);
+
+                Assert.Equal(4010, GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().currentTutorialId);
+                Assert.Equal(0f, game.Find(Home + "/MapButton").GetComponent<CanvasGroup>().alpha);
+                Assert.Null(GameObject.Find("TrashBinWorkshop"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ToolsOnOfferFollowTheFindOnTheSlot()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1214,1215]"))
+            {
+                Assert.DoesNotContain(new[] { "BlowingMachine", "RustSpray", "SandingMachine", "Thread" }, Offered);
+                // Sandy: only the blower, whatever else the find needs.
+                BeachItemInfo coin = OnSlot(game, 105, false);
+                Assert.Equal(new[] { "BlowingMachine" }, HomeManager.Instance.availableRestorationTools.Select(t => t.name));
+                Assert.True(Offered("BlowingMachine"));
+                // Sand off, rusty metal: the spray; rust off: the sanding machine.
+                coin.isSandCleaned = true;
+                HomeManager.Instance.FilterAvailableRestorationTools();
+                Assert.Equal(new[] { "RustSpray" }, HomeManager.Instance.availableRestorationTools.Select(t => t.name));
+                coin.isRustCleaned = true;
+                HomeManager.Instance.FilterAvailableRestorationTools();
+                Assert.Equal(new[] { "SandingMachine" }, HomeManager.Instance.availableRestorationTools.Select(t => t.name));
+                Object.DestroyImmediate(coin.gameObject);
+                // A bought tool only once its upgrade is owned; jewellery waits for the polish.
+                BeachItemInfo band = OnSlot(game, 161);
+                Assert.Equal(new[] { "SandingMachine" }, HomeManager.Instance.availableRestorationTools.Select(t => t.name));
+                band.isPolished = true;
+                HomeManager.Instance.FilterAvailableRestorationTools();
+                Assert.Equal(new[] { "JewelleryStand" }, HomeManager.Instance.availableRestorationTools.Select(t => t.name));
+                Object.DestroyImmediate(band.gameObject);
+                OnSlot(game, 163);
+                Assert.Empty(HomeManager.Instance.availableRestorationTools);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void AnOfferedToolOpensItsPanelAndCloseButtonClosesIt()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]"))
+            {
+                OnSlot(game, 101, false);
+                game.Do("click " + Home + "/RestorationTools/PumpKit/GrayOverlay").Do("wait 1");
+                Assert.Null(GameManagerTB.Instance.currentMinigame);
+
+                game.Do("click " + Home + "/RestorationTools/BlowingMachine").Do("wait 1");
+                Assert.Equal(1f, game.Find(Panel("BlowerMinigamePanel")).GetComponent<CanvasGroup>().alpha);
+                Assert.True(GameManagerTB.Instance.isMinigameInProgress);
+                game.Do("click " + Panel("BlowerMinigamePanel") + "/CloseButton").Do("wait 1");
+                Assert.Null(GameObject.Find("BlowerMinigamePanel(Clone)"));
+                Assert.False(GameManagerTB.Instance.isMinigameInProgress);
+                Assert.True(game.Find(Home + "/RestorationTools/BlowingMachine").GetComponent<BoxCollider2D>().enabled);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void SewingAddsFivePerHitSpotAndRestores()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1214]"))
+            {
+                BeachItemInfo flipFlop = OnSlot(game, 104);
+                int price = flipFlop.price;
+                game.Do("click " + Home + "/RestorationTools/Thread").Do("wait 1");
+                int hits = 0;
+                for (int turn = 0; GameObject.Find("SewingMinigamePanel(Clone)") != null && turn < 10; turn++)
+                {
+                    Transform spot = GameObject.Find("HighlightCircle(Clone)")?.transform.parent;
+                    if (spot == null) { game.Do("wait 0.2"); continue; }
+                    if (turn == 0)
+                    {
+                        // A spot that is not highlighted counts as a miss.
+                        string wrong = SewingMinigameManager.Instance.leftPoints.Concat(SewingMinigameManager.Instance.rightPoints).First(p => p.transform != spot).name;
+                        game.Do("click " + Panel("SewingMinigamePanel") + "/" + wrong);
+                    }
+                    else
+                    {
+                        game.Do("click " + Panel("SewingMinigamePanel") + "/" + spot.name);
+                        hits++;
+                    }
+                    game.Do("wait 0.5");
+                }
+                game.Do("wait 1");
+                Assert.True(flipFlop.isSewed);
+                Assert.True(flipFlop.isFullyRestored);
+                Assert.Equal(price + 5 * hits, flipFlop.price);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void FourPumpsInflateAndRaiseThePrice()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1216]"))
+            {
+                BeachItemInfo ball = OnSlot(game, 163);
+                game.Do("click " + Home + "/RestorationTools/PumpKit").Do("wait 1");
+                for (int i = 0; i < 4; i++) game.Do("click " + Panel("InflationMinigamePanel") + "/InflateButton").Do("wait 0.7");
+                game.Do("wait 1");
+                Assert.True(ball.isInflated);
+                Assert.True(ball.isFullyRestored);
+                Assert.Equal((int)((10 + 10) * 1.1f), ball.price);
+                Assert.Null(GameManagerTB.Instance.currentMinigame);
+                Assert.NotNull(game.Find(Slot + "/FullyRestoredSparkle(Clone)"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void AShelfRisesOnAClickAndItsRopeBringsItDown()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]"))
+            {
+                game.Do("click " + Home + "/ShelfLeft/ShelfBoardLeft").Do("wait 1.5");
+                Assert.Equal(1000f, game.Find(Home + "/ShelfLeft/ShelfBoardLeft").transform.localPosition.y, 1);
+                Assert.Equal(505f, game.Find(Home + "/ShelfLeft/ShelfRope").transform.localPosition.y, 1);
+                Assert.Equal(1f, game.Find(Home + "/GoldInfo").GetComponent<CanvasGroup>().alpha);
+                Assert.Equal(1f, game.Find(Home + "/DayInfo").GetComponent<CanvasGroup>().alpha);
+
+                game.Do("click " + Home + "/ShelfLeft/ShelfRope").Do("wait 1.5");
+                Assert.Equal(305f, game.Find(Home + "/ShelfLeft/ShelfBoardLeft").transform.localPosition.y, 1);
+                Assert.Equal(0f, game.Find(Home + "/GoldInfo").GetComponent<CanvasGroup>().alpha);
+                game.AssertNoExceptions();
+            }
+        }
+    }
+}
