@@ -141,6 +141,144 @@ namespace Tests
         }
 
         [Fact]
+        public void TheSandingMachinePolishesAndPaysMoreInTheGreenZone()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]"))
+            {
+                foreach (bool inZone in new[] { false, true })
+                {
+                    BeachItemInfo shell = OnSlot(game, 140);
+                    game.Do("click " + Home + "/RestorationTools/SandingMachine").Do("wait 1");
+                    string panel = Panel("SandingMinigamePanel");
+                    game.Do("click " + panel + "/StartButton").Do("wait 0.2");
+                    Assert.False(SandingMinigameManager.Instance.isMachineRunning);
+
+                    game.Do("click " + panel + "/Lid/LidClosed").Do("drag " + panel + "/ItemSpawnPoint/BeachItem(Clone) " + panel + "/SandingMachineTarget").Do("wait 0.5");
+                    game.Do("click " + panel + "/Lid/LidOpen").Do("click " + panel + "/StartButton");
+                    Assert.True(SandingMinigameManager.Instance.isMachineRunning);
+                    // The green zone sits low on the bar in the second round, where the fill is at once.
+                    if (inZone) game.Find(panel + "/SandingProgressBar/GreenZone").transform.localPosition = new Vector3(0, -170, 0);
+                    game.Do("wait 0.5").Do("click " + panel + "/StopButton").Do("wait 1.5");
+
+                    Assert.True(shell.isPolished);
+                    Assert.True(shell.isFullyRestored);
+                    Assert.Equal(inZone ? (int)(12 * 1.1f) : 12, shell.price);
+                    Assert.Null(GameObject.Find("SandingMinigamePanel(Clone)"));
+                    Object.DestroyImmediate(shell.gameObject);
+                }
+                Assert.Equal(2, GameManagerTB.Instance.totalNumOfItemsPolished);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void AFindDriesOnAShelfAndOnlyADryOneGoesOnTheSlot()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]", 110, 140))
+            {
+                game.Do("click " + Home + "/Chest").Do("wait 1");
+                string bottle = Home + "/TreasureBag/" + game.Find(Home + "/TreasureBag").GetComponentsInChildren<BeachItemInfo>().First(i => i.id == 110).transform.parent.name + "/BeachItem(Clone)";
+                string shell = Home + "/TreasureBag/" + game.Find(Home + "/TreasureBag").GetComponentsInChildren<BeachItemInfo>().First(i => i.id == 140).transform.parent.name + "/BeachItem(Clone)";
+                game.Do("drag " + bottle + " " + Home + "/ShelfRight/ShelfBoardRight/DryingSlot5").Do("wait 1");
+                string drying = Home + "/ShelfRight/ShelfBoardRight/DryingSlot5/BeachItem(Clone)";
+                Assert.Contains("Days Left: 2", game.Show(drying));
+
+                game.Do("drag " + drying + " " + Home + "/RestorationSlot").Do("wait 0.3");
+                Assert.NotNull(GameObject.Find("RestorationSlot/DryItemMessage(Clone)"));
+                // The warning is a child of the slot until it has faded, and holds the slot till then.
+                game.Do("wait 2.5");
+                Assert.NotNull(game.Find(drying));
+
+                game.Do("drag " + shell + " " + Home + "/RestorationSlot").Do("wait 1");
+                Assert.Equal(140, game.Find(Slot).GetComponent<BeachItemInfo>().id);
+                Assert.True(Offered("BlowingMachine"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheJewelleryStandMakesARingFromThePolishedFind()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1215]"))
+            {
+                OnSlot(game, 161).isPolished = true;
+                HomeManager.Instance.FilterAvailableRestorationTools();
+                game.Do("wait 0.5").Do("click " + Home + "/RestorationTools/JewelleryStand").Do("wait 1");
+                string panel = Panel("JewelleryMinigamePanel");
+                Assert.Null(GameObject.Find(panel + "/Buttons/NecklaceButton"));
+
+                // The pliers take no press before the gem is set.
+                game.Do("drag " + panel + "/Pliers " + panel + "/PliersSlot").Do("wait 0.5");
+                Assert.Equal(panel.Split('/').Last(), game.Find(panel + "/Pliers").transform.parent.name);
+
+                game.Do("click " + panel + "/Buttons/RingButton").Do("wait 0.5");
+                game.Do("drag " + panel + "/GemSpawnPoint/BeachItem(Clone) " + panel + "/GemSlot").Do("wait 0.5");
+                game.Do("drag " + panel + "/Pliers " + panel + "/PliersSlot").Do("wait 1");
+                game.Do("drag " + panel + "/PliersSlot/Pliers/PliersBar/PliersBarHandle " + panel + "/PliersSlot/Pliers/PliersBar/BarBottom").Do("wait 1.5");
+
+                BeachItemInfo ring = game.Find(Slot).GetComponent<BeachItemInfo>();
+                Assert.Equal("Silver Band Ring", ring.itemName);
+                Assert.True(ring.isFullyRestored);
+                Assert.Single(game.Find(Home + "/RestorationSlot").GetComponentsInChildren<BeachItemInfo>());
+                Assert.Null(GameManagerTB.Instance.currentMinigame);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheSpatulaAlongThePathOpensTheOysterForItsPearl()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1218]"))
+            {
+                OnSlot(game, 164);
+                game.Do("click " + Home + "/RestorationTools/OysterKit").Do("wait 1");
+                string panel = Panel("OysterOpeningMinigamePanel");
+                game.Do("drag " + panel + "/Spatula " + panel + "/Path/PathPoint4").Do("wait 2");
+                Assert.Equal("Pearl", game.Find(Slot).GetComponent<BeachItemInfo>().itemName);
+                Assert.Null(GameObject.Find("OysterOpeningMinigamePanel(Clone)"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void OnlyARestoredFindGoesIntoTheTransferBoxWhileItHasRoom()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[],\"itemsOnTheCounterIDs\":[91,91,91,91,91,91],\"itemsOnTheCounterPrices\":[2,2,2,2,2,2]"))
+            {
+                Assert.Equal("6/7", game.Find(Home + "/TransferBox/TransferBoxCapacityText").GetComponent<TMP_Text>().text);
+                BeachItemInfo bottle = OnSlot(game, 101);
+                game.Do("drag " + Slot + " " + Home + "/TransferBox").Do("wait 0.3");
+                Assert.NotNull(GameObject.Find("TransferBoxWarningSpot/NotFullyRestoredMessage(Clone)"));
+                game.Do("wait 1");
+
+                bottle.isFullyRestored = true;
+                game.Do("drag " + Slot + " " + Home + "/TransferBox").Do("wait 1");
+                Assert.Equal("7/7", game.Find(Home + "/TransferBox/TransferBoxCapacityText").GetComponent<TMP_Text>().text);
+                Assert.Equal(101, GameManagerTB.Instance.itemsOnTheCounterIDs.Last());
+                Assert.Equal(8, GameManagerTB.Instance.itemsOnTheCounterPrices.Last());
+
+                OnSlot(game, 140).isFullyRestored = true;
+                game.Do("drag " + Slot + " " + Home + "/TransferBox").Do("wait 0.3");
+                Assert.NotNull(GameObject.Find("TransferBoxWarningSpot/CantTransferItemMessage(Clone)"));
+
+                // Each of the DIY store's two counter upgrades adds two places.
+                GameObject box = game.Find(Home + "/TransferBox");
+                foreach (int upgrade in new[] { 1101, 1102 })
+                {
+                    box.SetActive(false);
+                    GameManagerTB.Instance.ownedDIYUpgrades.Add(upgrade);
+                    box.SetActive(true);
+                }
+                Assert.Equal("7/11", box.GetComponentInChildren<TMP_Text>().text);
+                GameManagerTB.Instance.ownedDIYUpgrades.Remove(1101);
+                box.SetActive(false);
+                box.SetActive(true);
+                Assert.Equal("7/9", box.GetComponentInChildren<TMP_Text>().text);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
         public void SewingAddsFivePerHitSpotAndRestores()
         {
             using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1214]"))
