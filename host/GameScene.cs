@@ -87,6 +87,13 @@ namespace Host
 
             GameBeach beach = GameBeach.Build(canvas.transform, musicPlayer, sounds);
 
+            // ---- the map's places: the workshop and the junk store (their issues fill them) ----
+            GameWorkshop workshop = GameWorkshop.Build(canvas.transform, game);
+            GameJunkStore junkStore = GameJunkStore.Build(canvas.transform);
+            game.homeParent = workshop.Root;
+            game.workshopDryingSlots = workshop.DryingSlots;
+            game.junkSceneParent = junkStore.Root;
+
             GameObject notificationSpotInside = UI("NotificationSpotInside", canvas.transform, 760, 300, 10, 10);
             GameObject notificationSpotOutside = UI("NotificationSpotOutside", canvas.transform, 1200, 300, 10, 10);
 
@@ -163,19 +170,21 @@ namespace Host
                 game.npcCompletionInfoList[id] = false;
             }
 
-            // The workshop, drawn over the beach, under the HUD overlays
-            GameWorkshop workshop = GameWorkshop.Build(canvas.transform, game);
-            workshop.Root.transform.SetSiblingIndex(beach.Root.transform.GetSiblingIndex() + 1);
+            // The workshop's GameManagerTB fields
             workshop.SetFields(game);
+
+            // ---- the map, last: every place's map button gets it ----
+            GameMap.Build(game, canvas.transform, audio);
         }
 
-        /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row.</summary>
+        /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row, as large as
+        /// the object showing it (a find 100x100, a pollutant 200x140).</summary>
         static void Pictures()
         {
             foreach (BeachItem item in Assets.Table<BeachItemList>().items)
                 if (item.Image == null) item.Image = Assets.Sprite("Item" + item.ItemId);
             foreach (Pollutant pollutant in Assets.Table<PollutantList>().pollutants)
-                if (pollutant.Image == null) pollutant.Image = Assets.Sprite("Pollutant" + pollutant.Id);
+                if (pollutant.Image == null) pollutant.Image = Assets.Sprite("Pollutant" + pollutant.Id, 200, 140);
             foreach (Collection collection in Assets.Table<CollectionList>().collections)
                 if (collection.Image == null) collection.Image = Assets.Sprite("Collection" + collection.Id);
         }

@@ -25,9 +25,9 @@ namespace Host
         public static GameWorkshop Build(Transform canvas, GameManagerTB game)
         {
             GameWorkshop result = new GameWorkshop();
-            GameObject root = UI("Home", canvas, 0, 0, 1920, 1080);
+            GameObject root = UI("Home", canvas, 0, 0, 1920, 1080).Inactive();
             result.Root = root;
-            root.Image("HomeBackground").raycastTarget = false;
+            root.Image("Workshop").raycastTarget = false;
             HomeManager home = root.Add<HomeManager>();
             home.workshopMusic = Assets.Clip("workshop", 120f);
             GameObject itemPrefab = GamePrefabs.BeachItem();
@@ -111,26 +111,13 @@ namespace Host
             home.displayLastTutorialButton = lastTutorial;
             result.DisplayLastTutorialButton = lastTutorial;
 
-            GameObject dayInfo = UI("DayInfo", root.transform, -820, 480, 220, 70);
-            dayInfo.Image("DayInfo").raycastTarget = false;
-            dayInfo.Group(0f);
-            Label("DayInfoText", dayInfo.transform, "", 0, 0, 200, 60);
-            dayInfo.Add<DayInfo>();
-            GameObject goldInfo = UI("GoldInfo", root.transform, -580, 480, 220, 70);
-            goldInfo.Image("GoldInfo").raycastTarget = false;
-            goldInfo.Group(0f);
-            Label("GoldAmountText", goldInfo.transform, "", 20, 0, 160, 60);
-
-            GameObject mapButton = UI("MapButton", root.transform, 860, 440, 140, 140);
-            mapButton.Image("MapButton");
-            mapButton.Group(1f);
-            mapButton.Add<LanleLor.TooltipDemo.ReactToPointer>();
-            OpenMap openMap = mapButton.Add<OpenMap>();
-            mapButton.Add<Button>().onClick.AddPersistentListener(openMap, "OpenMapOnClick");
-            home.mapButton = mapButton;
+            home.mapButton = GameMap.MapButton(root.transform, 860, 440);
+            GameMap.Hud(root.transform);
+            // Behind the shelves: the HUD fades in when the left shelf is up (Shelf, ShelfRope).
+            root.transform.Find("DayInfo").gameObject.Group(0f);
+            root.transform.Find("GoldInfo").gameObject.Group(0f);
             result.ArrowSpawnPointMapButton = UI("ArrowSpawnPointMapButtonHome", root.transform, 860, 320, 10, 10).transform;
 
-            root.SetActive(false);
             return result;
         }
 
@@ -213,8 +200,6 @@ namespace Host
         /// <summary>GameManagerTB's workshop fields.</summary>
         public void SetFields(GameManagerTB game)
         {
-            game.homeParent = Root;
-            game.workshopDryingSlots = DryingSlots;
             game.arrowSpawnPointMapButtonHome = ArrowSpawnPointMapButton;
             game.displayLastTutorialButtons.Add(DisplayLastTutorialButton);
             game.fullyRestoredSparklePrefab = Prefab(() =>

@@ -81,8 +81,9 @@ namespace Host
                 GameObject blowerObject = UI("Blower", panel.transform, 450, -250, 160, 160);
                 blowerObject.Image("Blower");
                 blowerObject.Group(1f);
-                GameObject indicatorObject = UI("BlowerIndicator", blowerObject.transform, 0, 0, 140, 140).Inactive();
-                GameObject air = UI("Air", indicatorObject.transform, 0, 0, 140, 140);
+                // The air's reach: twice the find's paint layer, so a pass near the find clears most of it.
+                GameObject indicatorObject = UI("BlowerIndicator", blowerObject.transform, 0, 0, 200, 200).Inactive();
+                GameObject air = UI("Air", indicatorObject.transform, 0, 0, 200, 200);
                 air.Image("BlowerAir").raycastTarget = false;
                 air.Group(0f);
                 indicatorObject.Add<BoxCollider2D>().isTrigger = true;
@@ -155,24 +156,26 @@ namespace Host
                 GameObject panel = Panel("SandingMinigamePanel");
                 SandingMinigameManager manager = panel.Add<SandingMinigameManager>();
                 manager.itemPrefab = itemPrefab;
-                manager.machine = Picture("SandingMachine", panel.transform, 0, 0, 700, 700);
-                manager.interior = Picture("Interior", panel.transform, 0, 0, 500, 400);
+                // The machine stands above the workshop's restoration slot, so a find dropped in it meets only its target.
+                Transform machine = UI("Machine", panel.transform, 0, 150, 700, 700).transform;
+                manager.machine = Picture("SandingMachine", machine, 0, 0, 700, 700);
+                manager.interior = Picture("Interior", machine, 0, 0, 500, 400);
                 manager.machineUpgrade = Assets.Sprite("SandingMachineUpgrade");
                 manager.interiorUpgrade = Assets.Sprite("InteriorUpgrade");
-                GameObject detector = UI("ClickDetector", panel.transform, 0, 0, 500, 400);
+                GameObject detector = UI("ClickDetector", machine, 0, 0, 500, 400);
                 detector.Image("ClickDetector").color = new Color(1f, 1f, 1f, 0f);
                 detector.Add<SandingMinigameClickDetector>();
                 manager.clickDetector = detector;
 
                 SkeletonDataAsset paper = SkeletonDataAsset.Create("SandingPaperSkeletonData").AddAnimation("animation", 0.5f);
-                manager.sandingPaperBottom = UI("SandingPaperBottom", panel.transform, 0, -120, 400, 40);
+                manager.sandingPaperBottom = UI("SandingPaperBottom", machine, 0, -120, 400, 40);
                 GamePrefabs.SkeletonChild("SkeletonGraphic (SandingPaper)", manager.sandingPaperBottom.transform, paper, null, 400, 40);
-                manager.sandingPaperTop = UI("SandingPaperTop", panel.transform, 0, 115, 400, 40);
+                manager.sandingPaperTop = UI("SandingPaperTop", machine, 0, 115, 400, 40);
                 GamePrefabs.SkeletonChild("SkeletonGraphic (SandingPaper)", manager.sandingPaperTop.transform, paper, null, 400, 40);
                 float[] xs = { -120, 120, -120, 120, 0 }, ys = { 40, 40, -40, -40, 0 };
                 for (int i = 0; i < xs.Length; i++)
-                    manager.targetMovementPositions.Add(UI("TargetPosition" + (i + 1), panel.transform, xs[i], ys[i], 10, 10).transform);
-                manager.sandingMachineTarget = Trigger("SandingMachineTarget", panel.transform, 0, 0, 160, 160);
+                    manager.targetMovementPositions.Add(UI("TargetPosition" + (i + 1), machine, xs[i], ys[i], 10, 10).transform);
+                manager.sandingMachineTarget = Trigger("SandingMachineTarget", machine, 0, 0, 160, 160);
                 manager.yellowLight = UI("YellowLight", panel.transform, -300, 300, 40, 40);
                 manager.yellowLight.Image("YellowLight").raycastTarget = false;
                 manager.yellowLight.Group(0.8f);
@@ -181,7 +184,7 @@ namespace Host
                 manager.redLight.Group(0f);
                 manager.itemSpawnPoint = UI("ItemSpawnPoint", panel.transform, -600, -200, 10, 10).transform;
 
-                GameObject lid = UI("Lid", panel.transform, 0, 260, 500, 120);
+                GameObject lid = UI("Lid", panel.transform, 0, 410, 500, 120);
                 SandingMachineLid lidScript = lid.Add<SandingMachineLid>();
                 lidScript.lidClosed = Picture("LidClosed", lid.transform, 0, 0, 500, 120, true).gameObject;
                 lidScript.lidOpen = Picture("LidOpen", lid.transform, 0, 60, 500, 120, true).gameObject.Inactive();

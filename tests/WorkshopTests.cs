@@ -1,5 +1,5 @@
-// The workshop and its restoration minigames (W1-W13), reached from a continued game as the map's
-// "Workshop" does (SwitchScenes: GameManagerTB.SceneTransition to homeParent).
+// The workshop and its restoration minigames (W1-W13), reached from a continued game through the map's
+// "Workshop".
 using System.IO;
 using System.Linq;
 using TMPro;
@@ -25,10 +25,12 @@ namespace Tests
             return game;
         }
 
+        /// <summary>The map button of the current place, then the map's Workshop.</summary>
         static void ToWorkshop(TestGame game)
         {
-            GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, GameManagerTB.Instance.homeParent);
-            game.Do("wait 2.5");
+            string place = "GameCanvas/" + GameManagerTB.Instance.currentScene.name;
+            game.Do("click \"" + place + "/MapButton\"").Do("wait 3");
+            game.Do("click \"" + place + "/Map(Clone)/ScrollableParent/Workshop\"").Do("wait 3");
             Engine.Exceptions.Clear();
         }
 
@@ -80,7 +82,9 @@ namespace Tests
             {
                 Save.instance.PlayerPrefs.SetInt("TutorialToggle", 1);
                 game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
-                ToWorkshop(game);
+                // The beach's map button waits for the tutorial's first finds: travel as the map's Workshop does.
+                GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, GameManagerTB.Instance.homeParent);
+                game.Do("wait 3");
 
                 Assert.Equal(4010, GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().currentTutorialId);
                 Assert.Equal(0f, game.Find(Home + "/MapButton").GetComponent<CanvasGroup>().alpha);
@@ -141,6 +145,83 @@ namespace Tests
         }
 
         [Fact]
+        public void TheBlowerClearsTheSandAndAPlainFindIsRestored()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]", 101))
+            {
+                game.Do("click " + Home + "/Chest").Do("wait 1");
+                game.Do("drag " + Home + "/TreasureBag/" + GameObject.Find("TreasureBag").GetComponentInChildren<BeachItemInfo>().transform.parent.name + "/BeachItem(Clone) " + Home + "/RestorationSlot").Do("wait 1");
+                BeachItemInfo bottle = game.Find(Slot).GetComponent<BeachItemInfo>();
+                game.Do("click " + Home + "/RestorationTools/BlowingMachine").Do("wait 1");
+                string panel = Panel("BlowerMinigamePanel");
+                for (int i = 0; i < 4 && !bottle.isSandCleaned; i++)
+                    game.Do("drag " + panel + "/Blower " + panel + "/ItemSpawnPoint/BeachItem(Clone)").Do("wait 1.5");
+                game.Do("wait 1");
+
+                Assert.True(bottle.isSandCleaned);
+                Assert.True(bottle.isFullyRestored);
+                Assert.Null(GameObject.Find("BlowerMinigamePanel(Clone)"));
+                Assert.Null(GameObject.Find(Slot + "/SandLayer"));
+                Assert.NotNull(game.Find(Slot + "/FullyRestoredSparkle(Clone)"));
+                Assert.Contains("Restored", game.Show(Slot));
+                Assert.Equal(1, GameManagerTB.Instance.totalNumOfSandCleanedItems);
+                Assert.Equal(1, GameManagerTB.Instance.totalNumOfItemsFullyRestored);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheSpongeScrubsTheRustOffOnlyAfterTheSpray()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]"))
+            {
+                BeachItemInfo can = OnSlot(game, 91);
+                game.Do("click " + Home + "/RestorationTools/RustSpray").Do("wait 1");
+                string panel = Panel("RustCleaningMinigamePanel");
+                string copy = panel + "/ItemSpawnPoint/BeachItem(Clone)";
+                game.Do("drag " + panel + "/Sponge " + copy).Do("wait 1");
+                Assert.Equal(100f, game.Find(copy + "/RustLayer").GetComponent<PaintingManager>().GetPaintedPercentage());
+
+                game.Do("drag " + panel + "/RustSpray " + panel + "/RustSprayTarget 3").Do("wait 1");
+                Assert.True(game.Find(copy).GetComponent<BeachItemInfo>().isRustSprayed);
+                for (int i = 0; i < 4 && !can.isRustCleaned; i++)
+                    game.Do("drag " + panel + "/Sponge " + copy).Do("wait 1.5");
+                game.Do("wait 1");
+
+                Assert.True(can.isRustCleaned);
+                Assert.True(can.isFullyRestored);
+                Assert.Null(GameObject.Find(Slot + "/RustLayer"));
+                Assert.Null(GameObject.Find("RustCleaningMinigamePanel(Clone)"));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ThePolisherPolishesASandCleanedPolishableFindAndTheBrushErases()
+        {
+            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]"))
+            {
+                BeachItemInfo shell = OnSlot(game, 140, false);
+                game.Do("drag " + Home + "/Polisher " + Slot + " 2.5").Do("wait 1");
+                Assert.False(shell.isPolished);
+
+                shell.isSandCleaned = true;
+                game.Do("drag " + Home + "/Polisher " + Slot + " 2.5").Do("wait 1");
+                Assert.True(shell.isPolished);
+                Assert.False(shell.isPolishable);
+
+                // The brush in the blower's panel erases the copy's sand where it passes.
+                shell.isSandCleaned = false;
+                HomeManager.Instance.FilterAvailableRestorationTools();
+                game.Do("wait 0.5").Do("click " + Home + "/RestorationTools/BlowingMachine").Do("wait 1");
+                string panel = Panel("BlowerMinigamePanel");
+                game.Do("drag " + panel + "/Brush " + panel + "/ItemSpawnPoint/BeachItem(Clone)").Do("wait 0.5");
+                Assert.InRange(game.Find(panel + "/ItemSpawnPoint/BeachItem(Clone)/SandLayer").GetComponent<PaintingManager>().GetPaintedPercentage(), 0f, 99f);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
         public void TheSandingMachinePolishesAndPaysMoreInTheGreenZone()
         {
             using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]"))
@@ -153,7 +234,7 @@ namespace Tests
                     game.Do("click " + panel + "/StartButton").Do("wait 0.2");
                     Assert.False(SandingMinigameManager.Instance.isMachineRunning);
 
-                    game.Do("click " + panel + "/Lid/LidClosed").Do("drag " + panel + "/ItemSpawnPoint/BeachItem(Clone) " + panel + "/SandingMachineTarget").Do("wait 0.5");
+                    game.Do("click " + panel + "/Lid/LidClosed").Do("drag " + panel + "/ItemSpawnPoint/BeachItem(Clone) " + panel + "/Machine/SandingMachineTarget").Do("wait 0.5");
                     game.Do("click " + panel + "/Lid/LidOpen").Do("click " + panel + "/StartButton");
                     Assert.True(SandingMinigameManager.Instance.isMachineRunning);
                     // The green zone sits low on the bar in the second round, where the fill is at once.
