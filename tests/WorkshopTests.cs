@@ -15,12 +15,13 @@ namespace Tests
         const string Slot = Home + "/RestorationSlot/BeachItem(Clone)";
 
         /// <summary>Continues a saved game, puts the bag's finds in as the beach's treasure bag does, and goes to the workshop.</summary>
-        static TestGame Workshop(string save, params int[] bagFinds)
+        static TestGame Workshop(string upgrades, string save = "", int[] bagFinds = null, bool steam = false)
         {
             TestGame game = new TestGame();
-            File.WriteAllText(Path.Combine(game.DataDir, "Game.json"), "{\"currentDay\":3," + save + "}");
+            if (steam) Steamworks.SteamStandIn.Enable();
+            File.WriteAllText(Path.Combine(game.DataDir, "Game.json"), "{\"currentDay\":5,\"ownedElectronicsUpgrades\":[" + upgrades + "]" + save + "}");
             game.Start().Do("click Menu/MainPanel/ContinueButton").Do("wait 1.5");
-            GameManagerTB.Instance.itemsCollectedFromBeach.AddRange(bagFinds);
+            GameManagerTB.Instance.itemsCollectedFromBeach.AddRange(bagFinds ?? new int[0]);
             ToWorkshop(game);
             return game;
         }
@@ -50,12 +51,20 @@ namespace Tests
 
         static string Panel(string name) { return Home + "/" + name + "(Clone)"; }
 
+        static void Open(TestGame game, string tool) { game.Do("click " + Home + "/RestorationTools/" + tool).Do("wait 1"); }
+
+        static string[] Refilter()
+        {
+            HomeManager.Instance.FilterAvailableRestorationTools();
+            return HomeManager.Instance.availableRestorationTools.Select(t => t.name).ToArray();
+        }
+
         static bool Offered(string tool) { return GameObject.Find(Home + "/RestorationTools/" + tool + "/Available") != null; }
 
         [Fact]
         public void EnteringUnlocksBoughtToolsLaysOutTheBagAndDriesTheShelf()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1214,1219],\"itemsOnDryingSlots\":[110,-1,-1,-1,-1,-1]", 140, 91))
+            using (TestGame game = Workshop("1214,1219", ",\"itemsOnDryingSlots\":[110,-1,-1,-1,-1,-1]", new[] { 140, 91 }))
             {
                 Assert.Null(GameObject.Find(Home + "/RestorationTools/Thread/GrayOverlay"));
                 Assert.True(game.Find(Home + "/RestorationTools/PumpKit/GrayOverlay").activeSelf);
@@ -96,27 +105,24 @@ namespace Tests
         [Fact]
         public void ToolsOnOfferFollowTheFindOnTheSlot()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1214,1215]"))
+            using (TestGame game = Workshop("1214,1215"))
             {
                 Assert.DoesNotContain(new[] { "BlowingMachine", "RustSpray", "SandingMachine", "Thread" }, Offered);
                 // Sandy: only the blower, whatever else the find needs.
                 BeachItemInfo coin = OnSlot(game, 105, false);
-                Assert.Equal(new[] { "BlowingMachine" }, HomeManager.Instance.availableRestorationTools.Select(t => t.name));
+                Assert.Equal(new[] { "BlowingMachine" }, Refilter());
                 Assert.True(Offered("BlowingMachine"));
                 // Sand off, rusty metal: the spray; rust off: the sanding machine.
                 coin.isSandCleaned = true;
-                HomeManager.Instance.FilterAvailableRestorationTools();
-                Assert.Equal(new[] { "RustSpray" }, HomeManager.Instance.availableRestorationTools.Select(t => t.name));
+                Assert.Equal(new[] { "RustSpray" }, Refilter());
                 coin.isRustCleaned = true;
-                HomeManager.Instance.FilterAvailableRestorationTools();
-                Assert.Equal(new[] { "SandingMachine" }, HomeManager.Instance.availableRestorationTools.Select(t => t.name));
+                Assert.Equal(new[] { "SandingMachine" }, Refilter());
                 Object.DestroyImmediate(coin.gameObject);
                 // A bought tool only once its upgrade is owned; jewellery waits for the polish.
                 BeachItemInfo band = OnSlot(game, 161);
-                Assert.Equal(new[] { "SandingMachine" }, HomeManager.Instance.availableRestorationTools.Select(t => t.name));
+                Assert.Equal(new[] { "SandingMachine" }, Refilter());
                 band.isPolished = true;
-                HomeManager.Instance.FilterAvailableRestorationTools();
-                Assert.Equal(new[] { "JewelleryStand" }, HomeManager.Instance.availableRestorationTools.Select(t => t.name));
+                Assert.Equal(new[] { "JewelleryStand" }, Refilter());
                 Object.DestroyImmediate(band.gameObject);
                 OnSlot(game, 163);
                 Assert.Empty(HomeManager.Instance.availableRestorationTools);
@@ -127,13 +133,13 @@ namespace Tests
         [Fact]
         public void AnOfferedToolOpensItsPanelAndCloseButtonClosesIt()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]"))
+            using (TestGame game = Workshop(""))
             {
                 OnSlot(game, 101, false);
                 game.Do("click " + Home + "/RestorationTools/PumpKit/GrayOverlay").Do("wait 1");
                 Assert.Null(GameManagerTB.Instance.currentMinigame);
 
-                game.Do("click " + Home + "/RestorationTools/BlowingMachine").Do("wait 1");
+                Open(game, "BlowingMachine");
                 Assert.Equal(1f, game.Find(Panel("BlowerMinigamePanel")).GetComponent<CanvasGroup>().alpha);
                 Assert.True(GameManagerTB.Instance.isMinigameInProgress);
                 game.Do("click " + Panel("BlowerMinigamePanel") + "/CloseButton").Do("wait 1");
@@ -147,12 +153,12 @@ namespace Tests
         [Fact]
         public void TheBlowerClearsTheSandAndAPlainFindIsRestored()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]", 101))
+            using (TestGame game = Workshop("", ",\"totalNumOfSandCleanedItems\":49", new[] { 101 }, true))
             {
                 game.Do("click " + Home + "/Chest").Do("wait 1");
                 game.Do("drag " + Home + "/TreasureBag/" + GameObject.Find("TreasureBag").GetComponentInChildren<BeachItemInfo>().transform.parent.name + "/BeachItem(Clone) " + Home + "/RestorationSlot").Do("wait 1");
                 BeachItemInfo bottle = game.Find(Slot).GetComponent<BeachItemInfo>();
-                game.Do("click " + Home + "/RestorationTools/BlowingMachine").Do("wait 1");
+                Open(game, "BlowingMachine");
                 string panel = Panel("BlowerMinigamePanel");
                 for (int i = 0; i < 4 && !bottle.isSandCleaned; i++)
                     game.Do("drag " + panel + "/Blower " + panel + "/ItemSpawnPoint/BeachItem(Clone)").Do("wait 1.5");
@@ -164,7 +170,8 @@ namespace Tests
                 Assert.Null(GameObject.Find(Slot + "/SandLayer"));
                 Assert.NotNull(game.Find(Slot + "/FullyRestoredSparkle(Clone)"));
                 Assert.Contains("Restored", game.Show(Slot));
-                Assert.Equal(1, GameManagerTB.Instance.totalNumOfSandCleanedItems);
+                Assert.Equal(50, GameManagerTB.Instance.totalNumOfSandCleanedItems);
+                Assert.True(Steamworks.SteamUserStats.GetAchievement("ach22", out bool ach22) && ach22);
                 Assert.Equal(1, GameManagerTB.Instance.totalNumOfItemsFullyRestored);
                 game.AssertNoExceptions();
             }
@@ -173,10 +180,10 @@ namespace Tests
         [Fact]
         public void TheSpongeScrubsTheRustOffOnlyAfterTheSpray()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]"))
+            using (TestGame game = Workshop(""))
             {
                 BeachItemInfo can = OnSlot(game, 91);
-                game.Do("click " + Home + "/RestorationTools/RustSpray").Do("wait 1");
+                Open(game, "RustSpray");
                 string panel = Panel("RustCleaningMinigamePanel");
                 string copy = panel + "/ItemSpawnPoint/BeachItem(Clone)";
                 game.Do("drag " + panel + "/Sponge " + copy).Do("wait 1");
@@ -199,7 +206,7 @@ namespace Tests
         [Fact]
         public void ThePolisherPolishesASandCleanedPolishableFindAndTheBrushErases()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]"))
+            using (TestGame game = Workshop(""))
             {
                 BeachItemInfo shell = OnSlot(game, 140, false);
                 game.Do("drag " + Home + "/Polisher " + Slot + " 2.5").Do("wait 1");
@@ -224,12 +231,12 @@ namespace Tests
         [Fact]
         public void TheSandingMachinePolishesAndPaysMoreInTheGreenZone()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]"))
+            using (TestGame game = Workshop(""))
             {
                 foreach (bool inZone in new[] { false, true })
                 {
                     BeachItemInfo shell = OnSlot(game, 140);
-                    game.Do("click " + Home + "/RestorationTools/SandingMachine").Do("wait 1");
+                    Open(game, "SandingMachine");
                     string panel = Panel("SandingMinigamePanel");
                     game.Do("click " + panel + "/StartButton").Do("wait 0.2");
                     Assert.False(SandingMinigameManager.Instance.isMachineRunning);
@@ -255,7 +262,7 @@ namespace Tests
         [Fact]
         public void AFindDriesOnAShelfAndOnlyADryOneGoesOnTheSlot()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]", 110, 140))
+            using (TestGame game = Workshop("", "", new[] { 110, 140 }))
             {
                 game.Do("click " + Home + "/Chest").Do("wait 1");
                 string bottle = Home + "/TreasureBag/" + game.Find(Home + "/TreasureBag").GetComponentsInChildren<BeachItemInfo>().First(i => i.id == 110).transform.parent.name + "/BeachItem(Clone)";
@@ -273,6 +280,7 @@ namespace Tests
                 game.Do("drag " + shell + " " + Home + "/RestorationSlot").Do("wait 1");
                 Assert.Equal(140, game.Find(Slot).GetComponent<BeachItemInfo>().id);
                 Assert.True(Offered("BlowingMachine"));
+
                 game.AssertNoExceptions();
             }
         }
@@ -280,7 +288,7 @@ namespace Tests
         [Fact]
         public void TheJewelleryStandMakesARingFromThePolishedFind()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1215]"))
+            using (TestGame game = Workshop("1215"))
             {
                 OnSlot(game, 161).isPolished = true;
                 HomeManager.Instance.FilterAvailableRestorationTools();
@@ -309,10 +317,10 @@ namespace Tests
         [Fact]
         public void TheSpatulaAlongThePathOpensTheOysterForItsPearl()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1218]"))
+            using (TestGame game = Workshop("1218"))
             {
                 OnSlot(game, 164);
-                game.Do("click " + Home + "/RestorationTools/OysterKit").Do("wait 1");
+                Open(game, "OysterKit");
                 string panel = Panel("OysterOpeningMinigamePanel");
                 game.Do("drag " + panel + "/Spatula " + panel + "/Path/PathPoint4").Do("wait 2");
                 Assert.Equal("Pearl", game.Find(Slot).GetComponent<BeachItemInfo>().itemName);
@@ -324,7 +332,7 @@ namespace Tests
         [Fact]
         public void OnlyARestoredFindGoesIntoTheTransferBoxWhileItHasRoom()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[],\"itemsOnTheCounterIDs\":[91,91,91,91,91,91],\"itemsOnTheCounterPrices\":[2,2,2,2,2,2]"))
+            using (TestGame game = Workshop("", ",\"itemsOnTheCounterIDs\":[91,91,91,91,91,91],\"itemsOnTheCounterPrices\":[2,2,2,2,2,2]"))
             {
                 Assert.Equal("6/7", game.Find(Home + "/TransferBox/TransferBoxCapacityText").GetComponent<TMP_Text>().text);
                 BeachItemInfo bottle = OnSlot(game, 101);
@@ -341,6 +349,12 @@ namespace Tests
                 OnSlot(game, 140).isFullyRestored = true;
                 game.Do("drag " + Slot + " " + Home + "/TransferBox").Do("wait 0.3");
                 Assert.NotNull(GameObject.Find("TransferBoxWarningSpot/CantTransferItemMessage(Clone)"));
+                // Any find into the workshop bin: a copy waits at the junk store.
+                game.Do("wait 1.5").Do("drag " + Slot + " " + Home + "/TrashBinWorkshop").Do("wait 1");
+                BeachItemInfo junk = GameManagerTB.Instance.junkSceneParent.GetComponentInChildren<BeachItemInfo>(true);
+                Assert.True(junk.sentFromWorkshop);
+                Assert.Equal(140, junk.item.ItemId);
+                Assert.Null(GameObject.Find(Slot));
 
                 // Each of the DIY store's two counter upgrades adds two places.
                 GameObject box = game.Find(Home + "/TransferBox");
@@ -362,28 +376,20 @@ namespace Tests
         [Fact]
         public void SewingAddsFivePerHitSpotAndRestores()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1214]"))
+            using (TestGame game = Workshop("1214"))
             {
                 BeachItemInfo flipFlop = OnSlot(game, 104);
                 int price = flipFlop.price;
-                game.Do("click " + Home + "/RestorationTools/Thread").Do("wait 1");
+                Open(game, "Thread");
                 int hits = 0;
                 for (int turn = 0; GameObject.Find("SewingMinigamePanel(Clone)") != null && turn < 10; turn++)
                 {
                     Transform spot = GameObject.Find("HighlightCircle(Clone)")?.transform.parent;
                     if (spot == null) { game.Do("wait 0.2"); continue; }
-                    if (turn == 0)
-                    {
-                        // A spot that is not highlighted counts as a miss.
-                        string wrong = SewingMinigameManager.Instance.leftPoints.Concat(SewingMinigameManager.Instance.rightPoints).First(p => p.transform != spot).name;
-                        game.Do("click " + Panel("SewingMinigamePanel") + "/" + wrong);
-                    }
-                    else
-                    {
-                        game.Do("click " + Panel("SewingMinigamePanel") + "/" + spot.name);
-                        hits++;
-                    }
-                    game.Do("wait 0.5");
+                    // The first turn clicks a spot that is not highlighted: a miss.
+                    string clicked = turn > 0 ? spot.name : (spot.name.StartsWith("Left") ? "Right" : "Left") + spot.name.Substring(spot.name.Length - 6);
+                    hits += turn > 0 ? 1 : 0;
+                    game.Do("click " + Panel("SewingMinigamePanel") + "/" + clicked).Do("wait 0.5");
                 }
                 game.Do("wait 1");
                 Assert.True(flipFlop.isSewed);
@@ -396,10 +402,10 @@ namespace Tests
         [Fact]
         public void FourPumpsInflateAndRaiseThePrice()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[1216]"))
+            using (TestGame game = Workshop("1216"))
             {
                 BeachItemInfo ball = OnSlot(game, 163);
-                game.Do("click " + Home + "/RestorationTools/PumpKit").Do("wait 1");
+                Open(game, "PumpKit");
                 for (int i = 0; i < 4; i++) game.Do("click " + Panel("InflationMinigamePanel") + "/InflateButton").Do("wait 0.7");
                 game.Do("wait 1");
                 Assert.True(ball.isInflated);
@@ -414,7 +420,7 @@ namespace Tests
         [Fact]
         public void AShelfRisesOnAClickAndItsRopeBringsItDown()
         {
-            using (TestGame game = Workshop("\"ownedElectronicsUpgrades\":[]"))
+            using (TestGame game = Workshop(""))
             {
                 game.Do("click " + Home + "/ShelfLeft/ShelfBoardLeft").Do("wait 1.5");
                 Assert.Equal(1000f, game.Find(Home + "/ShelfLeft/ShelfBoardLeft").transform.localPosition.y, 1);
