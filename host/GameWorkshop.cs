@@ -103,13 +103,7 @@ namespace Host
             log.Add<Button>().onClick.AddPersistentListener(log.Add<CollectionLogButton>(), "OpenCollectionLog");
             home.collectionLogButton = log;
 
-            GameObject lastTutorial = UI("DisplayLastTutorialButton", root.transform, 740, 460, 100, 100);
-            lastTutorial.Image("DisplayLastTutorialButton");
-            lastTutorial.Group(0f);
-            lastTutorial.Add<Button>().onClick.AddPersistentListener(lastTutorial.Add<DisplayLastTutorialButton>(), "DisplayLastTutorial");
-            lastTutorial.SetActive(false);
-            home.displayLastTutorialButton = lastTutorial;
-            result.DisplayLastTutorialButton = lastTutorial;
+            result.DisplayLastTutorialButton = home.displayLastTutorialButton = LastTutorialButton(root.transform);
 
             home.mapButton = GameMap.MapButton(root.transform, 860, 440);
             GameMap.Hud(root.transform);
