@@ -101,7 +101,7 @@ namespace Host
             game.baseCustomerPatience = 20;
 
             // ---- the map's places: the workshop and the junk store (their issues fill them) ----
-            GameWorkshop workshop = GameWorkshop.Build(canvas.transform);
+            GameWorkshop workshop = GameWorkshop.Build(canvas.transform, game);
             GameJunkStore junkStore = GameJunkStore.Build(canvas.transform, audio);
             game.homeParent = workshop.Root;
             game.workshopDryingSlots = workshop.DryingSlots;
@@ -211,6 +211,9 @@ namespace Host
             game.throwIntoSeaMessagePrefab = GamePrefabs.WarningMessage("ThrowIntoSeaMessage", "Put it back into the sea!");
             game.needsMedicalAssistanceMessagePrefab = GamePrefabs.WarningMessage("NeedsMedicalAssistanceMessage", "It needs medical assistance!");
             game.wishlistPanelPrefab = GameBeach.WishlistPanel();
+
+            // The workshop's GameManagerTB fields
+            workshop.SetFields(game);
 
             // ---- the beach fair: its root (off until the map's "Beach Fair"), its prefabs, the seashell sounds ----
             GameBeachFair fair = GameBeachFair.Build(canvas.transform);
