@@ -87,6 +87,36 @@ namespace Host
 
             GameBeach beach = GameBeach.Build(canvas.transform, musicPlayer, sounds);
 
+            // ---- the DIY, electronics and law stores and the player's home, with their tables and prefabs ----
+            game.DIYStoreUpgrades = Assets.Table<DIYStoreUpgradesList>();
+            game.storeLadyLines = Assets.Table<StoreLadyLineList>();
+            game.electronicsStoreUpgrades = Assets.Table<ElectronicsUpgradesList>();
+            game.lawStoreUpgrades = Assets.Table<LawOfficeUpgradeList>();
+            game.quests = Assets.Table<QuestList>();
+            game.npcList = Assets.Table<NPCList>();
+            game.diyStoreParent = GameDIYStore.Build(canvas.transform);
+            game.electronicsStoreParent = GameElectronicsStore.Build(canvas.transform);
+            game.lawStoreParent = GameLawStore.Build(canvas.transform);
+            GamePlayerHome playerHome = GamePlayerHome.Build(canvas.transform);
+            game.playerHomeParent = playerHome.Root;
+            game.alertQuestBoard = playerHome.AlertQuestBoard;
+            game.DIYStoreUpgradePrefab = GameDIYStore.Offer<DIYShopUpgradeInfo>("DIYStoreUpgrade");
+            game.ElectronicsStoreUpgradePrefab = GameDIYStore.Offer<ElectronicsShopUpgradeInfo>("ElectronicsStoreUpgrade");
+            game.LawStoreUpgradePrefab = GameLawStore.Offer();
+            game.questBoardPanelPrefab = GamePlayerHome.QuestBoardPanel();
+            game.questPrefab = GamePlayerHome.QuestRow();
+            game.completedQuestSprite = Assets.Sprite("QuestCompleted");
+            game.npcRelationTrackerBoardPanelPrefab = GamePlayerHome.TrackerPanel();
+            game.npcRelationshipListElementPrefab = GamePlayerHome.TrackerRow();
+            game.availableInFullGameMessagePrefab = GamePrefabs.WarningMessage("AvailableInFullGameMessage", "Available in the full game!");
+            List<GameObject> shopTutorialButtons = new List<GameObject>
+            {
+                game.diyStoreParent.GetComponent<DIYStoreManager>().displayLastTutorialButton,
+                game.electronicsStoreParent.GetComponent<ElectronicsStoreManager>().displayLastTutorialButton,
+                game.lawStoreParent.GetComponent<LawStoreManager>().displayLastTutorialButton,
+                playerHome.DisplayLastTutorialButton,
+            };
+
             GameObject notificationSpotInside = UI("NotificationSpotInside", canvas.transform, 760, 300, 10, 10);
             GameObject notificationSpotOutside = UI("NotificationSpotOutside", canvas.transform, 1200, 300, 10, 10);
 
@@ -135,6 +165,7 @@ namespace Host
             game.currentBeachParent = beach.Root;
             game.displayLastTutorialButton = beach.DisplayLastTutorialButton;
             game.displayLastTutorialButtons = new List<GameObject> { beach.DisplayLastTutorialButton };
+            game.displayLastTutorialButtons.AddRange(shopTutorialButtons);
             game.arrowSpawnPointMapButtonBeach = beach.ArrowSpawnPointMapButton;
             game.notificationSpotInside = notificationSpotInside.transform;
             game.notificationSpotOutside = notificationSpotOutside.transform;

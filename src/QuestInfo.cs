@@ -80,8 +80,9 @@ public class QuestInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// The progress comes from PlayerHomeManager.TrackProgress, which also lights the quest-board
-    /// alert; the alert is put back as it was, since the board is open.
+    /// The progress comes from the home's PlayerHomeManager.TrackProgress (the home may not have been
+    /// visited yet when the map's board opens), which also lights the quest-board alert; the alert is
+    /// put back as it was, since the board is open.
     /// </summary>
     private float ReadProgress()
     {
@@ -89,7 +90,7 @@ public class QuestInfo : MonoBehaviour
         bool alertActive = alert.activeSelf;
         float alertAlpha = alert.GetComponent<CanvasGroup>().alpha;
 
-        float value = PlayerHomeManager.Instance.TrackProgress(quest.Id);
+        float value = GameManagerTB.Instance.playerHomeParent.GetComponent<PlayerHomeManager>().TrackProgress(quest.Id);
 
         alert.GetComponent<CanvasGroup>().alpha = alertAlpha;
         alert.SetActive(alertActive);
