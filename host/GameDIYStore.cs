@@ -39,6 +39,21 @@ namespace Host
             return root;
         }
 
+        /// <summary>What a place holds over its own objects: the map button, the last-tutorial button (hidden) and
+        /// the HUD. Returns the last-tutorial button.</summary>
+        public static GameObject PlaceHud(Transform root)
+        {
+            GameMap.MapButton(root);
+            GameObject lastTutorial = UI("DisplayLastTutorialButton", root, 740, 460, 100, 100);
+            lastTutorial.Image("DisplayLastTutorialButton");
+            lastTutorial.Group(0f);
+            DisplayLastTutorialButton last = lastTutorial.Add<DisplayLastTutorialButton>();
+            lastTutorial.Add<Button>().onClick.AddPersistentListener(last, "DisplayLastTutorial");
+            lastTutorial.SetActive(false);
+            GameMap.Hud(root);
+            return lastTutorial;
+        }
+
         /// <summary>The grid a store lays its offers out in.</summary>
         public static Transform Shelf(Transform root, float x, float y, float w, float h, int columns)
         {

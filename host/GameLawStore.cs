@@ -21,7 +21,7 @@ namespace Host
             store.content = GameDIYStore.Shelf(root.transform, 0, -40, 1500, 800, 5);
             store.lawStoreAmbLoop = GameDIYStore.Source("LawStoreAmbLoop", root.transform, 30f, true);
             store.LawStoreMusic = Assets.Clip("law", 120f);
-            store.displayLastTutorialButton = PlaceHud(root.transform);
+            store.displayLastTutorialButton = GameDIYStore.PlaceHud(root.transform);
             root.SetActive(false);
             return root;
         }

@@ -17,11 +17,6 @@ namespace Host
 
         public static GamePlayerHome Build(Transform canvas)
         {
-            foreach (Quest quest in Assets.Table<QuestList>().quests)
-            {
-                if (quest.Image == null) quest.Image = Assets.Sprite("Quest" + quest.Id);
-                if (quest.GrayImage == null) quest.GrayImage = Assets.Sprite("QuestGray" + quest.Id);
-            }
             foreach (NPC npc in Assets.Table<NPCList>().npcs)
             {
                 if (npc.PortraitImage == null) npc.PortraitImage = Assets.Sprite("Portrait" + npc.Id);
@@ -55,7 +50,7 @@ namespace Host
             home.homeAmb1 = GameDIYStore.Source("HomeAmb1", root.transform, 5f, false);
             home.homeAmb2 = GameDIYStore.Source("HomeAmb2", root.transform, 30f, true);
             home.PlayerHomeMusic = Assets.Clip("player home", 120f);
-            result.DisplayLastTutorialButton = PlaceHud(root.transform);
+            result.DisplayLastTutorialButton = GameDIYStore.PlaceHud(root.transform);
             root.SetActive(false);
             return result;
         }

@@ -90,9 +90,7 @@ namespace Host
             // ---- the DIY, electronics and law stores and the player's home, with their tables and prefabs ----
             game.DIYStoreUpgrades = Assets.Table<DIYStoreUpgradesList>();
             game.storeLadyLines = Assets.Table<StoreLadyLineList>();
-            game.electronicsStoreUpgrades = Assets.Table<ElectronicsUpgradesList>();
             game.lawStoreUpgrades = Assets.Table<LawOfficeUpgradeList>();
-            game.quests = Assets.Table<QuestList>();
             game.npcList = Assets.Table<NPCList>();
             game.diyStoreParent = GameDIYStore.Build(canvas.transform);
             game.electronicsStoreParent = GameElectronicsStore.Build(canvas.transform);
@@ -100,6 +98,8 @@ namespace Host
             GamePlayerHome playerHome = GamePlayerHome.Build(canvas.transform);
             game.playerHomeParent = playerHome.Root;
             game.alertQuestBoard = playerHome.AlertQuestBoard;
+            game.signatureInfoLaw = game.lawStoreParent.transform.Find("SignatureInfo").gameObject;
+            game.signatureInfoHome = game.playerHomeParent.transform.Find("SignatureInfo").gameObject;
             game.DIYStoreUpgradePrefab = GameDIYStore.Offer<DIYShopUpgradeInfo>("DIYStoreUpgrade");
             game.ElectronicsStoreUpgradePrefab = GameDIYStore.Offer<ElectronicsShopUpgradeInfo>("ElectronicsStoreUpgrade");
             game.LawStoreUpgradePrefab = GameLawStore.Offer();
@@ -108,7 +108,6 @@ namespace Host
             game.completedQuestSprite = Assets.Sprite("QuestCompleted");
             game.npcRelationTrackerBoardPanelPrefab = GamePlayerHome.TrackerPanel();
             game.npcRelationshipListElementPrefab = GamePlayerHome.TrackerRow();
-            game.availableInFullGameMessagePrefab = GamePrefabs.WarningMessage("AvailableInFullGameMessage", "Available in the full game!");
             List<GameObject> shopTutorialButtons = new List<GameObject>
             {
                 game.diyStoreParent.GetComponent<DIYStoreManager>().displayLastTutorialButton,
@@ -116,6 +115,13 @@ namespace Host
                 game.lawStoreParent.GetComponent<LawStoreManager>().displayLastTutorialButton,
                 playerHome.DisplayLastTutorialButton,
             };
+
+            // ---- the map's places: the workshop and the junk store (their issues fill them) ----
+            GameWorkshop workshop = GameWorkshop.Build(canvas.transform);
+            GameJunkStore junkStore = GameJunkStore.Build(canvas.transform);
+            game.homeParent = workshop.Root;
+            game.workshopDryingSlots = workshop.DryingSlots;
+            game.junkSceneParent = junkStore.Root;
 
             GameObject notificationSpotInside = UI("NotificationSpotInside", canvas.transform, 760, 300, 10, 10);
             GameObject notificationSpotOutside = UI("NotificationSpotOutside", canvas.transform, 1200, 300, 10, 10);
@@ -193,15 +199,19 @@ namespace Host
                 game.npcChatProgresses[id] = 0;
                 game.npcCompletionInfoList[id] = false;
             }
+
+            // ---- the map, last: every place's map button gets it ----
+            GameMap.Build(game, canvas.transform, audio);
         }
 
-        /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row.</summary>
+        /// <summary>The tables' pictures (the art is missing): a placeholder sprite named after each row, as large as
+        /// the object showing it (a find 100x100, a pollutant 200x140).</summary>
         static void Pictures()
         {
             foreach (BeachItem item in Assets.Table<BeachItemList>().items)
                 if (item.Image == null) item.Image = Assets.Sprite("Item" + item.ItemId);
             foreach (Pollutant pollutant in Assets.Table<PollutantList>().pollutants)
-                if (pollutant.Image == null) pollutant.Image = Assets.Sprite("Pollutant" + pollutant.Id);
+                if (pollutant.Image == null) pollutant.Image = Assets.Sprite("Pollutant" + pollutant.Id, 200, 140);
             foreach (Collection collection in Assets.Table<CollectionList>().collections)
                 if (collection.Image == null) collection.Image = Assets.Sprite("Collection" + collection.Id);
         }

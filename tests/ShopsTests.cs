@@ -21,11 +21,15 @@ namespace Tests
             return game;
         }
 
-        /// <summary>Travels to a place as the map's buttons do: the curtain swaps the roots.</summary>
-        static void Visit(TestGame game, GameObject place)
+        /// <summary>Travels as the player does: the current place's map button (closing a completion popup the
+        /// map may show first), then a place on the map.</summary>
+        static void Travel(TestGame game, string place)
         {
-            GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, place);
-            game.Do("wait 3");
+            string map = "GameCanvas/" + GameManagerTB.Instance.currentScene.name + "/Map(Clone)";
+            game.Do("click " + map.Replace("Map(Clone)", "MapButton")).Do("wait 3");
+            foreach (Transform popup in GameObject.Find(map).transform)
+                if (popup.name.EndsWith("Popup(Clone)")) game.Do("click " + map + "/" + popup.name + "/CloseButton").Do("wait 1");
+            game.Do("click \"" + map + "/ScrollableParent/" + place + "\"").Do("wait 3");
         }
 
         static int[] DiyOffers()
@@ -36,17 +40,16 @@ namespace Tests
         [Fact]
         public void DiyStoreOffersEightUnownedWithoutHiddenTiersAndKeepsThemForTheDay()
         {
-            using (TestGame game = new TestGame().Start())
+            using (TestGame game = Continue("{\"currentDay\":2,\"goldAmount\":100}"))
             {
-                game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
-                Visit(game, GameManagerTB.Instance.diyStoreParent);
+                Travel(game, "Upgrade Shop");
 
                 int[] offers = DiyOffers();
                 Assert.Equal(8, offers.Distinct().Count());
                 Assert.Empty(offers.Intersect(new[] { 1102, 1104, 1106, 1108, 1111, 1114, 1116, 1120, 1121 }));
 
-                Visit(game, GameManagerTB.Instance.playerHomeParent);
-                Visit(game, GameManagerTB.Instance.diyStoreParent);
+                Travel(game, "Home");
+                Travel(game, "Upgrade Shop");
                 Assert.Equal(offers, DiyOffers());
                 game.AssertNoExceptions();
             }
@@ -57,7 +60,7 @@ namespace Tests
         {
             using (TestGame game = Continue("{\"currentDay\":4,\"ownedDIYUpgrades\":[1101,1103,1104,1105,1107,1108,1109,1110,1112,1113,1115,1119]}"))
             {
-                Visit(game, GameManagerTB.Instance.diyStoreParent);
+                Travel(game, "Upgrade Shop");
                 Assert.Equal(new[] { 1102, 1106, 1111, 1114, 1116, 1120 }, DiyOffers());
                 game.AssertNoExceptions();
             }
@@ -68,7 +71,7 @@ namespace Tests
         {
             using (TestGame game = Continue("{\"currentDay\":4,\"ownedElectronicsUpgrades\":[1201,1204,1207,1208]}"))
             {
-                Visit(game, GameManagerTB.Instance.electronicsStoreParent);
+                Travel(game, "Electronics Store");
                 Assert.Equal(new[] { 1202, 1203, 1205, 1209, 1210 }, GameObject.Find("GameCanvas/ElectronicsStore/Content").GetComponentsInChildren<ElectronicsShopUpgradeInfo>().Select(info => info.upgrade.Id));
                 game.AssertNoExceptions();
             }
@@ -79,16 +82,16 @@ namespace Tests
         {
             using (TestGame game = Continue("{\"currentDay\":6,\"goldAmount\":1000,\"pollutantsCleaned\":[2001,2002,2003,2004,2013,2014,2015,2016],\"signaturesCollected\":[\"Zoey\"]}"))
             {
-                Visit(game, GameManagerTB.Instance.lawStoreParent);
+                Travel(game, "LAW Store");
                 LawShopUpgradeInfo[] offers = GameObject.Find("GameCanvas/LAWStore/Content").GetComponentsInChildren<LawShopUpgradeInfo>();
                 Assert.Equal(new[] { 1301, 1302, 1303, 1304, 1305 }, offers.Select(o => o.upgrade.Id).ToArray());
                 bool[] buyable = offers.Select(o => o.transform.GetChild(0).GetComponent<Button>().interactable).ToArray();
                 Assert.Equal(new[] { true, false, false, false, true }, buyable);
 
                 // Shift+8: seven signatures; back in the store the same day, 1304 can be bought.
-                Visit(game, GameManagerTB.Instance.playerHomeParent);
+                Travel(game, "Home");
                 game.Do("key LeftShift Alpha8");
-                Visit(game, GameManagerTB.Instance.lawStoreParent);
+                Travel(game, "LAW Store");
                 Assert.True(offers[3].transform.GetChild(0).GetComponent<Button>().interactable);
                 game.AssertNoExceptions();
             }
@@ -99,7 +102,7 @@ namespace Tests
         {
             using (TestGame game = Continue("{\"currentDay\":6,\"ownedDIYUpgrades\":[1119,1120,1121],\"ownedLawUpgrades\":[1302]}"))
             {
-                Visit(game, GameManagerTB.Instance.playerHomeParent);
+                Travel(game, "Home");
                 string home = game.Show("GameCanvas/PlayerHome");
                 Assert.Contains("DIYUpgrade1121", home);
                 Assert.DoesNotContain("DIYUpgrade1120", home);
