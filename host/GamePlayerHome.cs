@@ -17,12 +17,6 @@ namespace Host
 
         public static GamePlayerHome Build(Transform canvas)
         {
-            foreach (NPC npc in Assets.Table<NPCList>().npcs)
-            {
-                if (npc.PortraitImage == null) npc.PortraitImage = Assets.Sprite("Portrait" + npc.Id);
-                if (npc.TownSquareImage == null) npc.TownSquareImage = Assets.Sprite("TownSquare" + npc.Id);
-            }
-
             GamePlayerHome result = new GamePlayerHome();
             GameObject root = UI("PlayerHome", canvas, 0, 0, 1920, 1080);
             result.Root = root;

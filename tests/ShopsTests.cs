@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DiyStoreOffersEightUnownedWithoutHiddenTiersAndKeepsThemForTheDay()
+        public void DiyStoreOffersEightUnownedWithoutHiddenTiersForTheDayAndGrandmaTalks()
         {
             using (TestGame game = Continue("{\"currentDay\":2,\"goldAmount\":100}"))
             {
@@ -55,6 +55,11 @@ namespace Tests
                 Travel(game, "Home");
                 Travel(game, "Upgrade Shop");
                 Assert.Equal(offers, DiyOffers());
+
+                // Grandma: one of her voices and her line that isn't a purchase's.
+                game.Do("click GameCanvas/DIYStore/Grandma").Do("wait 0.2");
+                Assert.Contains(Object.FindObjectsByType<AudioSource>(FindObjectsInactive.Exclude, FindObjectsSortMode.None), a => a.name.StartsWith("DIYTeyze") && a.isPlaying);
+                Assert.Equal(GameManagerTB.Instance.storeLadyLines.GetStoreLadyLineById(8002).Text, Text("GameCanvas/DIYStore/StoreLadyMessagePrefab(Clone)/Text"));
                 game.AssertNoExceptions();
             }
         }
