@@ -44,12 +44,7 @@ namespace Host
         public static GameObject PlaceHud(Transform root)
         {
             GameMap.MapButton(root);
-            GameObject lastTutorial = UI("DisplayLastTutorialButton", root, 740, 460, 100, 100);
-            lastTutorial.Image("DisplayLastTutorialButton");
-            lastTutorial.Group(0f);
-            DisplayLastTutorialButton last = lastTutorial.Add<DisplayLastTutorialButton>();
-            lastTutorial.Add<Button>().onClick.AddPersistentListener(last, "DisplayLastTutorial");
-            lastTutorial.SetActive(false);
+            GameObject lastTutorial = LastTutorialButton(root);
             GameMap.Hud(root);
             return lastTutorial;
         }
@@ -111,15 +106,9 @@ namespace Host
         {
             return Prefab(() =>
             {
-                GameObject go = UI("StoreLadyMessagePrefab", null, 350, 250, 600, 200);
-                go.Image("StoreLadyMessage");
-                go.Group(0f);
+                GameObject go = TimedBox("StoreLadyMessagePrefab", 250, 360, out TextMeshProUGUI text, out Image timer);
                 StoreLadyMessageInfo info = go.Add<StoreLadyMessageInfo>();
-                info.storeLadyLineText = Label("Text", go.transform, "", 0, 10, 540, 150);
-                Image timer = UI("Timer", go.transform, 260, -70, 50, 50).Image("Timer");
-                timer.type = Image.Type.Filled;
-                timer.fillAmount = 1f;
-                timer.raycastTarget = false;
+                info.storeLadyLineText = text;
                 info.timerImage = timer;
                 go.Add<Button>().onClick.AddPersistentListener(info, "FadeAndDestroyObject");
                 return go;
