@@ -11,14 +11,11 @@ namespace Tests
 {
     public class ShopsTests
     {
-        /// <summary>Continues a saved game in the full version or the demo: Game.json as the game writes it
-        /// (every field), with the given values.</summary>
+        /// <summary>Continues a saved game (Game.json) in the full version or the demo.</summary>
         static TestGame Continue(string save, bool full = true)
         {
             TestGame game = new TestGame();
-            GameDataTB data = new GameDataTB(Path.Combine(game.DataDir, "none.json"));
-            JsonUtility.FromJsonOverwrite(save, data);
-            File.WriteAllText(Path.Combine(game.DataDir, "Game.json"), JsonUtility.ToJson(data));
+            File.WriteAllText(Path.Combine(game.DataDir, "Game.json"), save);
             game.Start();
             if (full) Application.SetVersionForTest("1.0.0");
             game.Do("click Menu/MainPanel/ContinueButton").Do("wait 2");
