@@ -100,6 +100,33 @@ namespace Host
             game.patienceLostUponRejection = 5;
             game.baseCustomerPatience = 20;
 
+            // ---- the DIY, electronics and law stores and the player's home, with their tables and prefabs ----
+            game.storeLadyLines = Assets.Table<StoreLadyLineList>();
+            game.lawStoreUpgrades = Assets.Table<LawOfficeUpgradeList>();
+            game.diyStoreParent = GameDIYStore.Build(canvas.transform);
+            game.electronicsStoreParent = GameElectronicsStore.Build(canvas.transform);
+            game.lawStoreParent = GameLawStore.Build(canvas.transform);
+            GamePlayerHome playerHome = GamePlayerHome.Build(canvas.transform);
+            game.playerHomeParent = playerHome.Root;
+            game.alertQuestBoard = playerHome.AlertQuestBoard;
+            game.signatureInfoLaw = game.lawStoreParent.transform.Find("SignatureInfo").gameObject;
+            game.signatureInfoHome = game.playerHomeParent.transform.Find("SignatureInfo").gameObject;
+            game.DIYStoreUpgradePrefab = GameDIYStore.Offer<DIYShopUpgradeInfo>("DIYStoreUpgrade");
+            game.ElectronicsStoreUpgradePrefab = GameDIYStore.Offer<ElectronicsShopUpgradeInfo>("ElectronicsStoreUpgrade");
+            game.LawStoreUpgradePrefab = GameLawStore.Offer();
+            game.questBoardPanelPrefab = GamePlayerHome.QuestBoardPanel();
+            game.questPrefab = GamePlayerHome.QuestRow();
+            game.completedQuestSprite = Assets.Sprite("QuestCompleted");
+            game.npcRelationTrackerBoardPanelPrefab = GamePlayerHome.TrackerPanel();
+            game.npcRelationshipListElementPrefab = GamePlayerHome.TrackerRow();
+            List<GameObject> shopTutorialButtons = new List<GameObject>
+            {
+                game.diyStoreParent.GetComponent<DIYStoreManager>().displayLastTutorialButton,
+                game.electronicsStoreParent.GetComponent<ElectronicsStoreManager>().displayLastTutorialButton,
+                game.lawStoreParent.GetComponent<LawStoreManager>().displayLastTutorialButton,
+                playerHome.DisplayLastTutorialButton,
+            };
+
             // ---- the map's places: the workshop and the junk store (their issues fill them) ----
             GameWorkshop workshop = GameWorkshop.Build(canvas.transform, game);
             GameJunkStore junkStore = GameJunkStore.Build(canvas.transform, audio);
@@ -161,6 +188,7 @@ namespace Host
             game.displayLastTutorialButton = beach.DisplayLastTutorialButton;
             game.displayLastTutorialButtons = new List<GameObject> { beach.DisplayLastTutorialButton, store.DisplayLastTutorialButton };
             game.displayLastTutorialButtons.AddRange(placeTutorialButtons);
+            game.displayLastTutorialButtons.AddRange(shopTutorialButtons);
             game.arrowSpawnPointMapButtonBeach = beach.ArrowSpawnPointMapButton;
             game.notificationSpotInside = notificationSpotInside.transform;
             game.notificationSpotOutside = notificationSpotOutside.transform;
