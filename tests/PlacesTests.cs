@@ -50,15 +50,14 @@ namespace Tests
         [Fact]
         public void HospitalNurseGreetsThenACardTakesOneDonationForATicketAndADearerCardStaysOff()
         {
-            using (TestGame game = Continue("{\"currentDay\":2,\"goldAmount\":100,\"didVisitHospital\":true}", true))
+            using (TestGame game = Continue("{\"currentDay\":2,\"goldAmount\":95,\"didVisitHospital\":true}", true))
             {
                 game.Do("key LeftShift Alpha5");
-                UnityEngine.Random.InitState(1);
                 Travel(game, "Hospital");
 
                 AnimalCareUnitInfo[] cards = Object.FindObjectsByType<AnimalCareUnitInfo>(FindObjectsSortMode.None);
-                AnimalCareUnitInfo cheap = cards.First(c => c.animal.Donation <= 100);
-                AnimalCareUnitInfo dear = cards.First(c => c.animal.Donation > 100);
+                // The donations (40, 70, 90, 150) and the gold (95 and the tide's few) leave a dearer card after the cheapest.
+                AnimalCareUnitInfo cheap = cards.OrderBy(c => c.animal.Donation).First();
                 GameObject greeting = game.Find("GameCanvas/Hospital/NurseGreetingMessage(Clone)");
                 Assert.False(On(cheap.transform.Find("DonationButton").gameObject));
                 game.Do("wait 2");
@@ -70,6 +69,7 @@ namespace Tests
                 Click(game, cheap.transform.Find("DonationButton").gameObject);
                 game.Do("wait 1");
                 Click(game, cheap.transform.Find("DonationButton").gameObject);
+                AnimalCareUnitInfo dear = cards.First(c => c.animal.Donation > GameManagerTB.Instance.goldAmount && c != cheap);
                 Click(game, dear.transform.Find("DonationButton").gameObject);
                 game.Do("wait 1");
 
@@ -169,6 +169,28 @@ namespace Tests
                 game.Do("click GameCanvas/TownSquare/NPCSpawnPoint1/TownSquareNPC(Clone)/ChatButton").Do("wait 1");
                 Assert.Null(game.Find(Chat));
                 Assert.Equal(1, GameManagerTB.Instance.npcChatProgresses[id]);
+                game.AssertNoExceptions();
+            }
+        }
+    
+
+        [Fact]
+        public void TownSquareAtSevenHeartsTheHeartButtonGivesATicketAndTheHeartStaysAtSeven()
+        {
+            using (TestGame game = Continue("{\"currentDay\":10,\"ticketAmount\":3,\"npcHeartLevels\":[7,7,7,7,7,7,7]}", true))
+            {
+                Travel(game, "TownSquare");
+                const string Npc = "GameCanvas/TownSquare/NPCSpawnPoint2/TownSquareNPC(Clone)";
+                Assert.Null(game.Find(Npc + "/ChatButton"));
+                int id = game.Find(Npc).GetComponent<TownSquareNPCInfo>().npc.Id;
+
+                game.Do("click " + Npc + "/HeartButton").Do("wait 2.5");
+                game.Do("click GameCanvas/TownSquare/TownSquareNPCChatMessage(Clone)/Skipper").Do("wait 1");
+                Assert.Null(game.Find("GameCanvas/TownSquare/TownSquareNPCChatMessage(Clone)"));
+                Assert.Equal(4, GameManagerTB.Instance.ticketAmount);
+
+                game.Find(Npc).GetComponent<TownSquareNPCInfo>().IncreaseHeartLevel(1);
+                Assert.Equal(7, GameManagerTB.Instance.npcHeartLevels[id]);
                 game.AssertNoExceptions();
             }
         }
