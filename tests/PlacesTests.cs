@@ -194,5 +194,32 @@ namespace Tests
                 game.AssertNoExceptions();
             }
         }
+    
+
+        [Fact]
+        public void JunkStoreRestockKeepsAnItemSentFromTheWorkshopForOneMoreDayOnly()
+        {
+            using (TestGame game = Continue("{\"currentDay\":2,\"goldAmount\":100}", false))
+            {
+                Travel(game, "Recycle Bin");
+                game.Do("key LeftShift F").Do("wait 0.5");
+                BeachItemInfo[] items = JunkStoreManager.Instance.spawnPointsParent.GetComponentsInChildren<BeachItemInfo>();
+                items[0].sentFromWorkshop = true;
+
+                for (int day = 3; day <= 4; day++)
+                {
+                    // The map keeps its scroll: back to its left end, where the beach is.
+                    game.Do("click GameCanvas/JunkStore/MapButton").Do("wait 3");
+                    for (int i = 0; i < 3; i++) game.Do("click GameCanvas/JunkStore/Map(Clone)/LeftArrowButton").Do("wait 1");
+                    game.Do("click GameCanvas/JunkStore/Map(Clone)/ScrollableParent/Beach").Do("wait 1");
+                    game.Do("click GameCanvas/JunkStore/Map(Clone)/NewDayWarningPanel(Clone)/Panel/MapConfirmButton").Do("wait 4");
+                    Assert.Equal(day, GameManagerTB.Instance.day);
+                    Travel(game, "Recycle Bin");
+                    BeachItemInfo[] left = JunkStoreManager.Instance.spawnPointsParent.GetComponentsInChildren<BeachItemInfo>();
+                    Assert.Equal(day == 3 ? new[] { items[0] } : new BeachItemInfo[0], left);
+                    Assert.False(items[0] != null && items[0].sentFromWorkshop);
+                }
+            }
+        }
     }
 }
