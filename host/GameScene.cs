@@ -100,8 +100,35 @@ namespace Host
             game.patienceLostUponRejection = 5;
             game.baseCustomerPatience = 20;
 
+            // ---- the DIY, electronics and law stores and the player's home, with their tables and prefabs ----
+            game.storeLadyLines = Assets.Table<StoreLadyLineList>();
+            game.lawStoreUpgrades = Assets.Table<LawOfficeUpgradeList>();
+            game.diyStoreParent = GameDIYStore.Build(canvas.transform);
+            game.electronicsStoreParent = GameElectronicsStore.Build(canvas.transform);
+            game.lawStoreParent = GameLawStore.Build(canvas.transform);
+            GamePlayerHome playerHome = GamePlayerHome.Build(canvas.transform);
+            game.playerHomeParent = playerHome.Root;
+            game.alertQuestBoard = playerHome.AlertQuestBoard;
+            game.signatureInfoLaw = game.lawStoreParent.transform.Find("SignatureInfo").gameObject;
+            game.signatureInfoHome = game.playerHomeParent.transform.Find("SignatureInfo").gameObject;
+            game.DIYStoreUpgradePrefab = GameDIYStore.Offer<DIYShopUpgradeInfo>("DIYStoreUpgrade");
+            game.ElectronicsStoreUpgradePrefab = GameDIYStore.Offer<ElectronicsShopUpgradeInfo>("ElectronicsStoreUpgrade");
+            game.LawStoreUpgradePrefab = GameLawStore.Offer();
+            game.questBoardPanelPrefab = GamePlayerHome.QuestBoardPanel();
+            game.questPrefab = GamePlayerHome.QuestRow();
+            game.completedQuestSprite = Assets.Sprite("QuestCompleted");
+            game.npcRelationTrackerBoardPanelPrefab = GamePlayerHome.TrackerPanel();
+            game.npcRelationshipListElementPrefab = GamePlayerHome.TrackerRow();
+            List<GameObject> shopTutorialButtons = new List<GameObject>
+            {
+                game.diyStoreParent.GetComponent<DIYStoreManager>().displayLastTutorialButton,
+                game.electronicsStoreParent.GetComponent<ElectronicsStoreManager>().displayLastTutorialButton,
+                game.lawStoreParent.GetComponent<LawStoreManager>().displayLastTutorialButton,
+                playerHome.DisplayLastTutorialButton,
+            };
+
             // ---- the map's places: the workshop and the junk store (their issues fill them) ----
-            GameWorkshop workshop = GameWorkshop.Build(canvas.transform);
+            GameWorkshop workshop = GameWorkshop.Build(canvas.transform, game);
             GameJunkStore junkStore = GameJunkStore.Build(canvas.transform, audio);
             game.homeParent = workshop.Root;
             game.workshopDryingSlots = workshop.DryingSlots;
@@ -127,15 +154,7 @@ namespace Host
             blurryVision.Image("BlurryVision").raycastTarget = false;
             blurryVision.Group(0f);
 
-            GameObject demoPanel = UI("DemoPanel", canvas.transform, 0, 0, 800, 500).Inactive();
-            demoPanel.Image("DemoPanel");
-            Label("Text", demoPanel.transform, "Thanks for playing the demo!", 0, 120, 700, 80);
-            Button("WishlistButton", demoPanel.transform, demoManager, "Wishlist", -200, -150, 180, 60);
-            Button("DiscordButton", demoPanel.transform, demoManager, "Discord", 0, -150, 180, 60);
-            GameObject qq = Button("QQButton", demoPanel.transform, demoManager, "QQ", 200, -150, 180, 60).gameObject.Inactive();
-            Button("CloseButton", demoPanel.transform, demoManager, "Close", 360, 210, 60, 60);
-            demoManager.DemoPanel = demoPanel;
-            demoManager.QQButton = qq;
+            MainMenuScene.DemoPanel(canvas.transform, demoManager);
 
             GameObject controller = Controller(canvas.transform);
             gameCanvas.Set("Controller", controller);
@@ -169,6 +188,7 @@ namespace Host
             game.displayLastTutorialButton = beach.DisplayLastTutorialButton;
             game.displayLastTutorialButtons = new List<GameObject> { beach.DisplayLastTutorialButton, store.DisplayLastTutorialButton };
             game.displayLastTutorialButtons.AddRange(placeTutorialButtons);
+            game.displayLastTutorialButtons.AddRange(shopTutorialButtons);
             game.arrowSpawnPointMapButtonBeach = beach.ArrowSpawnPointMapButton;
             game.notificationSpotInside = notificationSpotInside.transform;
             game.notificationSpotOutside = notificationSpotOutside.transform;
@@ -220,6 +240,9 @@ namespace Host
             game.needsMedicalAssistanceMessagePrefab = GamePrefabs.WarningMessage("NeedsMedicalAssistanceMessage", "It needs medical assistance!");
             game.wishlistPanelPrefab = GameBeach.WishlistPanel();
 
+            // The workshop's GameManagerTB fields
+            workshop.SetFields(game);
+
             // ---- the beach fair: its root (off until the map's "Beach Fair"), its prefabs, the seashell sounds ----
             GameBeachFair fair = GameBeachFair.Build(canvas.transform);
             fair.Root.transform.SetSiblingIndex(beach.Root.transform.GetSiblingIndex() + 1);
@@ -228,6 +251,17 @@ namespace Host
             game.youHaveNoItemsTicketsMessagePrefab = GameBeachFair.NoTicketsMessage();
             game.seaShellMinigamePanelPrefab = GameBeachFair.SeaShellPanel();
             game.seaShellSounds = new[] { Sound("SeashellMerge", audio, false) };
+
+            // ---- settings, languages, demo, tooltips and the collection log: the translator, the FPS overlay, the
+            // beach's hover effects, the collection log's and the wishlist panel's prefabs ----
+            MainMenuScene.Localization();
+            Obj("FPS", null).Add<FPS>();
+            beach.Root.transform.Find("MapButton").gameObject.Add<HoverAnimation>();
+            beach.Root.transform.Find("CollectionLogButton").gameObject.Add<HoverAnimation>();
+            game.collectionLogPrefabNew = GameCollectionLog.Panel();
+            game.collectionLogListElementPrefabNew = GameCollectionLog.ListElement();
+            game.collectionItemListElementPrefab = GameCollectionLog.ItemCard();
+            game.wishlistPanelPrefab = GameCollectionLog.WishlistPanel(demoManager);
 
             // ---- the map, last: every place's map button gets it ----
             GameMap.Build(game, canvas.transform, audio);
@@ -269,7 +303,7 @@ namespace Host
         }
 
         /// <summary>The drawn cursor and the tooltip panel, driven by ControlSystem (GameCanvas turns it on).</summary>
-        static GameObject Controller(Transform canvas)
+        public static GameObject Controller(Transform canvas)
         {
             GameObject controller = UI("Controller", canvas, 0, 0, 1920, 1080);
             LanleLor.TooltipDemo.ControlSystem control = controller.Add<LanleLor.TooltipDemo.ControlSystem>();

@@ -50,15 +50,14 @@ namespace Tests
         [Fact]
         public void HospitalNurseGreetsThenACardTakesOneDonationForATicketAndADearerCardStaysOff()
         {
-            using (TestGame game = Continue("{\"currentDay\":2,\"goldAmount\":100,\"didVisitHospital\":true}", true))
+            using (TestGame game = Continue("{\"currentDay\":2,\"goldAmount\":95,\"didVisitHospital\":true}", true))
             {
                 game.Do("key LeftShift Alpha5");
-                UnityEngine.Random.InitState(1);
                 Travel(game, "Hospital");
 
                 AnimalCareUnitInfo[] cards = Object.FindObjectsByType<AnimalCareUnitInfo>(FindObjectsSortMode.None);
-                AnimalCareUnitInfo cheap = cards.First(c => c.animal.Donation <= 100);
-                AnimalCareUnitInfo dear = cards.First(c => c.animal.Donation > 100);
+                // The donations (40, 70, 90, 150) and the gold (95 and the tide's few) leave a dearer card after the cheapest.
+                AnimalCareUnitInfo cheap = cards.OrderBy(c => c.animal.Donation).First();
                 GameObject greeting = game.Find("GameCanvas/Hospital/NurseGreetingMessage(Clone)");
                 Assert.False(On(cheap.transform.Find("DonationButton").gameObject));
                 game.Do("wait 2");
@@ -70,6 +69,7 @@ namespace Tests
                 Click(game, cheap.transform.Find("DonationButton").gameObject);
                 game.Do("wait 1");
                 Click(game, cheap.transform.Find("DonationButton").gameObject);
+                AnimalCareUnitInfo dear = cards.First(c => c.animal.Donation > GameManagerTB.Instance.goldAmount && c != cheap);
                 Click(game, dear.transform.Find("DonationButton").gameObject);
                 game.Do("wait 1");
 
@@ -170,6 +170,55 @@ namespace Tests
                 Assert.Null(game.Find(Chat));
                 Assert.Equal(1, GameManagerTB.Instance.npcChatProgresses[id]);
                 game.AssertNoExceptions();
+            }
+        }
+    
+
+        [Fact]
+        public void TownSquareAtSevenHeartsTheHeartButtonGivesATicketAndTheHeartStaysAtSeven()
+        {
+            using (TestGame game = Continue("{\"currentDay\":10,\"ticketAmount\":3,\"npcHeartLevels\":[7,7,7,7,7,7,7]}", true))
+            {
+                Travel(game, "TownSquare");
+                const string Npc = "GameCanvas/TownSquare/NPCSpawnPoint2/TownSquareNPC(Clone)";
+                Assert.Null(game.Find(Npc + "/ChatButton"));
+                int id = game.Find(Npc).GetComponent<TownSquareNPCInfo>().npc.Id;
+
+                game.Do("click " + Npc + "/HeartButton").Do("wait 2.5");
+                game.Do("click GameCanvas/TownSquare/TownSquareNPCChatMessage(Clone)/Skipper").Do("wait 1");
+                Assert.Null(game.Find("GameCanvas/TownSquare/TownSquareNPCChatMessage(Clone)"));
+                Assert.Equal(4, GameManagerTB.Instance.ticketAmount);
+
+                game.Find(Npc).GetComponent<TownSquareNPCInfo>().IncreaseHeartLevel(1);
+                Assert.Equal(7, GameManagerTB.Instance.npcHeartLevels[id]);
+                game.AssertNoExceptions();
+            }
+        }
+    
+
+        [Fact]
+        public void JunkStoreRestockKeepsAnItemSentFromTheWorkshopForOneMoreDayOnly()
+        {
+            using (TestGame game = Continue("{\"currentDay\":2,\"goldAmount\":100}", false))
+            {
+                Travel(game, "Recycle Bin");
+                game.Do("key LeftShift F").Do("wait 0.5");
+                BeachItemInfo[] items = JunkStoreManager.Instance.spawnPointsParent.GetComponentsInChildren<BeachItemInfo>();
+                items[0].sentFromWorkshop = true;
+
+                for (int day = 3; day <= 4; day++)
+                {
+                    // The map keeps its scroll: back to its left end, where the beach is.
+                    game.Do("click GameCanvas/JunkStore/MapButton").Do("wait 3");
+                    for (int i = 0; i < 3; i++) game.Do("click GameCanvas/JunkStore/Map(Clone)/LeftArrowButton").Do("wait 1");
+                    game.Do("click GameCanvas/JunkStore/Map(Clone)/ScrollableParent/Beach").Do("wait 1");
+                    game.Do("click GameCanvas/JunkStore/Map(Clone)/NewDayWarningPanel(Clone)/Panel/MapConfirmButton").Do("wait 4");
+                    Assert.Equal(day, GameManagerTB.Instance.day);
+                    Travel(game, "Recycle Bin");
+                    BeachItemInfo[] left = JunkStoreManager.Instance.spawnPointsParent.GetComponentsInChildren<BeachItemInfo>();
+                    Assert.Equal(day == 3 ? new[] { items[0] } : new BeachItemInfo[0], left);
+                    Assert.False(items[0] != null && items[0].sentFromWorkshop);
+                }
             }
         }
     }
