@@ -139,10 +139,6 @@ namespace Host
         {
             GameObject map = MapPrefab();
             foreach (OpenMap openMap in canvas.GetComponentsInChildren<OpenMap>(true)) openMap.mapPrefab = map;
-            // The places SwitchScenes enters with no condition: one whose root isn't in the scene yet stays off,
-            // so a click never leaves the map waiting on a missing root.
-            if (game.beachFairParent == null) map.transform.Find("ScrollableParent/Beach Fair").GetComponent<Button>().interactable = false;
-            if (game.diyStoreParent == null) map.transform.Find("ScrollableParent/Upgrade Shop").GetComponent<Button>().interactable = false;
 
             game.dayInfoMap = Info("DayInfoMap", canvas, -820, "DayInfoText", 0).Inactive();
             game.goldInfoMap = Info("GoldInfoMap", canvas, -580, "GoldAmountText", 20).Inactive();

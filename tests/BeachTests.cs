@@ -289,6 +289,7 @@ namespace Tests
                 for (int i = 0; i < 5; i++) Dig(game, B, Spot(B, f => true));
                 Save.instance.PlayerPrefs.SetInt("ClickToHoldToggle", 0);
                 string find = B + "/ScrollableParent/BeachItem(Clone)";
+                int onSand = GameManagerTB.Instance.beachParent.GetComponent<ScrollBeach>().scrollableParent.GetComponentsInChildren<BeachItemInfo>().Count(i => !i.isBuried);
                 game.Do("click " + find).Do("wait 1");
                 Assert.NotNull(game.Find(find));
                 for (int i = 1; i <= 4; i++)
@@ -300,7 +301,7 @@ namespace Tests
                 Assert.Contains("The bag is full!", game.Show(B + "/TrashBin"));
                 game.Do("wait 1").Do("click " + B + "/EmptyButtonTrashBin").Do("wait 1");
                 Assert.Equal("0/4", Text(B + "/TrashBinCapacityText"));
-                Assert.Equal(5, GameManagerTB.Instance.beachParent.GetComponent<ScrollBeach>().scrollableParent.GetComponentsInChildren<BeachItemInfo>().Count(i => !i.isBuried));
+                Assert.Equal(onSand, GameManagerTB.Instance.beachParent.GetComponent<ScrollBeach>().scrollableParent.GetComponentsInChildren<BeachItemInfo>().Count(i => !i.isBuried));
                 Assert.Equal(0, GameManagerTB.Instance.numOfItemsCollectedFromBeach);
 
                 game.Do("drag " + find + " " + B + "/TreasureBag").Do("wait 1");
