@@ -330,7 +330,7 @@ public class Rake : MonoBehaviour
 
     private void EnsureScrapeLoopAudio()
     {
-        if (sharedScrapeLoopInitialized)
+        if (sharedScrapeLoopInitialized && sharedSandScrapingLoopAudio != null)
         {
             sandScrapingLoopAudio = sharedSandScrapingLoopAudio;
             scrapeLoopDefaultVolume = sharedScrapeLoopDefaultVolume;

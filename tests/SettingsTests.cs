@@ -208,5 +208,38 @@ namespace Tests
                 game.AssertNoExceptions();
             }
         }
+
+        [Fact]
+        public void ClickToHoldTheVolumesAndTheAutismFilterComeFromThePrefs()
+        {
+            using (TestGame game = Start("{\"keys\":[\"ClickToHoldToggle\",\"MasterVolume\",\"TrackVolume\",\"SoundEffects\",\"AutismFilter\"],\"values\":[\"1\",\"0.5\",\"0.8\",\"0.4\",\"1\"]}"))
+            {
+                game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2").Do("click " + Beach + "/ShovelSlot/Shovel").Do("wait 1");
+                Assert.Null(GameObject.Find(Beach + "/ShovelSlot/Shovel"));
+                game.Do("click " + Beach + "/DayInfo").Do("wait 1");
+                Assert.NotNull(GameObject.Find(Beach + "/ShovelSlot/Shovel"));
+                Assert.Equal(0.4f, GameObject.Find("Music").GetComponent<AudioSource>().volume, 3);
+                Assert.Equal(0.2f, GameObject.Find("Audio/ClickGeneral").GetComponent<AudioSource>().volume, 3);
+
+                DigSpot spot = ItemSpawner.instance.itemSpawnPoints.Select(s => s.GetComponent<DigSpot>()).First(s => Mathf.Abs(s.transform.position.x) < 9f);
+                game.Do("click " + Beach + "/RakeSlot/Rake").Do("move " + Beach + "/ScrollableParent/DigSpots/" + spot.name).Do("wait 0.1");
+                Assert.Equal(0f, GameObject.Find("Audio/SandScrapingWithRakeLoop").GetComponent<AudioSource>().volume);
+                GameAudioManager.instance.Play(new GameObject("AUDIOTODISABLEWaves").AddComponent<AudioSource>());
+                Assert.Contains("Not playing this", game.Output.ToString());
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void QuitInTheDemoMainMenuAsksForFeedbackAndRejectQuits()
+        {
+            using (TestGame game = Start())
+            {
+                game.Do("click Menu/MainPanel/QuitButton").Do("wait 1");
+                Assert.False(Application.QuitRequested);
+                game.Do("click \"Menu/MainPanel/DemoFeedbackPopup(Clone)/Box/RejectButton\"");
+                Assert.True(Application.QuitRequested);
+            }
+        }
     }
 }
