@@ -12,25 +12,7 @@ namespace Host
     {
         public static void Build()
         {
-            Common();
-
-            GameObject audio = Obj("Audio", null);
-            audio.AddComponent<GameAudioManager>();
-            Sound("ClickGeneral", audio.transform);
-
-            GameObject uiAudio = Obj("UIAudio", null);
-            uiAudio.AddComponent<UIAudioManager>();
-            Sound("ButtonHovered", uiAudio.transform);
-            Sound("ButtonClicked", uiAudio.transform);
-            Sound("ScreenChange", uiAudio.transform);
-
-            // the texts' translator, and the pointer and tooltip before the menu (Menu.Awake finds it)
-            Localization();
-            GameObject pointerCanvas = Canvas("PointerCanvas", 20);
-            GameScene.Controller(pointerCanvas.transform);
-
-            GameObject demo = Obj("DemoManager", null);
-            DemoManager demoManager = demo.AddComponent<DemoManager>();
+            DemoManager demoManager = Services(out _);
             Menu menu = MenuCanvas("Menu", 0, demoManager, false);
             DemoPanel(menu.transform, demoManager);
 
@@ -54,6 +36,31 @@ namespace Host
             GameObject studioLogo = UI("StudioLogo", main, 640, -440, 160, 100);
             studioLogo.Image("StudioLogo");
             studioLogo.Add<LanleLorLogoViewController>().ReactToPointer = studioLogo.Add<LanleLor.TooltipDemo.ReactToPointer>();
+        }
+
+        /// <summary>What a menu scene holds beside its menu: the camera, event system, sounds, translator, pointer and
+        /// tooltip (before the menu: Menu.Awake finds it), and the demo manager.</summary>
+        public static DemoManager Services(out GameObject controller)
+        {
+            Common();
+
+            GameObject audio = Obj("Audio", null);
+            audio.AddComponent<GameAudioManager>();
+            Sound("ClickGeneral", audio.transform);
+
+            GameObject uiAudio = Obj("UIAudio", null);
+            uiAudio.AddComponent<UIAudioManager>();
+            Sound("ButtonHovered", uiAudio.transform);
+            Sound("ButtonClicked", uiAudio.transform);
+            Sound("ScreenChange", uiAudio.transform);
+
+            // the texts' translator, and the pointer and tooltip before the menu (Menu.Awake finds it)
+            Localization();
+            GameObject pointerCanvas = Canvas("PointerCanvas", 20);
+            controller = GameScene.Controller(pointerCanvas.transform);
+
+            GameObject demo = Obj("DemoManager", null);
+            return demo.AddComponent<DemoManager>();
         }
 
         /// <summary>The LocalizationManager both scenes hold, with the in-game text table.</summary>
@@ -178,7 +185,7 @@ namespace Host
             return menu;
         }
 
-        static Button MenuButton(string name, string text, Transform parent, float y, Menu menu, string method, object argument)
+        public static Button MenuButton(string name, string text, Transform parent, float y, Menu menu, string method, object argument)
         {
             Button button = Button(name, parent, null, null, 0, y, 360, 80);
             if (argument == null) button.onClick.AddPersistentListener(menu, method);

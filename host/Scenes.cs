@@ -14,6 +14,7 @@ namespace Host
             {
                 case "MainMenu": MainMenuScene.Build(); break;
                 case "Game": GameScene.Build(); break;
+                case "PlanetMenu": PlanetMenuScene.Build(); break;
                 default: throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
             }
         }
