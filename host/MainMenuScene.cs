@@ -200,11 +200,13 @@ namespace Host
         }
 
         /// <summary>The main camera and the event system every scene has.</summary>
-        public static void Common()
+        public static Camera Common()
         {
-            SceneCamera("Main Camera").tag = "MainCamera";
+            Camera camera = SceneCamera("Main Camera");
+            camera.tag = "MainCamera";
             GameObject events = Obj("EventSystem", null);
             events.AddComponent<EventSystem>();
+            return camera;
         }
 
         public static AudioSource Sound(string name, Transform parent, float seconds = 1f)

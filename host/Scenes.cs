@@ -14,6 +14,8 @@ namespace Host
             {
                 case "MainMenu": MainMenuScene.Build(); break;
                 case "Game": GameScene.Build(); break;
+                case "Trouble": TroubleScene.Build(); break;
+                case "Arcade": ArcadeScene.Build(); break;
                 default: throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
             }
         }

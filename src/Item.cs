@@ -1,10 +1,12 @@
 using System.Collections;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
-/// An item on the table. It is listed in GameManager.ItemsOnTable while it exists.
+/// An item on the table. It is listed in GameManager.ItemsOnTable while it exists. The player drags it (into an
+/// ItemCollecter's trigger, which takes it).
 /// </summary>
-public class Item : MonoBehaviour
+public class Item : MonoBehaviour, IDragHandler
 {
     public int ItemId;
     public float stopDelay = 1f;
@@ -24,6 +26,12 @@ public class Item : MonoBehaviour
         {
             GameManager.Instance.ItemsOnTable.Remove(this);
         }
+    }
+
+    public void OnDrag(PointerEventData eventData)
+    {
+        Vector3 point = Camera.main.ScreenToWorldPoint(eventData.position);
+        transform.position = new Vector3(point.x, point.y, transform.position.z);
     }
 
     /// <summary>
