@@ -52,6 +52,8 @@ namespace Host
                 GameObject p = UI("Pollutant" + (firstPollutant + i), content.transform, pollutantX[i], 300, 200, 140);
                 PollutantInfo info = p.Add<PollutantInfo>();
                 info.id = firstPollutant + i;
+                // Its threshold as the scene holds it: BeachManager.Start checks it before PollutantInfo.Start reads the table.
+                info.thresholdToClean = Assets.Table<PollutantList>().GetPollutantById(info.id).ThresholdToClean;
                 info.pollutantImage = p.Image();
                 p.Group(1f);
                 p.Add<LanleLor.TooltipDemo.ReactToPointer>();

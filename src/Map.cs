@@ -182,8 +182,8 @@ public class Map : MonoBehaviour
         LeanTween.delayedCall(0.5f, () =>
         {
             _popupScheduled = false;
-            // Re-check after delay in case another popup was instantiated during the gap
-            if (HasAnyMapPopup())
+            // Re-check after delay in case another popup was instantiated or the map closed during the gap
+            if (HasAnyMapPopup() || this == null)
                 return;
 
             // The shown flag is set only when the popup is actually created. If another popup

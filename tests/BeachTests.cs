@@ -14,11 +14,12 @@ namespace Tests
         const string ClickToHold = "{\"keys\":[\"ClickToHoldToggle\"],\"values\":[\"1\"]}";
 
         /// <summary>A new game on the beach; full makes it the full game (a test's own version switch).</summary>
-        static TestGame NewGame(bool full = false, bool clickToHold = true)
+        static TestGame NewGame(bool full = false, bool clickToHold = true, bool tutorial = false)
         {
             TestGame game = new TestGame();
             File.WriteAllText(Path.Combine(game.DataDir, "Prefs.json"), clickToHold ? ClickToHold : "{}");
             game.Start();
+            if (tutorial) Save.instance.PlayerPrefs.SetInt("TutorialToggle", 1);
             if (full) Application.SetVersionForTest("0.9.3");
             game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
             return game;
@@ -32,25 +33,36 @@ namespace Tests
         };
 
         /// <summary>Continues a saved game: the save's JSON fields, its other lists empty, as the game writes them;
-        /// full makes it the full game.</summary>
-        static TestGame Continue(string save, bool full)
+        /// full makes it the full game; steam switches the Steam stand-in on.</summary>
+        static TestGame Continue(string save, bool full, bool steam = false)
         {
             TestGame game = new TestGame();
             foreach (string list in s_SaveLists)
                 if (!save.Contains("\"" + list + "\"")) save += ",\"" + list + "\":[]";
             File.WriteAllText(Path.Combine(game.DataDir, "Game.json"), "{" + save + "}");
             File.WriteAllText(Path.Combine(game.DataDir, "Prefs.json"), ClickToHold);
+            if (steam) SteamStandIn.Enable();
             game.Start();
             if (full) Application.SetVersionForTest("0.9.3");
             game.Do("click Menu/MainPanel/ContinueButton").Do("wait 2");
             return game;
         }
 
-        /// <summary>The next day at a place, as the map's confirm does it.</summary>
+        /// <summary>The next day at a place through the map, as the player goes: the map button, a completion popup
+        /// closed (it stops the map's scrolling), scrolled to the islands' end, the place's button, the new-day confirm
+        /// (none on the tutorial's first day at the beach); an island with its permit (1301-1303) owned.</summary>
         static void NextDayAt(TestGame game, GameObject place)
         {
-            GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, place);
-            GameManagerTB.Instance.isProceedingToNextDay = true;
+            int island = GameManagerTB.Instance.beachParents.IndexOf(place);
+            if (island > 0 && !GameManagerTB.Instance.ownedLawUpgrades.Contains(1300 + island)) GameManagerTB.Instance.ownedLawUpgrades.Add(1300 + island);
+            bool confirm = island > 0 || GameManagerTB.Instance.day > 1 || !GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().enabled;
+            string map = "GameCanvas/" + GameManagerTB.Instance.currentScene.name + "/Map(Clone)";
+            game.Do("click \"GameCanvas/" + GameManagerTB.Instance.currentScene.name + "/MapButton\"").Do("wait 3");
+            foreach (Transform popup in game.Find(map).transform.Cast<Transform>().Where(t => t.name.Contains("Popu")).ToList())
+                game.Do("click \"" + map + "/" + popup.name + "/CloseButton\"").Do("wait 1");
+            if (game.Find(map + "/LeftArrowButton") != null) game.Do("hold \"" + map + "/LeftArrowButton\" 3");
+            game.Do("click \"" + map + "/ScrollableParent/" + (island > 0 ? place.name : "Beach") + "\"").Do("wait 1");
+            if (confirm) game.Do("click \"" + map + "/NewDayWarningPanel(Clone)/Panel/MapConfirmButton\"");
             game.Do("wait 4");
         }
 
@@ -124,6 +136,7 @@ namespace Tests
             {
                 Assert.Null(game.Find(B + "/ScrollableParent/Pollutant2001"));
                 Assert.Contains(2001, GameManagerTB.Instance.pollutantsCleaned);
+                Assert.NotNull(game.Find(B + "/ScrollableParent/Pollutant2002"));
                 Assert.NotNull(game.Find(B + "/RescueBag"));
                 game.AssertNoExceptions();
             }
@@ -131,6 +144,18 @@ namespace Tests
             {
                 Assert.Null(game.Find(B + "/ScrollableParent/Pollutant2002"));
                 Assert.Null(game.Find(B + "/RescueBag"));
+            }
+        }
+
+        [Fact]
+        public void AMapPopupLeftOverByTheDayChangeShowsAtTheNextMap()
+        {
+            using (TestGame game = Continue("\"currentDay\":5,\"pollutantsCleaned\":[2001,2002,2003,2004,2005,2006,2007,2008]", full: true))
+            {
+                NextDayAt(game, GameManagerTB.Instance.beachParent);
+                game.Do("click " + B + "/MapButton").Do("wait 3");
+                Assert.NotNull(game.Find(B + "/Map(Clone)/WhistleIslandCompletePopup(Clone)"));
+                game.AssertNoExceptions();
             }
         }
 
@@ -245,6 +270,76 @@ namespace Tests
             }
         }
 
+        static void CloseTutorial(TestGame game) { game.Do("wait 3").Do("click GameCanvas/TutorialMessage(Clone)").Do("wait 1"); }
+
+        static int Buried(TestGame game, string spot) { return game.Find(spot).GetComponentInChildren<BeachItemInfo>().item.ItemId; }
+
+        [Fact]
+        public void TheTutorialsFirstRevealTurnsTheFindTo140AndTheSecondTo91WithTheBagHidden()
+        {
+            using (TestGame game = NewGame(tutorial: true))
+            {
+                CloseTutorial(game);
+                CloseTutorial(game);
+                game.Do("hold " + B + "/ScrollButtonLeft 1").Do("wait 1");
+                string first = B + "/ScrollableParent/DigSpots/" + ItemSpawner.instance.itemSpawnPoints[0].name;
+                string second = B + "/ScrollableParent/DigSpots/" + ItemSpawner.instance.itemSpawnPoints[2].name;
+                Assert.Equal(91, Buried(game, first));
+                game.Do("click " + B + "/RakeSlot/Rake").Do("move " + first).Do("wait 3").Do("click " + B + "/RakeSlot").Do("wait 1");
+                Assert.Equal(4003, GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().currentTutorialId);
+                Assert.Equal(140, Buried(game, first));
+
+                CloseTutorial(game);
+                game.Do("click " + B + "/ShovelSlot/Shovel").Do("move " + first).Do("wait 5");
+                CloseTutorial(game);
+                CloseTutorial(game);
+                game.Do("click " + B + "/ScrollableParent/BeachItem(Clone)").Do("move " + B + "/TreasureBag").Do("wait 1").Do("click " + B + "/TreasureBag").Do("wait 1");
+                CloseTutorial(game);
+                CloseTutorial(game);
+                Assert.Equal(140, Buried(game, second));
+                game.Do("click " + B + "/RakeSlot/Rake").Do("move " + second).Do("wait 3").Do("click " + B + "/RakeSlot").Do("wait 1");
+                Assert.Equal(91, Buried(game, second));
+                Assert.False(GameManagerTB.Instance.beachParent.GetComponent<BeachManager>().treasureBag.activeSelf);
+                game.AssertNoExceptions();
+            }
+        }
+
+        static bool Achieved(string id) { return SteamUserStats.GetAchievement(id, out bool done) && done; }
+
+        [Fact]
+        public void TheDigThatCompletesACollectionEarnsItsAchievement()
+        {
+            using (TestGame game = Continue("\"currentDay\":5", full: false, steam: true))
+            {
+                DayWhere(game, () => FindsOnScreen(i => i.CollectionId > 3000) > 0);
+                string spot = Spot(B, i => i.CollectionId > 3000);
+                BeachItem find = game.Find(spot).GetComponentInChildren<BeachItemInfo>().item;
+                GameManagerTB.Instance.discoveredItems.AddRange(GameManagerTB.Instance.beachItems.items.Where(i => i.CollectionId == find.CollectionId && i.ItemId != find.ItemId).Select(i => i.ItemId));
+                string achievement = "ach" + (find.CollectionId - 3000);
+                Assert.False(Achieved(achievement));
+                Dig(game, B, spot);
+                Assert.Contains(find.ItemId, GameManagerTB.Instance.discoveredItems);
+                Assert.True(Achieved(achievement));
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ARestoredSaveGetsTheCollectionCountAndCleanupAchievementsItHasEarned()
+        {
+            string pollutants = string.Join(",", Enumerable.Range(2001, 16));
+            string save = "\"currentDay\":5,\"discoveredItems\":[91,101,104,107,109],\"totalNumOfItemsCollected\":200,\"totalNumOfAnimalsRescued\":10,\"pollutantsCleaned\":[" + pollutants + "]";
+            using (TestGame game = Continue(save, full: false, steam: true))
+            {
+                Assert.All(new[] { "ach2", "ach28", "ach42", "ach52" }, id => Assert.True(Achieved(id), id));
+                Assert.False(Achieved("ach1"));
+                game.AssertNoExceptions();
+            }
+            save = "\"currentDay\":5,\"discoveredItems\":[91,101,104,107],\"totalNumOfItemsCollected\":199,\"totalNumOfAnimalsRescued\":9,\"pollutantsCleaned\":[" + pollutants.Substring(5) + "]";
+            using (TestGame game = Continue(save, full: false, steam: true))
+                Assert.All(new[] { "ach2", "ach28", "ach42", "ach52" }, id => Assert.False(Achieved(id), id));
+        }
+
         [Fact]
         public void TheMetalDetectorLightsGreenOverMetalAndRedOverTheRest()
         {
@@ -339,7 +434,7 @@ namespace Tests
         [Fact]
         public void InjuredCreaturesGoToTheRescueBagOnceTheIslandIsClean()
         {
-            using (TestGame game = Continue("\"currentDay\":5,\"pollutantsCleaned\":[2005,2006,2007,2008]", full: true))
+            using (TestGame game = Continue("\"currentDay\":5,\"totalNumOfAnimalsRescued\":9,\"pollutantsCleaned\":[2005,2006,2007,2008]", full: true, steam: true))
             {
                 Save.instance.PlayerPrefs.SetInt("ClickToHoldToggle", 0);
                 DayWhere(game, () => Object.FindObjectsByType<TrashItem>(FindObjectsSortMode.None).Any(t => t.isInjured && Mathf.Abs(t.transform.position.x) < 9f));
@@ -350,6 +445,7 @@ namespace Tests
                 game.Do("wait 1").Do("drag " + path + " " + B + "/RescueBag").Do("wait 1");
                 Assert.True(injured == null);
                 Assert.Equal(1, GameManagerTB.Instance.animalsRescuedToday);
+                Assert.True(Achieved("ach42"));
                 game.AssertNoExceptions();
             }
         }

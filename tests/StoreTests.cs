@@ -32,8 +32,6 @@ namespace Tests
             game.Do("click Menu/MainPanel/ContinueButton").Do("wait 2");
             setup?.Invoke(GameManagerTB.Instance.storeParent.GetComponentInChildren<CustomerSpawner>(true));
             game.Do("click GameCanvas/Beach(Scrollable)/MapButton").Do("wait 3");
-            // The full game greets the clean beach with a popup over the map first.
-            if (full) game.Do("click GameCanvas/Beach(Scrollable)/Map(Clone)/Beach1CompletePopup(Clone)/CloseButton").Do("wait 1");
             game.Do("click " + Shop).Do("wait 3");
             return game;
         }
