@@ -65,28 +65,15 @@ namespace Tests
         }
 
         [Fact]
-        public void AnItemDraggedIntoItIsTaken()
+        public void ItTakesADraggedItemSparesTheItemsOfItsIdAndPushesNothingForALikedOne()
         {
-            using (TestGame game = new TestGame().Start("Trouble"))
-            {
-                game.Do("wait 1").Do("drag Table/Bottle Trouble").Do("wait 1");
-                Assert.Null(game.Find("Table/Bottle"));
-                Assert.DoesNotContain(GameManager.Instance.ItemsOnTable, i => i.name == "Bottle");
-                Assert.Equal(3, GameManager.Instance.ItemsOnTable.Count);
-                game.Do("wait 1");
-                Assert.Null(game.Find("Trouble"));
-                game.AssertNoExceptions();
-            }
-        }
-
-        [Fact]
-        public void ItSparesTheItemsOfTheIdItTookAndPushesNothingForALikedOne()
-        {
-            // A shell taken: the other shell (the same ItemId) stays, the rest is pushed.
+            // A shell taken (off the table and its list): the other shell (the same ItemId) stays, the rest is pushed.
             using (TestGame game = new TestGame().Start("Trouble"))
             {
                 Vector3[] before = Positions(game);
                 game.Do("wait 1").Do("drag Table/Shell#2 Trouble").Do("wait 0.5");
+                Assert.Null(game.Find("Table/Shell#2"));
+                Assert.Equal(3, GameManager.Instance.ItemsOnTable.Count);
                 Assert.Equal(new[] { "Table/Bottle", "Table/Starfish", "Table/Crab", "Table/Shovel" }, Moved(game, before));
             }
             // The starfish, a liked item: nothing pushed.
@@ -97,6 +84,7 @@ namespace Tests
                 Assert.Null(game.Find("Table/Starfish"));
                 Assert.Empty(Moved(game, before));
                 Assert.Null(game.Find("Trouble"));
+                game.AssertNoExceptions();
             }
         }
     }
