@@ -60,13 +60,20 @@ namespace Host
                 pollutants.Add(p);
             }
 
+            // The wave curtain along the bottom of the screen, over the sand; WaveCurtain puts it at the screen's edge.
+            GameObject waveCurtain = UI("WaveCurtain", root.transform, 0, 0, 1920, 200);
+            waveCurtain.Image("WaveCurtain").raycastTarget = false;
+            waveCurtain.Add<WaveCurtain>();
+
             GameObject digSpots = UI("DigSpots", content.transform, 0, 0, 2560, 1080);
             List<GameObject> spots = new List<GameObject>();
+            // Two rows above the tools, the bins and the bags at rest (y -490 to -240), so none lies under them.
+            // Named as the scene names the finds' spawn points (BeachItemInfo.OnTriggerExit2D).
             for (int i = 0; i < DigSpotCount; i++)
             {
                 float x = -1120 + 320 * (i % 8);
-                float y = i < 8 ? -60 : -260;
-                GameObject spot = UI("DigSpot" + (i + 1), digSpots.transform, x, y, 120, 120);
+                float y = i < 8 ? -40 : -180;
+                GameObject spot = UI("SpawnPoint" + (i + 1), digSpots.transform, x, y, 120, 120);
                 spot.tag = "DigSpot";
                 spot.Image().raycastTarget = false;
                 spot.Group(0f);

@@ -23,14 +23,15 @@ namespace Host
             DIYStoreManager store = root.Add<DIYStoreManager>();
             UI("Background", root.transform, 0, 0, 1920, 1080).Image("DIYStoreBackground");
 
+            // The shelf first: Grandma, and the message put just before her, are drawn over it.
+            store.content = Shelf(root.transform, -250, 0, 1200, 800, 4);
+
             GameObject grandma = UI("Grandma", root.transform, 600, -100, 300, 500);
             grandma.Image("Grandma");
             List<AudioSource> voices = new List<AudioSource>();
             for (int i = 1; i <= 4; i++)
                 voices.Add(Source("DIYTeyze" + i, grandma.transform, 2f, false));
             grandma.Add<DIYStoreGrandma>().sources = voices.ToArray();
-
-            store.content = Shelf(root.transform, -250, 0, 1200, 800, 4);
             store.diyAmbLoop = Source("DIYAmbLoop", root.transform, 30f, true);
             store.DIYStoreMusic = Assets.Clip("Recycle DIY (Radio) 2", 120f);
             store.storeLadyMessageInfoPrefab = StoreLadyMessage();

@@ -487,7 +487,7 @@ public class Menu : MonoBehaviour
         if (DemoManager.instance.IsDemo())
         {
             var demo = Instantiate(DemoManager.instance.DemoFeedbackPopup, GameObject.Find("MainPanel").transform);
-			LeanTween.alphaCanvas(demo.GetComponent<CanvasGroup>(), 1f, 0.25f);
+			LeanTween.alphaCanvas(demo.GetComponent<CanvasGroup>(), 1f, 0.25f).setIgnoreTimeScale(true);
             return;
         }
 		Application.Quit();

@@ -250,6 +250,9 @@ namespace Tests
             using (TestGame game = NewGame())
             {
                 string find = Spot(B, i => true), empty = Spot(B, null);
+                Assert.Equal(-540f, ((RectTransform)game.Find(B + "/WaveCurtain").transform).anchoredPosition.y);
+                game.Do("click " + B + "/RakeSlot/Rake").Do("click " + B + "/RakeSlot").Do("wait 1");
+                Assert.DoesNotContain(ItemSpawner.instance.itemSpawnPoints, s => s.GetComponent<DigSpot>().isRevealed);
                 game.Do("click " + B + "/ShovelSlot/Shovel").Do("move " + find).Do("wait 3").Do("click " + find).Do("wait 1");
                 Assert.Equal(1, game.Find(find).transform.childCount);
 

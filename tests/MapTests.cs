@@ -285,13 +285,14 @@ namespace Tests
             using (TestGame game = Continue("{\"currentDay\":3}"))
             {
                 game.Do("key Escape").Do("wait 1").Do("click MenuCanvas/PausePanel/QuitButton").Do("wait 1");
-                Assert.NotNull(GameObject.Find("MenuCanvas/MainPanel/DemoFeedbackPopup(Clone)"));
+                Assert.Equal(1f, GameObject.Find("MenuCanvas/MainPanel/DemoFeedbackPopup(Clone)").GetComponent<CanvasGroup>().alpha);
                 Assert.False(Application.QuitRequested);
 
                 Object.Destroy(GameObject.Find("DemoFeedbackPopup(Clone)"));
                 game.Do("wait 1").Do("click MenuCanvas/PausePanel/MainMenuButton").Do("wait 3");
                 Assert.Equal("MainMenu", Engine.ActiveSceneName);
                 Assert.NotNull(GameObject.Find("Menu/MainPanel/ContinueButton"));
+                game.AssertNoExceptions();
             }
         }
 

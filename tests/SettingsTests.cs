@@ -67,6 +67,14 @@ namespace Tests
                 Assert.Equal("Tag 1", Text(Beach + "/DayInfo/DayInfoText"));
                 Assert.Equal("Karte", GameObject.Find(Beach + "/MapButton").GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage);
                 Assert.Equal("Paused", LocalizationManager.instance.Translate("Paused"));
+                // Every collection and its finds carry a German name (the English one where none is translated).
+                game.Do("click \"" + Beach + "/CollectionLogButton\"").Do("wait 1");
+                Assert.All(GameObject.Find(Log + "/Collections").GetComponentsInChildren<TMP_Text>(), t => Assert.NotEmpty(t.text));
+                for (int i = 1; i <= GameManagerTB.Instance.collections.collections.Count; i++)
+                {
+                    game.Do("click \"" + Log + "/Collections/Viewport/Content/CollectionLogListElementNew(Clone)#" + i + "\"").Do("wait 0.5");
+                    Assert.All(GameObject.Find(Log + "/CollectionDetails/Items").GetComponentsInChildren<LanleLor.TooltipDemo.ReactToPointer>(), r => Assert.NotEmpty(r.TooltipMessage));
+                }
                 game.AssertNoExceptions();
             }
         }

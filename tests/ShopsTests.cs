@@ -57,6 +57,8 @@ namespace Tests
                 game.Do("click GameCanvas/DIYStore/Grandma").Do("wait 0.2");
                 Assert.Contains(Object.FindObjectsByType<AudioSource>(FindObjectsInactive.Exclude, FindObjectsSortMode.None), a => a.name.StartsWith("DIYTeyze") && a.isPlaying);
                 Assert.Equal(GameManagerTB.Instance.storeLadyLines.GetStoreLadyLineById(8002).Text, Text("GameCanvas/DIYStore/StoreLadyMessagePrefab(Clone)/Text"));
+                game.Do("wait 2").Do("click GameCanvas/DIYStore/StoreLadyMessagePrefab(Clone)").Do("wait 1");
+                Assert.Null(GameHost.Resolve("GameCanvas/DIYStore/StoreLadyMessagePrefab(Clone)"));
                 game.AssertNoExceptions();
             }
         }
@@ -67,7 +69,7 @@ namespace Tests
             using (TestGame game = Continue("{\"currentDay\":4,\"ownedDIYUpgrades\":[1101,1103,1104,1105,1107,1108,1109,1110,1112,1113,1115,1119]}"))
             {
                 Travel(game, "Upgrade Shop");
-                Assert.Equal(new[] { 1102, 1106, 1111, 1114, 1116, 1120 }, DiyOffers());
+                Assert.Equal(new[] { 1102, 1106, 1111, 1114, 1116, 1117, 1118, 1120 }, DiyOffers());
                 game.AssertNoExceptions();
             }
         }
@@ -126,7 +128,7 @@ namespace Tests
         [Fact]
         public void DiyStorePurchasePaysSpeaksAndIsSavedAtTheDayEnd()
         {
-            using (TestGame game = Continue("{\"currentDay\":2,\"goldAmount\":100,\"ownedDIYUpgrades\":[1103,1104,1107,1108,1113,1114]}"))
+            using (TestGame game = Continue("{\"currentDay\":2,\"goldAmount\":100,\"ownedDIYUpgrades\":[1103,1104,1107,1108,1113,1114,1117,1118]}"))
             {
                 const string Offer = "GameCanvas/DIYStore/Content/DIYStoreUpgrade(Clone)";
                 Travel(game, "Upgrade Shop");
@@ -145,7 +147,7 @@ namespace Tests
 
                 Travel(game, "Beach");
                 game.Do("click GameCanvas/DIYStore/Map(Clone)/NewDayWarningPanel(Clone)/Panel/MapConfirmButton").Do("wait 4");
-                Assert.Contains("\"ownedDIYUpgrades\":[1103,1104,1107,1108,1113,1114,1101]", File.ReadAllText(Path.Combine(game.DataDir, "Game.json")));
+                Assert.Contains("\"ownedDIYUpgrades\":[1103,1104,1107,1108,1113,1114,1117,1118,1101]", File.ReadAllText(Path.Combine(game.DataDir, "Game.json")));
                 game.AssertNoExceptions();
             }
         }

@@ -136,10 +136,10 @@ namespace UnityEngine
             foreach (FieldInfo f in Fields(target.GetType()))
             {
                 if (typeof(Object).IsAssignableFrom(f.FieldType)) continue;
-                // Unity's serializer leaves no serialized list or array null, even one the JSON lacks.
+                // Unity's serializer leaves no serialized string, list or array null, even one the JSON lacks.
                 if (!d.TryGetValue(f.Name, out object raw))
                 {
-                    if (f.GetValue(target) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType)) f.SetValue(target, ConvertValue(null, f.FieldType, null));
+                    if (f.GetValue(target) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType || f.FieldType == typeof(string))) f.SetValue(target, ConvertValue(null, f.FieldType, null));
                     continue;
                 }
                 f.SetValue(target, ConvertValue(raw, f.FieldType, f.GetValue(target)));
@@ -148,7 +148,7 @@ namespace UnityEngine
 
         static object ConvertValue(object raw, Type type, object existing)
         {
-            if (type == typeof(string)) return raw as string ?? (raw == null ? null : System.Convert.ToString(raw, CultureInfo.InvariantCulture));
+            if (type == typeof(string)) return raw as string ?? (raw == null ? "" : System.Convert.ToString(raw, CultureInfo.InvariantCulture));
             if (type == typeof(bool)) return raw is bool b ? b : raw is double n && n != 0;
             if (type.IsEnum) return Enum.ToObject(type, raw is double e ? (long)e : 0L);
             if (type.IsPrimitive) return raw is double x ? System.Convert.ChangeType(x, type, CultureInfo.InvariantCulture) : Activator.CreateInstance(type);
