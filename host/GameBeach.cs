@@ -304,20 +304,6 @@ namespace Host
             });
         }
 
-        /// <summary>GameManagerTB.wishlistPanelPrefab: the demo's day-4 invitation to wishlist the full game.</summary>
-        public static GameObject WishlistPanel()
-        {
-            return Prefab(() =>
-            {
-                GameObject go = UI("WishlistPanel", null, 0, 0, 800, 500);
-                go.Image("WishlistPanel");
-                go.Group(0f);
-                Label("Text", go.transform, "Enjoying the demo? Wishlist the full game!", 0, 100, 700, 120);
-                Button("CloseButton", go.transform, go.Add<CloseButton>(), "ClosePanel", 360, 210, 60, 60);
-                return go;
-            });
-        }
-
         /// <summary>The metal detector (bought at the electronics store): its tooltip target first, then the search
         /// coil with its three lights.</summary>
         static GameObject MetalDetector(Transform slot)

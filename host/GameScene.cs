@@ -127,7 +127,7 @@ namespace Host
                 playerHome.DisplayLastTutorialButton,
             };
 
-            // ---- the map's places: the workshop and the junk store (their issues fill them) ----
+            // ---- the map's places: the workshop and the junk store ----
             GameWorkshop workshop = GameWorkshop.Build(canvas.transform, game);
             GameJunkStore junkStore = GameJunkStore.Build(canvas.transform, audio);
             game.homeParent = workshop.Root;
@@ -238,7 +238,6 @@ namespace Host
             game.splashPrefab = GameBeach.Splash();
             game.throwIntoSeaMessagePrefab = GamePrefabs.WarningMessage("ThrowIntoSeaMessage", "Put it back into the sea!");
             game.needsMedicalAssistanceMessagePrefab = GamePrefabs.WarningMessage("NeedsMedicalAssistanceMessage", "It needs medical assistance!");
-            game.wishlistPanelPrefab = GameBeach.WishlistPanel();
 
             // The workshop's GameManagerTB fields
             workshop.SetFields(game);

@@ -21,7 +21,6 @@ public class BeachFairManager : MonoBehaviour
 
     public List<GameObject> minigamePrefabs = new List<GameObject>();
     public GameObject tutorialMinigamePrefab;
-    public Transform minigameParent;
     public GameObject currentMinigame;
 
     private void Awake()
@@ -59,7 +58,7 @@ public class BeachFairManager : MonoBehaviour
 
             if (prefab != null)
             {
-                currentMinigame = Instantiate(prefab, minigameParent != null ? minigameParent : transform);
+                currentMinigame = Instantiate(prefab, transform);
                 // Under the map button and the HUD, so the map (opened just under GoldInfo) covers the booth.
                 currentMinigame.transform.SetSiblingIndex(mapButton.transform.GetSiblingIndex());
             }

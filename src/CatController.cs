@@ -6,11 +6,9 @@ using UnityEngine;
 public class CatController : MonoBehaviour
 {
     public Transform pillowSpot;
-    public bool onPillow;
 
     public void goPillow()
     {
         transform.position = pillowSpot.position;
-        onPillow = true;
     }
 }

@@ -12,8 +12,6 @@ public class ElectronicsShopUpgradeInfo : MonoBehaviour
 {
     public ElectronicsUpgrade upgrade;
 
-    public int id;
-    public string upgradeName;
     public string localizedUpgradeName;
     public string localizedUpgradeDescription;
 
@@ -31,8 +29,6 @@ public class ElectronicsShopUpgradeInfo : MonoBehaviour
 
     public void FillUpgradeInfo()
     {
-        id = upgrade.Id;
-        upgradeName = upgrade.Name;
         upgradeImage.sprite = upgrade.Image;
         priceText.text = upgrade.Cost.ToString("N0");
 

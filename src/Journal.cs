@@ -1,13 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// The journal. OpenJournal shows its panel.
+/// The journal. OpenJournal shows it.
 /// </summary>
 public class Journal : MonoBehaviour
 {
     public static Journal Instance;
-
-    public GameObject journalPanel;
 
     private void Awake()
     {
@@ -16,6 +14,6 @@ public class Journal : MonoBehaviour
 
     public void OpenJournal()
     {
-        journalPanel.SetActive(true);
+        gameObject.SetActive(true);
     }
 }

@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public class Stamp : MonoBehaviour
 {
-    public int orderId;
     public TMP_Text addressText;
 
     public void setFromBarcodeReader(StickersAndFillings addressBox, int newOrderId)
@@ -23,10 +22,9 @@ public class Stamp : MonoBehaviour
             addressBox.updateUI();
         }
 
-        orderId = newOrderId;
         if (addressText != null)
         {
-            addressText.text = "#" + orderId.ToString();
+            addressText.text = "#" + newOrderId.ToString();
         }
     }
 }

@@ -131,24 +131,6 @@ namespace Tests
         }
 
         [Fact]
-        public void DayFourOfTheDemoShowsTheWishlistPanelOnce()
-        {
-            using (TestGame game = Start())
-            {
-                game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
-                Assert.Null(GameObject.Find(Beach + "/WishlistPanel(Clone)"));
-                GameManagerTB.Instance.day = 3;
-                GameManagerTB.Instance.trashItemsCollectedFromBeach.Add(1);
-                game.Do("click " + Beach + "/MapButton").Do("wait 3").Do("click \"" + Beach + "/Map(Clone)/ScrollableParent/Beach\"").Do("wait 1");
-                game.Do("click " + Beach + "/Map(Clone)/NewDayWarningPanel(Clone)/Panel/MapConfirmButton").Do("wait 4");
-                Assert.Equal(4, GameManagerTB.Instance.day);
-                Assert.NotNull(GameObject.Find(Beach + "/WishlistPanel(Clone)"));
-                Assert.Equal(1, Save.instance.PlayerPrefs.GetInt("DidShowWishlistPanel", 0));
-                game.AssertNoExceptions();
-            }
-        }
-
-        [Fact]
         public void CheatKeysGiveGoldHeartsAndTheTrailerFindsAndTheSpeedKeysScaleTime()
         {
             using (TestGame game = Start())

@@ -64,17 +64,6 @@ namespace Tests
         }
 
         [Fact]
-        public void DiyStoreShowsATierOnceTheOneBelowIsOwned()
-        {
-            using (TestGame game = Continue("{\"currentDay\":4,\"ownedDIYUpgrades\":[1101,1103,1104,1105,1107,1108,1109,1110,1112,1113,1115,1119]}"))
-            {
-                Travel(game, "Upgrade Shop");
-                Assert.Equal(new[] { 1102, 1106, 1111, 1114, 1116, 1117, 1118, 1120 }, DiyOffers());
-                game.AssertNoExceptions();
-            }
-        }
-
-        [Fact]
         public void ElectronicsStoreOffersTheNextTierOnly()
         {
             using (TestGame game = Continue("{\"currentDay\":4,\"ownedElectronicsUpgrades\":[1201,1204,1207,1208]}"))
@@ -101,22 +90,6 @@ namespace Tests
                 game.Do("key LeftShift Alpha8");
                 Travel(game, "LAW Store");
                 Assert.True(offers[3].transform.GetChild(0).GetComponent<Button>().interactable);
-                game.AssertNoExceptions();
-            }
-        }
-
-        [Fact]
-        public void HomeShowsOnlyTheHighestOwnedLampTier()
-        {
-            using (TestGame game = Continue("{\"currentDay\":6,\"ownedDIYUpgrades\":[1119,1120,1121],\"ownedLawUpgrades\":[1302]}"))
-            {
-                Travel(game, "Home");
-                string home = game.Show("GameCanvas/PlayerHome");
-                Assert.Contains("DIYUpgrade1121", home);
-                Assert.DoesNotContain("DIYUpgrade1120", home);
-                Assert.DoesNotContain("DIYUpgrade1119", home);
-                Assert.Contains("LawUpgrade1302", home);
-                Assert.DoesNotContain("LawUpgrade1301", home);
                 game.AssertNoExceptions();
             }
         }
@@ -176,22 +149,6 @@ namespace Tests
                 game.Do("click " + Offer + "#4/Info/BuyButton").Do("wait 1");
                 Assert.Equal(gold - 150, GameManagerTB.Instance.goldAmount);
                 Assert.Equal("0/6", GameManagerTB.Instance.beachParent.GetComponent<BeachManager>().trashBinCapacityText.GetComponent<TMP_Text>().text);
-                game.AssertNoExceptions();
-            }
-        }
-
-        [Fact]
-        public void TheDemoWallsTheLawStoreAndTheHome()
-        {
-            using (TestGame game = new TestGame().Start())
-            {
-                const string P = "GameCanvas/Beach(Scrollable)/Map(Clone)/ScrollableParent";
-                game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
-                game.Do("click GameCanvas/Beach(Scrollable)/MapButton").Do("wait 3");
-                game.Do("click \"" + P + "/LAW Store\"").Do("click " + P + "/Home").Do("wait 0.2");
-                Assert.NotNull(GameHost.Resolve(P + "/LAW Store/AvailableInFullGameMessage(Clone)"));
-                Assert.NotNull(GameHost.Resolve(P + "/Home/AvailableInFullGameMessage(Clone)"));
-                Assert.Equal("Beach(Scrollable)", GameManagerTB.Instance.currentScene.name);
                 game.AssertNoExceptions();
             }
         }

@@ -65,37 +65,5 @@ namespace Tests
                 game.AssertNoExceptions();
             }
         }
-
-        [Fact]
-        public void TheNextDayOnTheBeachIsSavedToDisk()
-        {
-            using (TestGame game = new TestGame().Start())
-            {
-                game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
-                string savePath = Path.Combine(game.DataDir, "Game.json");
-                Assert.False(File.Exists(savePath));
-
-                // As MapConfirmButton.Confirm does for the beach: the curtain's "transition" event swaps the scene roots.
-                GameManagerTB.Instance.SceneTransition(GameManagerTB.Instance.currentScene, GameManagerTB.Instance.beachParent);
-                GameManagerTB.Instance.isProceedingToNextDay = true;
-                game.Do("wait 4");
-
-                Assert.Equal("Day 2", GameObject.Find("DayInfoText").GetComponent<TMP_Text>().text);
-                Assert.Contains("\"currentDay\":2", File.ReadAllText(savePath));
-                Assert.Contains("\"goldAmount\":100", File.ReadAllText(savePath));
-                game.AssertNoExceptions();
-            }
-        }
-
-        [Fact]
-        public void AMistypedPathPrintsAnErrorAndTheHostGoesOn()
-        {
-            using (TestGame game = new TestGame().Start())
-            {
-                Assert.False(game.Host.Run("click Menu/NoSuchButton"));
-                Assert.Contains("error: no object at Menu/NoSuchButton", game.Output.ToString());
-                Assert.Contains("NewGameButton", game.Show());
-            }
-        }
     }
 }

@@ -38,7 +38,6 @@ namespace Tests
 
         public string Show(string path = null)
         {
-            StringWriter before = Output;
             int start = Output.GetStringBuilder().Length;
             Do(path == null ? "show" : "show " + path);
             return Output.ToString().Substring(start);
