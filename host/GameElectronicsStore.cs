@@ -12,7 +12,8 @@ namespace Host
             GameObject root = UI("ElectronicsStore", canvas, 0, 0, 1920, 1080);
             ElectronicsStoreManager store = root.Add<ElectronicsStoreManager>();
             UI("Background", root.transform, 0, 0, 1920, 1080).Image("ElectronicsStoreBackground");
-            store.content = GameDIYStore.Shelf(root.transform, 0, -40, 1500, 800, 5);
+            // Eight to a row: two rows hold the most the store offers at once (one of each tier, and the rest).
+            store.content = GameDIYStore.Shelf(root.transform, 0, -40, 1840, 800, 8);
             store.electronicsStoreMusic = Assets.Clip("electronics", 120f);
             store.displayLastTutorialButton = GameDIYStore.PlaceHud(root.transform);
             root.SetActive(false);

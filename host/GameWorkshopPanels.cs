@@ -221,6 +221,7 @@ namespace Host
             {
                 GameObject panel = Panel("SewingMinigamePanel");
                 SewingMinigameManager manager = panel.Add<SewingMinigameManager>();
+                panel.Add<CloseButton>();
                 manager.itemPrefab = itemPrefab;
                 manager.itemSpawnPoint = UI("ItemSpawnPoint", panel.transform, 0, 0, 10, 10).transform;
                 manager.correctPointColor = new Color(0.4f, 0.9f, 0.4f, 1f);

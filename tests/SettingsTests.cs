@@ -171,8 +171,8 @@ namespace Tests
                 GameManagerTB.Instance.discoveredItems.Add(140);
                 game.Do("click \"" + Beach + "/CollectionLogButton\"").Do("wait 1");
                 Assert.Equal("Shore Treasures", Text(Log + "/CollectionDetails/CollectionNameText"));
-                Assert.Equal("1 out of 7 items found", Text(Log + "/Collections/Viewport/Content/CollectionLogListElementNew(Clone)/ProgressText"));
-                Assert.Equal(7, GameObject.Find(Log + "/CollectionDetails/Items/Viewport/Content").transform.childCount);
+                Assert.Equal("1 out of 9 items found", Text(Log + "/Collections/Viewport/Content/CollectionLogListElementNew(Clone)/ProgressText"));
+                Assert.Equal(9, GameObject.Find(Log + "/CollectionDetails/Items/Viewport/Content").transform.childCount);
                 CanvasGroup left = GameObject.Find(Log + "/CollectionDetails/Arrows/LeftArrow").GetComponent<CanvasGroup>();
                 Assert.Equal(0f, left.alpha);
                 game.Do("click " + Log + "/CollectionDetails/Arrows/RightArrow").Do("wait 1");

@@ -78,7 +78,7 @@ namespace Tests
             using (TestGame game = Continue("{\"currentDay\":4,\"ownedElectronicsUpgrades\":[1201,1204,1207,1208]}"))
             {
                 Travel(game, "Electronics Store");
-                Assert.Equal(new[] { 1202, 1203, 1205, 1209, 1210 }, GameHost.Resolve("GameCanvas/ElectronicsStore/Content").GetComponentsInChildren<ElectronicsShopUpgradeInfo>().Select(info => info.upgrade.Id));
+                Assert.Equal(new[] { 1202, 1203, 1205, 1209, 1210, 1213, 1214, 1215, 1216, 1217, 1218, 1219, 1220, 1221 }, GameHost.Resolve("GameCanvas/ElectronicsStore/Content").GetComponentsInChildren<ElectronicsShopUpgradeInfo>().Select(info => info.upgrade.Id));
                 game.AssertNoExceptions();
             }
         }

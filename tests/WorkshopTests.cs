@@ -14,25 +14,53 @@ namespace Tests
         const string Home = "GameCanvas/Home";
         const string Slot = Home + "/RestorationSlot/BeachItem(Clone)";
 
-        /// <summary>Continues a saved game, puts the bag's finds in as the beach's treasure bag does, and goes to the workshop.</summary>
-        static TestGame Workshop(string upgrades, string save = "", int[] bagFinds = null, bool steam = false)
+        /// <summary>Continues a saved game, puts the bag's finds in as the beach's treasure bag does, buys the offers of
+        /// the ids in buy at the electronics store, and goes to the workshop.</summary>
+        static TestGame Workshop(string upgrades, string save = "", int[] bagFinds = null, bool steam = false, int[] buy = null)
         {
             TestGame game = new TestGame();
             if (steam) Steamworks.SteamStandIn.Enable();
             File.WriteAllText(Path.Combine(game.DataDir, "Game.json"), "{\"currentDay\":5,\"ownedElectronicsUpgrades\":[" + upgrades + "]" + save + "}");
             game.Start().Do("click Menu/MainPanel/ContinueButton").Do("wait 1.5");
             GameManagerTB.Instance.itemsCollectedFromBeach.AddRange(bagFinds ?? new int[0]);
-            ToWorkshop(game);
+            if (buy != null) Buy(game, buy);
+            Travel(game, "Workshop");
             return game;
         }
 
-        /// <summary>The map button of the current place, then the map's Workshop.</summary>
-        static void ToWorkshop(TestGame game)
+        /// <summary>A save's gold, and the find on the first drying slot.</summary>
+        static string GoldAndShelf(int find) { return ",\"goldAmount\":1000,\"itemsOnDryingSlots\":[" + find + ",-1,-1,-1,-1,-1]"; }
+
+        /// <summary>The map button of the current place, then the map's button of the place to go to.</summary>
+        static void Travel(TestGame game, string to)
         {
             string place = "GameCanvas/" + GameManagerTB.Instance.currentScene.name;
             game.Do("click \"" + place + "/MapButton\"").Do("wait 3");
-            game.Do("click \"" + place + "/Map(Clone)/ScrollableParent/Workshop\"").Do("wait 3");
-            Engine.Exceptions.Clear();
+            game.Do("click \"" + place + "/Map(Clone)/ScrollableParent/" + to + "\"").Do("wait 3");
+        }
+
+        /// <summary>To the electronics store, and the buy button of the offer of each id.</summary>
+        static void Buy(TestGame game, params int[] ids)
+        {
+            Travel(game, "Electronics Store");
+            foreach (int id in ids)
+            {
+                int offer = game.Find("GameCanvas/ElectronicsStore/Content").GetComponentsInChildren<ElectronicsShopUpgradeInfo>().Select(o => o.upgrade.Id).ToList().IndexOf(id) + 1;
+                game.Do("click GameCanvas/ElectronicsStore/Content/ElectronicsStoreUpgrade(Clone)#" + offer + "/Info/BuyButton").Do("wait 0.5");
+            }
+        }
+
+        /// <summary>Drags the find on the first drying slot onto the restoration slot and blows its sand off.</summary>
+        static BeachItemInfo Bring(TestGame game)
+        {
+            game.Do("drag " + Home + "/ShelfLeft/ShelfBoardLeft/DryingSlot1/BeachItem(Clone) " + Home + "/RestorationSlot").Do("wait 1");
+            BeachItemInfo find = game.Find(Slot).GetComponent<BeachItemInfo>();
+            Open(game, "BlowingMachine");
+            string panel = Panel("BlowerMinigamePanel");
+            for (int i = 0; i < 4 && !find.isSandCleaned; i++)
+                game.Do("drag " + panel + "/Blower " + panel + "/ItemSpawnPoint/BeachItem(Clone)").Do("wait 1.5");
+            game.Do("wait 1");
+            return find;
         }
 
         /// <summary>Puts a find straight on the restoration slot, its sand already blown off unless said.</summary>
@@ -77,7 +105,7 @@ namespace Tests
                 Assert.Equal(new[] { 91, 140 }, game.Find(Home + "/TreasureBag").GetComponentsInChildren<BeachItemInfo>().Select(i => i.id).OrderBy(i => i));
 
                 // The same day again: nothing dries further and the bag is not refilled.
-                ToWorkshop(game);
+                Travel(game, "Workshop");
                 Assert.Equal(1, game.Find(Home + "/ShelfLeft/ShelfBoardLeft/DryingSlot1/BeachItem(Clone)").GetComponent<BeachItemInfo>().daysLeftToDry);
                 Assert.Equal(2, game.Find(Home + "/TreasureBag").GetComponentsInChildren<BeachItemInfo>().Length);
                 game.AssertNoExceptions();
@@ -153,16 +181,9 @@ namespace Tests
         [Fact]
         public void TheBlowerClearsTheSandAndAPlainFindIsRestored()
         {
-            using (TestGame game = Workshop("", ",\"totalNumOfSandCleanedItems\":49", new[] { 101 }, true))
+            using (TestGame game = Workshop("", ",\"totalNumOfSandCleanedItems\":49" + GoldAndShelf(101), null, true))
             {
-                game.Do("click " + Home + "/Chest").Do("wait 1");
-                game.Do("drag " + Home + "/TreasureBag/" + GameObject.Find("TreasureBag").GetComponentInChildren<BeachItemInfo>().transform.parent.name + "/BeachItem(Clone) " + Home + "/RestorationSlot").Do("wait 1");
-                BeachItemInfo bottle = game.Find(Slot).GetComponent<BeachItemInfo>();
-                Open(game, "BlowingMachine");
-                string panel = Panel("BlowerMinigamePanel");
-                for (int i = 0; i < 4 && !bottle.isSandCleaned; i++)
-                    game.Do("drag " + panel + "/Blower " + panel + "/ItemSpawnPoint/BeachItem(Clone)").Do("wait 1.5");
-                game.Do("wait 1");
+                BeachItemInfo bottle = Bring(game);
 
                 Assert.True(bottle.isSandCleaned);
                 Assert.True(bottle.isFullyRestored);
@@ -288,11 +309,15 @@ namespace Tests
         [Fact]
         public void TheJewelleryStandMakesARingFromThePolishedFind()
         {
-            using (TestGame game = Workshop("1215"))
+            using (TestGame game = Workshop("", GoldAndShelf(161), buy: new[] { 1215 }))
             {
-                OnSlot(game, 161).isPolished = true;
-                HomeManager.Instance.FilterAvailableRestorationTools();
-                game.Do("wait 0.5").Do("click " + Home + "/RestorationTools/JewelleryStand").Do("wait 1");
+                Assert.Equal(1000 - 500, GameManagerTB.Instance.goldAmount);
+                Bring(game);
+                Open(game, "SandingMachine");
+                string sanding = Panel("SandingMinigamePanel");
+                game.Do("click " + sanding + "/Lid/LidClosed").Do("drag " + sanding + "/ItemSpawnPoint/BeachItem(Clone) " + sanding + "/Machine/SandingMachineTarget").Do("wait 0.5");
+                game.Do("click " + sanding + "/Lid/LidOpen").Do("click " + sanding + "/StartButton").Do("wait 0.5").Do("click " + sanding + "/StopButton").Do("wait 1.5");
+                Open(game, "JewelleryStand");
                 string panel = Panel("JewelleryMinigamePanel");
                 Assert.Null(GameObject.Find(panel + "/Buttons/NecklaceButton"));
 
@@ -317,9 +342,15 @@ namespace Tests
         [Fact]
         public void TheSpatulaAlongThePathOpensTheOysterForItsPearl()
         {
-            using (TestGame game = Workshop("1218"))
+            using (TestGame game = Workshop("", GoldAndShelf(164), buy: new[] { 1218 }))
             {
-                OnSlot(game, 164);
+                // The demo walls the kit off: nothing is spent and the workshop keeps it grey; the full game sells it.
+                Assert.Equal(1000, GameManagerTB.Instance.goldAmount);
+                Assert.True(game.Find(Home + "/RestorationTools/OysterKit/GrayOverlay").activeSelf);
+                Application.SetVersionForTest("1.0.0");
+                Buy(game, 1218);
+                Travel(game, "Workshop");
+                Bring(game);
                 Open(game, "OysterKit");
                 string panel = Panel("OysterOpeningMinigamePanel");
                 game.Do("drag " + panel + "/Spatula " + panel + "/Path/PathPoint4").Do("wait 2");
@@ -376,9 +407,9 @@ namespace Tests
         [Fact]
         public void SewingAddsFivePerHitSpotAndRestores()
         {
-            using (TestGame game = Workshop("1214"))
+            using (TestGame game = Workshop("", GoldAndShelf(104), buy: new[] { 1214 }))
             {
-                BeachItemInfo flipFlop = OnSlot(game, 104);
+                BeachItemInfo flipFlop = Bring(game);
                 int price = flipFlop.price;
                 Open(game, "Thread");
                 int hits = 0;
@@ -395,6 +426,10 @@ namespace Tests
                 Assert.True(flipFlop.isSewed);
                 Assert.True(flipFlop.isFullyRestored);
                 Assert.Equal(price + 5 * hits, flipFlop.price);
+                // The panel has closed itself: the restored flip-flop goes to the stall at its price.
+                Assert.Null(GameObject.Find("SewingMinigamePanel(Clone)"));
+                game.Do("drag " + Slot + " " + Home + "/TransferBox").Do("wait 1");
+                Assert.Equal(price + 5 * hits, GameManagerTB.Instance.itemsOnTheCounterPrices.Last());
                 game.AssertNoExceptions();
             }
         }
@@ -402,9 +437,9 @@ namespace Tests
         [Fact]
         public void FourPumpsInflateAndRaiseThePrice()
         {
-            using (TestGame game = Workshop("1216"))
+            using (TestGame game = Workshop("", GoldAndShelf(163), buy: new[] { 1216 }))
             {
-                BeachItemInfo ball = OnSlot(game, 163);
+                BeachItemInfo ball = Bring(game);
                 Open(game, "PumpKit");
                 for (int i = 0; i < 4; i++) game.Do("click " + Panel("InflationMinigamePanel") + "/InflateButton").Do("wait 0.7");
                 game.Do("wait 1");
