@@ -2,6 +2,7 @@
 // through the legacy Input that the EventSystem and the scripts read.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Host
 {
@@ -46,7 +47,8 @@ namespace Host
         }
 
         /// <summary>Presses on an object with the keys held, drags it onto the target, rests there at least two
-        /// fixed steps (or the given seconds) so that physics sees it there, then releases.</summary>
+        /// fixed steps (or the given seconds) so that physics sees it there, then releases. As with a mouse, the drag
+        /// starts with a first small move just past the drag threshold, then the pointer goes the rest of the way.</summary>
         public static void Drag(GameHost host, GameObject from, GameObject to, float seconds, List<KeyCode> keys)
         {
             Vector2 start = PointOf(from), end = PointOf(to);
@@ -54,6 +56,10 @@ namespace Host
             foreach (KeyCode k in keys) Input.Press(k);
             host.Frames(1);
             Input.Press(KeyCode.Mouse0);
+            host.Frames(1);
+            float threshold = EventSystem.current == null ? 0f : EventSystem.current.pixelDragThreshold;
+            start = Vector2.MoveTowards(start, end, threshold + 1f);
+            Input.SetMousePosition(start);
             host.Frames(1);
             const int steps = 12;
             for (int i = 1; i <= steps; i++)

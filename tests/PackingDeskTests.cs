@@ -46,7 +46,7 @@ namespace Tests
                 // A dragged box carries what is in it.
                 Vector3 inBox = mug.transform.position - game.Find("Desk/Box").transform.position;
                 game.Do("drag Desk/Box/Lid Desk/CuttingMat").Do("wait 0.5");
-                Assert.NotEqual(new Vector2(-3f, -0.5f), (Vector2)game.Find("Desk/Box").transform.position);
+                Assert.True((Pointer.PointOf(game.Find("Desk/Box/Lid")) - Pointer.PointOf(game.Find("Desk/CuttingMat"))).magnitude < 12f);
                 Assert.True((inBox - (mug.transform.position - game.Find("Desk/Box").transform.position)).magnitude < 0.001f);
 
                 Assert.Null(game.Find("Desk/OrderPage/PaperPin"));
@@ -62,7 +62,7 @@ namespace Tests
             using (TestGame game = Desk())
             {
                 Assert.Equal("20", Text(game, "Desk/Sticker1/Amount"));
-                game.Do("drag Desk/BarcodeReader Desk/OrderPage/Barcode").Do("wait 0.5");
+                game.Do("drag Desk/OrderPage Desk/Sticker1").Do("drag Desk/BarcodeReader Desk/OrderPage/Barcode").Do("wait 0.5");
                 Assert.Equal("#1042", Text(game, "Desk/StampTray/Stamp(Clone)/Address"));
                 Assert.Equal("19", Text(game, "Desk/Sticker1/Amount"));
 
