@@ -1,5 +1,7 @@
-// `show`: prints the active objects, indented, with their text, sprite, button state, tooltip message and the
-// animation a Spine object plays on track 0; then the labels the scripts' OnGUI drew this frame.
+// `show`: prints the active objects, indented, with their text, sprite, button state, tooltip message, the
+// animation a Spine object plays on track 0, the clip and volume of a playing sound and an enabled UIEffect; then
+// the labels the scripts' OnGUI drew this frame.
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -47,6 +49,11 @@ namespace Host
             SkeletonGraphic spine = go.GetComponent<SkeletonGraphic>();
             Spine.TrackEntry track = spine != null && spine.enabled && spine.IsValid ? spine.AnimationState.GetCurrent(0) : null;
             if (track != null) sb.Append(" animation=").Append(track.Animation.Name);
+            AudioSource audio = go.GetComponent<AudioSource>();
+            if (audio != null && audio.enabled && audio.isPlaying)
+                sb.Append(" playing=").Append(audio.clip != null ? audio.clip.name : "").Append(" volume=").Append(audio.volume.ToString("0.##", CultureInfo.InvariantCulture));
+            Coffee.UIEffects.UIEffect effect = go.GetComponent<Coffee.UIEffects.UIEffect>();
+            if (effect != null && effect.enabled) sb.Append(" [UIEffect]");
             return sb.ToString();
         }
 

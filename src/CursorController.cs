@@ -1,9 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
+using TMPro;
 
 /// <summary>
 /// The packing desk's cursor: base, hover and holding looks, and the hover tooltip that follows the
-/// pointer. The item last grabbed and its z step let later grabs sort in front.
+/// pointer, showing the UIText of the hovered config id. The item last grabbed and its z step let
+/// later grabs sort in front.
 /// </summary>
 public class CursorController : MonoBehaviour
 {
@@ -13,6 +15,8 @@ public class CursorController : MonoBehaviour
     public Sprite holdingSprite;
 
     public GameObject toolTip;
+    public TMP_Text toolTipText;
+    public Configurator configurator;
     public Vector3 toolTipOffset = new Vector3(20f, -20f, 0f);
 
     public int hoveredConfigId;
@@ -45,6 +49,7 @@ public class CursorController : MonoBehaviour
         SetSprite(holding ? holdingSprite : hoverSprite);
         if (toolTip != null)
         {
+            toolTipText.text = configurator.GetUIText(configId);
             toolTip.SetActive(showToolTip);
         }
     }

@@ -164,7 +164,7 @@ namespace Tests
                 Assert.True(music.player.isPlaying);
                 Assert.Equal(0.5f, music.player.volume, 3);
                 game.Do("click Desk/Radio");
-                Assert.Equal(music.workMusics[(System.Array.IndexOf(music.workMusics, first) + 1) % 2], music.player.clip);
+                Assert.Contains("playing=" + music.workMusics[(System.Array.IndexOf(music.workMusics, first) + 1) % 2].name + " volume=0.5", game.Show("MusicManager"));
                 game.Do("click Desk/Radio");
                 Assert.Equal(first, music.player.clip);
                 game.AssertNoExceptions();
@@ -194,7 +194,7 @@ namespace Tests
             using (TestGame game = Desk())
             {
                 game.Do("move Desk/Lamp");
-                Assert.NotNull(game.Find("CursorCanvas/ToolTip"));
+                Assert.Equal("Desk Lamp", Text(game, "CursorCanvas/ToolTip/Text"));
                 Assert.Contains("Cursor sprite=CursorHover", game.Show("CursorCanvas"));
                 game.Do("move Desk/Mug");
                 Assert.Null(game.Find("CursorCanvas/ToolTip"));
