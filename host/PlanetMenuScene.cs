@@ -1,6 +1,8 @@
 // The "PlanetMenu" scene: the settlers game's menu (Menu's panels: main with Play and Leaderboard, planet, settlers
 // with the difficulties, leaderboard with its tabs and rows, pause with give-up, restart and the returns), its
 // GameCanvas, and the managers it calls: pause, level, game controller, Steam and its leaderboards, the icon parser.
+// The "PlanetPause" scene: the same menu in its pause role, hidden; the GameCanvas shows, and its PauseButton hides
+// it and opens the menu on the pause panel with the game paused.
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -10,22 +12,22 @@ namespace Host
 {
     public static class PlanetMenuScene
     {
-        public static void Build()
+        public static void Build(bool pause)
         {
             DemoManager demoManager = MainMenuScene.Services(out GameObject controller);
-            Obj("PauseManager", null).Add<PauseManager>();
+            PauseManager pauseManager = Obj("PauseManager", null).Add<PauseManager>();
             Obj("LevelManager", null).Add<LevelManager>();
             Obj("GameController", null).Add<GameController>();
             Obj("SteamManager", null).Add<SteamManager>();
             Obj("SteamLeaderboards", null).Add<SteamLeaderboards>();
             Obj("IconParser", null).Add<IconParser>();
 
-            // the game's canvas, hidden under the menu until the player gives up
+            // the game's canvas, hidden under the menu until the player gives up (shown in the pause scene)
             GameObject gameCanvas = Canvas("GameCanvas", 0).Inactive();
             GameCanvas game = gameCanvas.Add<GameCanvas>();
             game.Set("Controller", controller);
 
-            Menu menu = MainMenuScene.MenuCanvas("MenuCanvas", 5, demoManager, false);
+            Menu menu = MainMenuScene.MenuCanvas("MenuCanvas", 5, demoManager, pause);
             MainMenuScene.DemoPanel(menu.transform, demoManager);
             menu.Set("GameCanvas", gameCanvas);
             game.Set("MenuCanvas", menu.gameObject);
@@ -47,10 +49,10 @@ namespace Host
             MainMenuScene.MenuButton("BackButton", "Back", settlers, -400, menu, "OpenPanel", 1);
 
             // the pause panel's give-up, restart and returns, beside its resume, settings, main menu and quit
-            Transform pause = menu.transform.Find("PausePanel");
+            Transform pausePanel = menu.transform.Find("PausePanel");
             string[] pauseButtons = { "GiveUp", "Restart", "GaveUpReturnToMainMenu", "SuccessReturnToMainMenu" };
             for (int i = 0; i < pauseButtons.Length; i++)
-                ((RectTransform)MainMenuScene.MenuButton(pauseButtons[i] + "Button", pauseButtons[i], pause, 120 - 100 * i, menu, pauseButtons[i], null).transform).anchoredPosition += new Vector2(450, 0);
+                ((RectTransform)MainMenuScene.MenuButton(pauseButtons[i] + "Button", pauseButtons[i], pausePanel, 120 - 100 * i, menu, pauseButtons[i], null).transform).anchoredPosition += new Vector2(450, 0);
 
             Button[] tabs = Leaderboard(menu.transform.Find("LeaderboardPanel"), menu);
 
@@ -59,6 +61,14 @@ namespace Host
                 .Set("SettlersPanelActiveObject", difficultyButtons[1].gameObject)
                 .Set("LeaderboardPanelActiveObject", tabs[2].gameObject)
                 .Set("GlossaryTabs", new[] { tabs[0].gameObject, tabs[1].gameObject, tabs[2].gameObject });
+
+            if (!pause) return;
+            Button pauseButton = Button("PauseButton", gameCanvas.transform, null, null, 880, 480, 80, 80);
+            pauseButton.onClick.AddPersistentListener(menu.gameObject, "SetActive", true);
+            pauseButton.onClick.AddPersistentListener(pauseManager, "PauseGame");
+            pauseButton.onClick.AddPersistentListener(gameCanvas, "SetActive", false);
+            menu.gameObject.SetActive(false);
+            gameCanvas.SetActive(true);
         }
 
         /// <summary>The leaderboard panel: LeaderboardUI, a tab a board (0-2; the open one not clickable), the rows

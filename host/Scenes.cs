@@ -6,7 +6,7 @@ namespace Host
     public static class Scenes
     {
         /// <summary>The build settings' scene list: a scene's build index is its place here.</summary>
-        public static readonly string[] BuildOrder = { "MainMenu", "Game", "PackingDesk", "Trouble", "Arcade", "PlanetMenu" };
+        public static readonly string[] BuildOrder = { "MainMenu", "Game", "PackingDesk", "Trouble", "Arcade", "PlanetMenu", "PlanetPause" };
 
         public static void Build(string name)
         {
@@ -17,7 +17,8 @@ namespace Host
                 case "PackingDesk": PackingDeskScene.Build(); break;
                 case "Trouble": TroubleScene.Build(); break;
                 case "Arcade": ArcadeScene.Build(); break;
-                case "PlanetMenu": PlanetMenuScene.Build(); break;
+                case "PlanetMenu": PlanetMenuScene.Build(false); break;
+                case "PlanetPause": PlanetMenuScene.Build(true); break;
                 default: throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
             }
         }

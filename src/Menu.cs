@@ -449,6 +449,7 @@ public class Menu : MonoBehaviour
 
     public void Restart()
     {
+        PauseManager.instance.ContinueGame();
         PlayChosenPlanet();
     }
 

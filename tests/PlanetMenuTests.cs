@@ -1,4 +1,5 @@
-// O9 leaderboards, O10 the planet menu's screens, O11 IconParser.Parse, through the host's PlanetMenu scene.
+// O9 leaderboards, O10 the planet menu's screens, O11 IconParser.Parse, through the host's PlanetMenu and PlanetPause
+// scenes.
 using System.IO;
 using System.Linq;
 using Steamworks;
@@ -42,20 +43,16 @@ namespace Tests
         [Fact]
         public void PauseGiveUpShowsTheGameAndRestartLoadsTheGame()
         {
-            using (TestGame game = new TestGame().Start("PlanetMenu"))
+            using (TestGame game = new TestGame().Start("PlanetPause"))
             {
                 File.WriteAllText(Save.instance.savePathGame, "{\"currentDay\":3}");
-                // The pause opens panel 4, as the game's Escape does.
-                Menu.instance.OpenPanel(4);
-                game.Do("click MenuCanvas/PausePanel/GiveUpButton").Do("wait 1");
+                game.Do("click GameCanvas/PauseButton").Do("click MenuCanvas/PausePanel/GiveUpButton").Do("wait 1");
                 Assert.Null(game.Find("MenuCanvas"));
                 Assert.NotNull(game.Find("GameCanvas"));
                 Assert.False(File.Exists(Save.instance.savePathGame));
 
-                GameObject.Find("GameCanvas").GetComponent<GameCanvas>().OpenLeaderboardOnGameOverPanel();
-                game.Do("wait 0.1");
-                Menu.instance.OpenPanel(4);
-                game.Do("click MenuCanvas/PausePanel/RestartButton");
+                // Restarted from the paused game.
+                game.Do("click GameCanvas/PauseButton").Do("click MenuCanvas/PausePanel/RestartButton");
                 Assert.NotNull(game.Find("MenuCanvas/LoadingPanel"));
                 game.Do("wait 1");
                 Assert.Equal("Game", Engine.ActiveSceneName);
