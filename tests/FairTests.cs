@@ -131,7 +131,7 @@ namespace Tests
                 Transform hook = manager.hook.transform;
                 int before = Gold;
                 game.Do("click " + b + "PlayButton");
-                while (manager.fishSpots.All(s => Mathf.Abs(s.transform.localPosition.x - hook.localPosition.x) < 200)) game.Host.Frames(1);
+                while (manager.fishSpots.Any(s => Mathf.Abs(s.transform.localPosition.x - hook.localPosition.x) < 150)) game.Host.Frames(1);
                 game.Do("click " + b + "Pond").Do("wait 3");
                 Assert.Equal(before, Gold);
                 Assert.True(game.Find(b + "PlayButton").GetComponent<Button>().interactable);
@@ -139,7 +139,8 @@ namespace Tests
 
                 game.Do("click " + b + "PlayButton");
                 GameObject spot = null;
-                while (spot == null) { game.Host.Frames(1); spot = manager.fishSpots.FirstOrDefault(s => Mathf.Abs(s.transform.localPosition.x - hook.localPosition.x) < 20); }
+                // The hook, going right, drops over the fish's body a little off its centre (it moves on during the click).
+                while (spot == null) { game.Host.Frames(1); spot = manager.fishSpots.FirstOrDefault(s => hook.localPosition.x - s.transform.localPosition.x is > -75f and < -55f); }
                 int reward = spot.GetComponentInChildren<Fish>().rewardValue;
                 game.Do("click " + b + "Pond").Do("wait 6");
                 Assert.Equal(before + reward, Gold);
