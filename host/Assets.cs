@@ -17,9 +17,12 @@ namespace Host
 
         public static string DataFolder { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
 
+        /// <summary>Loads the tables afresh and forgets the placeholders made so far, as a new start of the player.</summary>
         public static void Load()
         {
             s_Tables.Clear();
+            s_Sprites.Clear();
+            s_Clips.Clear();
             foreach (string file in Directory.GetFiles(DataFolder, "*.json").OrderBy(f => f))
             {
                 string name = Path.GetFileNameWithoutExtension(file);
