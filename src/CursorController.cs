@@ -19,10 +19,6 @@ public class CursorController : MonoBehaviour
     public Configurator configurator;
     public Vector3 toolTipOffset = new Vector3(20f, -20f, 0f);
 
-    public int hoveredConfigId;
-    public Configurator.ConfigType hoveredConfigType;
-    public bool isHolding;
-
     public GameObject lastClickedItem;
     public float lastClickedDelta;
 
@@ -43,9 +39,6 @@ public class CursorController : MonoBehaviour
     /// </summary>
     public void hoveringItem(int configId, bool showToolTip, bool holding, Configurator.ConfigType configType)
     {
-        hoveredConfigId = configId;
-        hoveredConfigType = configType;
-        isHolding = holding;
         SetSprite(holding ? holdingSprite : hoverSprite);
         if (toolTip != null)
         {
@@ -56,7 +49,6 @@ public class CursorController : MonoBehaviour
 
     public void holdingItem()
     {
-        isHolding = true;
         SetSprite(holdingSprite);
         if (toolTip != null)
         {
@@ -66,8 +58,6 @@ public class CursorController : MonoBehaviour
 
     public void baseStatus()
     {
-        hoveredConfigId = 0;
-        isHolding = false;
         SetSprite(baseSprite);
         if (toolTip != null)
         {
