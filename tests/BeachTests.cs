@@ -256,7 +256,10 @@ namespace Tests
                 game.Do("click " + B + "/ShovelSlot/Shovel").Do("move " + find).Do("wait 3").Do("click " + find).Do("wait 1");
                 Assert.Equal(1, game.Find(find).transform.childCount);
 
-                game.Do("click " + B + "/RakeSlot/Rake").Do("move " + empty).Do("wait 3").Do("click " + empty).Do("wait 1");
+                game.Do("click " + B + "/RakeSlot/Rake").Do("move " + empty).Do("wait 3");
+                // The held rake follows the pointer in world units.
+                Assert.True(Vector2.Distance(GameObject.Find(B + "/Rake").transform.position, game.Find(empty).transform.position) < 0.1f);
+                game.Do("click " + empty).Do("wait 1");
                 Assert.False(game.Find(empty).GetComponent<DigSpot>().isRevealed);
                 game.Do("click " + B + "/RakeSlot/Rake").Do("move " + find).Do("wait 3").Do("click " + find).Do("wait 1");
                 Assert.True(game.Find(find).GetComponent<DigSpot>().isRevealed);
