@@ -43,7 +43,7 @@ public class LeaderboardUI : MonoBehaviour
 
     void Update()
     {
-        if(Input.GetKeyDown(KeyCode.T)){
+        if(Application.isEditor && Input.GetKeyDown(KeyCode.T)){
             SteamLeaderboards.instance.UpdateScore(700, "leaderboard" + 0.ToString());
         }
     }

@@ -38,7 +38,11 @@ public class SteamLeaderboards : MonoBehaviour
 
     private void Awake()
     {
-        if (instance != null) Destroy(this);
+        if (instance != null)
+        {
+            Destroy(this);
+            return;
+        }
 
         instance = this;
 
@@ -93,7 +97,8 @@ public class SteamLeaderboards : MonoBehaviour
     /// </summary>
     public void UpdateScore(int score, string leaderboardName)
     {
-        // A find result must have arrived first, through Init or UpdateLeaderboard.
+        // A find result that found the board must have arrived first, through Init or
+        // UpdateLeaderboard.
         if (!s_initialized)
         {
             Debug.Log("Can't upload to the leaderboard because isn't loadded yet");
@@ -118,7 +123,7 @@ public class SteamLeaderboards : MonoBehaviour
     {
         Debug.Log("STEAM LEADERBOARDS: Found - " + pCallback.m_bLeaderboardFound + " leaderboardID - " + pCallback.m_hSteamLeaderboard.m_SteamLeaderboard);
         s_currentLeaderboard = pCallback.m_hSteamLeaderboard;
-        s_initialized = true;
+        s_initialized = !failure && pCallback.m_bLeaderboardFound != 0;
         if (s_currentLeaderboard.m_SteamLeaderboard != 0)
         {
             // Global board from the top, rank range 0 to 100.
@@ -141,7 +146,15 @@ public class SteamLeaderboards : MonoBehaviour
         Debug.Log("downloading leaderboard");
 
         // The list is emptied and refilled, not merged. GetCurrentUserDataList hands out this same
-        // object, so callers see the change.
+        // object, so callers see the change. The old rows' avatars go with them.
+        foreach (UserData oldUserData in currentUserDataList)
+        {
+            if (oldUserData.avatar != null)
+            {
+                Destroy(oldUserData.avatar.texture);
+                Destroy(oldUserData.avatar);
+            }
+        }
         currentUserDataList.Clear();
 
         for (int i = 0; i < pCallback.m_cEntryCount; i++)
@@ -169,7 +182,7 @@ public class SteamLeaderboards : MonoBehaviour
     {
         Debug.Log("STEAM LEADERBOARDS: Found - " + pCallback.m_bLeaderboardFound + " leaderboardID - " + pCallback.m_hSteamLeaderboard.m_SteamLeaderboard);
         s_currentLeaderboard = pCallback.m_hSteamLeaderboard;
-        s_initialized = true;
+        s_initialized = !failure && pCallback.m_bLeaderboardFound != 0;
     }
 
     private void OnLeaderboardUploadResult(LeaderboardScoreUploaded_t pCallback, bool failure)
@@ -211,7 +224,14 @@ public class SteamLeaderboards : MonoBehaviour
         // Get the avatar image data (RGBA format)
         if (SteamUtils.GetImageRGBA(avatarHandle, imageData, (int)(width * height * 4)))
         {
-            avatarTexture.LoadRawTextureData(imageData);
+            // Steam gives the rows top first; Unity loads raw data bottom row first.
+            byte[] flippedData = new byte[imageData.Length];
+            int rowLength = (int)width * 4;
+            for (int row = 0; row < height; row++)
+            {
+                Array.Copy(imageData, row * rowLength, flippedData, ((int)height - 1 - row) * rowLength, rowLength);
+            }
+            avatarTexture.LoadRawTextureData(flippedData);
             avatarTexture.Apply();
 
             // Create and return the Sprite
@@ -221,6 +241,7 @@ public class SteamLeaderboards : MonoBehaviour
         else
         {
             Debug.LogError("Couldn't get image");
+            Destroy(avatarTexture);
         }
 
         return null;

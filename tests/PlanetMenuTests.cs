@@ -65,7 +65,8 @@ namespace Tests
         {
             using (TestGame game = new TestGame().Start("PlanetMenu"))
             {
-                game.Do("click MenuCanvas/MainPanel/LeaderboardButton").Do("wait 3").Do("key T");
+                game.Do("click MenuCanvas/MainPanel/LeaderboardButton").Do("wait 3");
+                SteamLeaderboards.instance.UpdateScore(700, "leaderboard2");
                 Assert.Empty(Rows());
                 Assert.Contains("Can't upload to the leaderboard", game.Output.ToString());
                 game.AssertNoExceptions();
@@ -85,11 +86,35 @@ namespace Tests
                 game.Do("click MenuCanvas/MainPanel/LeaderboardButton").Do("wait 3");
                 Assert.Equal(new[] { "1 Ann 900" }, Rows());
                 Assert.False(game.Find(Board + "/Tab2").GetComponent<UnityEngine.UI.Button>().interactable);
+                // The avatar stands the way Steam gives it: its top row at the top.
+                Texture2D avatar = game.Find(Board + "/Rows/UserInfo(Clone)/Avatar").GetComponent<UnityEngine.UI.Image>().sprite.texture;
+                Assert.Equal(Color.white, avatar.GetPixel(0, 63));
+                Assert.NotEqual(Color.white, avatar.GetPixel(0, 0));
 
+                // T is no score of the player's: it uploads nothing.
                 game.Do("key T").Do("wait 2").Do("click " + Board + "/Tab1").Do("wait 3");
                 Assert.Equal(new[] { "1 Bo 50" }, Rows());
                 game.Do("click " + Board + "/Tab2").Do("wait 3");
+                Assert.Equal(new[] { "1 Ann 900" }, Rows());
+                SteamLeaderboards.instance.UpdateScore(700, "leaderboard2");
+                game.Do("wait 2").Do("click " + Board + "/Tab1").Do("wait 3").Do("click " + Board + "/Tab2").Do("wait 3");
                 Assert.Equal(new[] { "1 Ann 900", "2 Player 700" }, Rows());
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheMenuLoadedAgainKeepsTheOneLeaderboardService()
+        {
+            using (TestGame game = new TestGame().Start("PlanetMenu"))
+            {
+                SteamLeaderboards first = SteamLeaderboards.instance;
+                UnityEngine.SceneManagement.SceneManager.LoadScene("PlanetMenu");
+                game.Do("wait 0.5");
+                UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+                game.Do("wait 0.5");
+                Assert.True(SteamLeaderboards.instance == first);
+                Assert.Single(Object.FindObjectsByType<Transform>(FindObjectsSortMode.None), t => t.name == "SteamLeaderboards");
                 game.AssertNoExceptions();
             }
         }

@@ -227,6 +227,7 @@ namespace Steamworks
 
         // ---- state ---------------------------------------------------------------------------------
 
+        /// <summary>Rows top first, as Steam gives them: a white top row over the user's own colour.</summary>
         static int NewAvatar(ulong user)
         {
             const uint size = 64;
@@ -234,9 +235,10 @@ namespace Steamworks
             int h = user.GetHashCode();
             for (int i = 0; i < rgba.Length; i += 4)
             {
-                rgba[i] = (byte)(h & 0xFF);
-                rgba[i + 1] = (byte)((h >> 8) & 0xFF);
-                rgba[i + 2] = (byte)((h >> 16) & 0xFF);
+                int c = i < size * 4 ? 0xFFFFFF : h;
+                rgba[i] = (byte)(c & 0xFF);
+                rgba[i + 1] = (byte)((c >> 8) & 0xFF);
+                rgba[i + 2] = (byte)((c >> 16) & 0xFF);
                 rgba[i + 3] = 255;
             }
             int image = s_NextImage++;
