@@ -22,6 +22,8 @@ public class Music : MonoBehaviour
     {
         float masterVolume = Save.instance.PlayerPrefs.GetFloat("MasterVolume", 1f);
         float trackVolume = Save.instance.PlayerPrefs.GetFloat("TrackVolume", 0.5f);
+        while (masterVolume > 1) masterVolume /= 10;
+        while (trackVolume > 1) trackVolume /= 10;
 
         if (isRandom)
         {

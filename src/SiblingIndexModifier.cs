@@ -4,15 +4,18 @@ using UnityEngine.UI;
 
 public class SiblingIndexModifier : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
+    private int siblingIndex;
+
     public void OnPointerEnter(PointerEventData eventData)
     {
-        // On hover, moves one step later in sibling order to draw over the next card. Exit moves
-        // back one, which assumes the order hasn't changed meanwhile.
-        transform.SetSiblingIndex(transform.GetSiblingIndex() + 1);
+        // On hover, moves one step later in sibling order to draw over the next card. Exit puts
+        // it back where it was.
+        siblingIndex = transform.GetSiblingIndex();
+        transform.SetSiblingIndex(siblingIndex + 1);
     }
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        transform.SetSiblingIndex(transform.GetSiblingIndex() - 1);
+        transform.SetSiblingIndex(siblingIndex);
     }
 } 

@@ -163,6 +163,11 @@ namespace Tests
                 Assert.Equal("Shore Treasures", Text(Log + "/CollectionDetails/CollectionNameText"));
                 Assert.Equal("1 out of 9 items found", Text(Log + "/Collections/Viewport/Content/CollectionLogListElementNew(Clone)/ProgressText"));
                 Assert.Equal(9, GameObject.Find(Log + "/CollectionDetails/Items/Viewport/Content").transform.childCount);
+                // The last card, hovered and left, stays the last.
+                GameObject lastCard = GameObject.Find(Log + "/CollectionDetails/Items/Viewport/Content").transform.GetChild(8).gameObject;
+                game.Do("move \"" + Log + "/CollectionDetails/Items/Viewport/Content/CollectionItemListElement(Clone)#9\"").Do("wait 0.1");
+                game.Do("move " + Log + "/CollectionDetails/CollectionNameText").Do("wait 0.1");
+                Assert.Equal(8, lastCard.transform.GetSiblingIndex());
                 CanvasGroup left = GameObject.Find(Log + "/CollectionDetails/Arrows/LeftArrow").GetComponent<CanvasGroup>();
                 Assert.Equal(0f, left.alpha);
                 game.Do("click " + Log + "/CollectionDetails/Arrows/RightArrow").Do("wait 1");
@@ -217,6 +222,16 @@ namespace Tests
                 GameAudioManager.instance.Play(new GameObject("AUDIOTODISABLEWaves").AddComponent<AudioSource>());
                 Assert.Contains("Not playing this", game.Output.ToString());
                 game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void MusicStartsAtStoredVolumesAboveOneScaledDownAsTheSettingsReadThem()
+        {
+            using (TestGame game = Start("{\"keys\":[\"MasterVolume\",\"TrackVolume\"],\"values\":[\"50\",\"8\"]}"))
+            {
+                game.Do("click Menu/MainPanel/NewGameButton").Do("wait 2");
+                Assert.Equal(0.4f, GameObject.Find("Music").GetComponent<AudioSource>().volume, 3);
             }
         }
 
