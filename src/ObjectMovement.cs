@@ -297,9 +297,10 @@ public class ObjectMovement : MonoBehaviour, IBeginDragHandler, IEndDragHandler,
     {
         if (canMove)
         {
-            // Cleared before the pause check so the next drag always recomputes the offset.
+            // Cleared before the pause check so the next drag always recomputes the offset. A drag
+            // that began before the pause still drops.
             mouseDrag = false;
-            if (Time.timeScale == 0)
+            if (Time.timeScale == 0 && !inHand)
             {
                 return;
             }

@@ -189,6 +189,28 @@ namespace Tests
         }
 
         [Fact]
+        public void LettingGoDuringAPauseDropsTheHeldMug()
+        {
+            using (TestGame game = Desk())
+            {
+                GameObject mug = game.Find("Desk/Mug");
+                Vector2 from = Pointer.PointOf(mug), to = Pointer.PointOf(game.Find("Desk/Floor"));
+                Input.SetMousePosition(from);
+                Input.Press(KeyCode.Mouse0);
+                for (int i = 1; i <= 6; i++) { game.Host.Frames(1); Input.SetMousePosition(Vector2.Lerp(from, to, i / 6f)); }
+                PauseManager.instance.PauseGame();
+                game.Do("wait 0.1");
+                Input.Release(KeyCode.Mouse0);
+                game.Do("wait 0.1");
+                PauseManager.instance.ContinueGame();
+                game.Do("wait 0.5");
+                Assert.False(mug.GetComponent<ObjectMovement>().inHand);
+                Assert.False(RunManager.instance.shadow.activeSelf);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
         public void TheLampsTooltipShowsOnHover()
         {
             using (TestGame game = Desk())
