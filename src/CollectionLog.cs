@@ -34,8 +34,5 @@ public class CollectionLog : MonoBehaviour
             // Passing null is enough, since the click handler never reads the event data.
             collectionsContent.GetChild(0).GetComponent<CollectionLogListElementInfo>().OnPointerClick(null);
         });
-
-        Destroy(collectionsContent.GetChild(4).gameObject);
-        Destroy(collectionsContent.GetChild(8).gameObject);
     }
 }

@@ -69,6 +69,8 @@ public class TutorialInfo : MonoBehaviour
     {
         if (canClose)
         {
+            // A second call during the fade starts no second fade or timer.
+            canClose = false;
             // Ignoring time scale lets the pop-up close even while the game is paused with
             // timeScale 0.
             LeanTween.alphaCanvas(GetComponent<CanvasGroup>(), 0f, 0.25f).setIgnoreTimeScale(true).setOnComplete(() =>
