@@ -541,7 +541,7 @@ public class GameManagerTB : MonoBehaviour
         if (price < 0)
         {
             // A loss indicator is only set up and animated while gold is above zero after the
-            // change.
+            // change; otherwise it is removed.
             if (goldAmount != 0)
             {
                 goldAmountChange.GetComponent<TMP_Text>().text = "-" + Mathf.Abs(price).ToString();
@@ -550,6 +550,10 @@ public class GameManagerTB : MonoBehaviour
                 {
                     goldAmountChange.GetComponent<FadeAndDestroyObject>().FadeAndDestroy();
                 });
+            }
+            else
+            {
+                Destroy(goldAmountChange);
             }
         }
         else

@@ -70,7 +70,7 @@ public class HoverAnimation : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             GameAudioManager.instance.Play(GameObject.Find("Audio").transform.Find("RescueBagHover").GetComponent<AudioSource>());
         }
 
-        if (transform.name == "GoodResponse" || transform.name == "BadResponse" && !GameManagerTB.Instance.hasItemInHand)
+        if ((transform.name == "GoodResponse" || transform.name == "BadResponse") && !GameManagerTB.Instance.hasItemInHand)
         {
             GameAudioManager.instance.Play(GameObject.Find("Audio").transform.Find("UIBoxAppear").GetComponent<AudioSource>());
         }

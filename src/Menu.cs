@@ -272,6 +272,15 @@ public class Menu : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// OnDisable runs first when the menu is destroyed and enables the player map again; nothing
+    /// listens to it after this.
+    /// </summary>
+    private void OnDestroy()
+    {
+        playerInputs.Player.Disable();
+    }
+
     public void OnSubmitKey()
     {
         if (activePanel == 1)

@@ -37,8 +37,9 @@ public class Trouble : ItemCollecter
     // leave beach when appear
     public void Arrived() 
     { 
-        // Reset so each visit starts displeased.
+        // Reset so each visit starts displeased and with nothing taken.
         think = "";
+        takenItemId = -1;
         MessageBox.SetActive(true);
         StartCoroutine(SetSlider());
         // Leave fires after StandbyTime unless GetItem or PepperSpray cancels it first.
