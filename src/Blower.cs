@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 /// drag mode the drag and pointer-up handlers drive it. In click-to-hold mode one click picks it
 /// up, Update follows the mouse, and the next click drops it.
 /// </summary>
-public class Blower : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginDragHandler, IPointerDownHandler
+public class Blower : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginDragHandler, IPointerDownHandler, IEndDragHandler
 {
     private Vector2 dragGrabOffset = Vector2.zero;
     [HideInInspector] public bool isBeingHeld = false;
@@ -332,6 +332,7 @@ public class Blower : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginDrag
         _sandCleaningCompletionHandled = true;
         beachItemInfo.isSandCleaned = true;
         isDraggable = false;
+        isBeingHeld = false;
         LeanTween.alphaCanvas(
             activeCanvasGroup,
             0f,
@@ -447,7 +448,8 @@ public class Blower : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginDrag
             transform.SetParent(orgParent);
             LeanTween.cancel(transform.GetChild(0).GetChild(0).gameObject);
             // Places the tool directly before the holder in sibling order.
-            transform.SetSiblingIndex(holder.GetSiblingIndex() - 1);
+            transform.SetAsLastSibling();
+            transform.SetSiblingIndex(holder.GetSiblingIndex());
             if (selfCanvasGroup != null)
             {
                 selfCanvasGroup.blocksRaycasts = true;

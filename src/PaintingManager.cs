@@ -167,8 +167,10 @@ public class PaintingManager : MonoBehaviour
         if (SystemInfo.supportsAsyncGPUReadback)
         {
             // Set before the request so Update can't queue overlapping readbacks. The callback
-            // clears it, even on error.
+            // clears it, even on error. Dirty is cleared here, so a stroke painted while the
+            // request is in flight is read on a later interval.
             _readbackPending = true;
+            _dirty = false;
             UnityEngine.Rendering.AsyncGPUReadback.Request(
                 rt,
                 0,
@@ -200,14 +202,14 @@ public class PaintingManager : MonoBehaviour
 
         if (req.hasError)
         {
-            // On error the cached percentage and dirty flag stay unchanged, so the next interval
-            // retries.
+            // On error the cached percentage stays unchanged and the canvas counts as dirty
+            // again, so the next interval retries.
+            _dirty = true;
             return;
         }
 
         Unity.Collections.NativeArray<Color32> raw = req.GetData<Color32>();
         _lastPaintedPercent = ComputePaintedPercentage(raw, remainingAlphaThreshold);
-        _dirty = false;
     }
 
     private void EnsureReadbackTexture()

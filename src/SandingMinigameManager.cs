@@ -81,6 +81,7 @@ public class SandingMinigameManager : MonoBehaviour
         sandingPaperBottom.transform.GetChild(0).GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "animation", true);
         sandingPaperTop.transform.GetChild(0).GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "animation", true);
         MoveToRandomPosition();
+        LeanTween.rotateAroundLocal(sandingMachineTarget, Vector3.forward, 360f, 0.75f).setRepeat(-1);
     }
 
     public void StopSandingMachine()
@@ -116,6 +117,5 @@ public class SandingMinigameManager : MonoBehaviour
 
         // Each arrival starts the next move, so the target wanders until the tweens are cancelled.
         LeanTween.move(sandingMachineTarget, randomTarget, 0.5f).setOnComplete(MoveToRandomPosition);
-        LeanTween.rotateAroundLocal(sandingMachineTarget, Vector3.forward, 360f, 0.75f).setRepeat(-1);
     }
 }

@@ -212,7 +212,9 @@ public class SewingMinigameManager : MonoBehaviour
         // The stitch sound plays on every click, before any check.
         GameAudioManager.instance.Play(GameObject.Find("Audio").transform.Find("Stitch").GetComponent<AudioSource>());
 
-        if (currentHighlight == null) return;
+        // During the fade after a click or a timeout the highlight's timer is already stopped,
+        // so further clicks count for nothing.
+        if (currentHighlight == null || highlightTimerCoroutine == null) return;
 
         // Click must match the active highlighted point's parent.
         if (point.transform != currentHighlight.transform.parent)

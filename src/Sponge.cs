@@ -421,6 +421,7 @@ public class Sponge : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginDrag
         // again.
         beachItemInfo.isRustCleaned = true;
         isDraggable = false;
+        isBeingHeld = false;
 
         LeanTween.alphaCanvas(canvasGroup, 0f, 0.25f).setOnComplete(() =>
         {

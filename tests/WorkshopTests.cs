@@ -250,6 +250,43 @@ namespace Tests
         }
 
         [Fact]
+        public void ADabPaintedWhileTheCoverageIsReadIsReadLater()
+        {
+            using (TestGame game = Workshop(""))
+            {
+                OnSlot(game, 101, false);
+                Open(game, "BlowingMachine");
+                PaintingManager sand = game.Find(Panel("BlowerMinigamePanel") + "/ItemSpawnPoint/BeachItem(Clone)/SandLayer").GetComponent<PaintingManager>();
+                sand.brushMaterial.SetFloat("_BrushSize", 0.2f);
+                Vector2 centre = Host.Pointer.PointOf(sand.gameObject);
+                // The first dab's read is asked for on the next frame; the second dab comes while it is under way.
+                sand.PaintEraser(centre - new Vector2(30, 30));
+                game.Host.Frames(1);
+                sand.PaintEraser(centre + new Vector2(30, 30));
+                game.Do("wait 1");
+                float read = sand.GetPaintedPercentage();
+                // The same dab again changes nothing but asks for a new read.
+                sand.PaintEraser(centre + new Vector2(30, 30));
+                game.Do("wait 1");
+                Assert.Equal(sand.GetPaintedPercentage(), read);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheBinTakesNoHoverWhileTheMapIsOpen()
+        {
+            using (TestGame game = Workshop(""))
+            {
+                LanleLor.TooltipDemo.ReactToPointer hover = game.Find(Home + "/TrashBinWorkshop").GetComponent<LanleLor.TooltipDemo.ReactToPointer>();
+                Assert.True(hover.enabled);
+                game.Do("click " + Home + "/MapButton").Do("wait 3");
+                Assert.False(hover.enabled);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
         public void TheSandingMachinePolishesAndPaysMoreInTheGreenZone()
         {
             using (TestGame game = Workshop(""))
@@ -420,7 +457,10 @@ namespace Tests
                     // The first turn clicks a spot that is not highlighted: a miss.
                     string clicked = turn > 0 ? spot.name : (spot.name.StartsWith("Left") ? "Right" : "Left") + spot.name.Substring(spot.name.Length - 6);
                     hits += turn > 0 ? 1 : 0;
-                    game.Do("click " + Panel("SewingMinigamePanel") + "/" + clicked).Do("wait 0.5");
+                    game.Do("click " + Panel("SewingMinigamePanel") + "/" + clicked);
+                    // A second click on the first hit, while its highlight fades, counts for nothing.
+                    if (turn > 0 && hits == 1) game.Do("click " + Panel("SewingMinigamePanel") + "/" + clicked);
+                    game.Do("wait 0.5");
                 }
                 game.Do("wait 1");
                 Assert.True(flipFlop.isSewed);
