@@ -21,6 +21,9 @@ public class MergeMinigameManager : MonoBehaviour
 
     public GameObject mergeParticlePrefab;
 
+    // The day's full count, with the upgrades and bonuses; ResetBoard refills to it.
+    private int totalMoves;
+
     private void Awake()
     {
         instance = this;
@@ -70,7 +73,7 @@ public class MergeMinigameManager : MonoBehaviour
         // Upgrades replace the base rather than adding to it. The checks run in ascending order,
         // so the highest owned upgrade wins. Example: 1120 owned, heart level 7 and fruit bonus 3
         // give 24 + 10 + 3 = 37.
-        var totalMoves = 16;
+        totalMoves = 16;
         
         if (GameManagerTB.Instance.ownedDIYUpgrades.Contains(1119))
         {
@@ -177,7 +180,7 @@ public class MergeMinigameManager : MonoBehaviour
             }
         }
         
-        movesLeft = 16;
+        movesLeft = totalMoves;
         movesLeftText.text = movesLeft.ToString();
     }
 

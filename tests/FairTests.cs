@@ -349,6 +349,12 @@ namespace Tests
                 OpenBoard(game);
                 Assert.Equal("6", Shell(2));
                 Assert.Equal("36", Moves);
+                // A reset clears the board and refills to the same day's count.
+                game.Do("click " + Board + "Tiles/Tile1");
+                MergeMinigameManager.instance.ResetBoard();
+                game.Do("wait 1");
+                Assert.Equal("", Shell(2));
+                Assert.Equal("36", Moves);
                 game.AssertNoExceptions();
             }
         }
