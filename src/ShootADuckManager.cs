@@ -115,12 +115,13 @@ public class ShootADuckManager : MonoBehaviour
             }
         }
 
-        // This waits as long as one 0.25 s raise tween, so ducks raised in the last wave are idle
-        // again and get lowered too.
+        // This waits as long as one 0.25 s raise tween. A duck still rising or falling when it
+        // ends has its tween stopped and is lowered too, so none stays raised.
         LeanTween.delayedCall(0.25f, () =>
         {
-            foreach (var duck in ducks.Where(f => f.GetComponent<DuckTarget>().isUp && !LeanTween.isTweening(f.gameObject)).ToList())
+            foreach (var duck in ducks.Where(f => f.GetComponent<DuckTarget>().isUp || LeanTween.isTweening(f.gameObject)).ToList())
             {
+                LeanTween.cancel(duck.gameObject);
                 LeanTween.rotateX(duck.gameObject, 80, 0.25f).setOnComplete(() =>
                 {
 
