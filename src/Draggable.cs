@@ -20,6 +20,8 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     private Vector3 _lastMouseScreenPos;
     private bool _clickToHoldToggleConsumedThisFrame;
     private static Draggable heldDraggable;
+    // The frame of a drop in Update; that click's own pointer-down must not pick a shell up again.
+    private static int droppedFrame = -1;
 
     // Prevent a merged tile's sprite from instantly spawning a ghost on the same frame we snap into that tile.
     private static MergeMinigameTile suppressSpawnOnTile;
@@ -48,6 +50,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         if (holdMode && isDragging && Input.GetMouseButtonDown(0) && !_clickToHoldToggleConsumedThisFrame)
         {
             EndDragInternal();
+            droppedFrame = Time.frameCount;
         }
 
         if (!holdMode || !isDragging)
@@ -73,7 +76,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
             return;
         }
 
-        if (!IsClickToHoldEnabled())
+        if (!IsClickToHoldEnabled() || droppedFrame == Time.frameCount)
         {
             return;
         }
