@@ -87,7 +87,8 @@ public class FishingMinigameClickDetector : MonoBehaviour, IPointerClickHandler
                                     {
                                         // Every spot's fish sinks to -125 and is destroyed.
                                         // SpawnFish then refills the spots at -125 so the new fish
-                                        // can rise.
+                                        // can rise. The bob loop is cancelled first, as above.
+                                        LeanTween.cancel(fishSpot.transform.GetChild(0).gameObject);
                                         LeanTween.moveLocalY(fishSpot.transform.GetChild(0).gameObject, -125, 0.5f).setEaseInBack().setOnComplete(() =>
                                         {
                                             Destroy(fishSpot.transform.GetChild(0).gameObject);

@@ -33,9 +33,10 @@ public class ThiefRaccoons : MonoBehaviour, IPointerClickHandler
             skeletonGraphic.AnimationState.SetAnimation(0, "smack", false);
             skeletonGraphic.AnimationState.AddAnimation(0, "idle", true, 0f);
         }
-        // The third counted smack starts the fade 0.25 s later.
+        // The third counted smack starts the fade 0.25 s later, once: the count then passes 3.
         if (counter == 3)
         {
+            counter++;
             LeanTween.delayedCall(0.25f, () =>
             {
                 GetComponent<FadeAndDestroyObject>().FadeAndDestroy();
