@@ -558,8 +558,7 @@ public class TrashItem : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginD
 
             LeanTween.scale(other.gameObject, Vector3.one * .4f, 0.125f);
         }
-        // isOnTide is cleared only while this item is the one in hand.
-        if (other.CompareTag("Tide") && GameManagerTB.Instance.itemInHand == gameObject)
+        if (other.CompareTag("Tide"))
         {
             isOnTide = false;
         }

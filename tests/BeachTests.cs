@@ -457,6 +457,24 @@ namespace Tests
         }
 
         [Fact]
+        public void AnInjuredCreatureSentBackFromTheTideStaysOnTheSandWhereItIsDroppedNext()
+        {
+            using (TestGame game = Continue("\"currentDay\":5,\"pollutantsCleaned\":[2005,2006,2007,2008]", full: true))
+            {
+                Save.instance.PlayerPrefs.SetInt("ClickToHoldToggle", 0);
+                DayWhere(game, () => Object.FindObjectsByType<TrashItem>(FindObjectsSortMode.None).Any(t => t.isInjured && Mathf.Abs(t.transform.position.x) < 9f));
+                TrashItem injured = Object.FindObjectsByType<TrashItem>(FindObjectsSortMode.None).First(t => t.isInjured && Mathf.Abs(t.transform.position.x) < 9f);
+                string path = "\"" + B + "/ScrollableParent/" + injured.name + "\"", spot = Spot(B, null);
+                Vector3 start = injured.transform.position;
+                game.Do("drag " + path + " " + B + "/ScrollableParent/Tide").Do("wait 1");
+                Assert.True(Vector3.Distance(start, injured.transform.position) < 0.1f);
+                game.Do("drag " + path + " " + spot).Do("wait 1");
+                Assert.True(Vector2.Distance(game.Find(spot).transform.position, injured.transform.position) < 0.1f);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
         public void TheArrowsKeysAndSandScrollTheBeachWithinItsEdges()
         {
             using (TestGame game = NewGame())
