@@ -93,20 +93,20 @@ public class ItemSpawner : MonoBehaviour
                     item.GetComponent<CanvasGroup>().alpha = 0.16f;
                     item.transform.parent.GetComponent<DigSpot>().holdTimeRequired = item.GetComponent<BeachItemInfo>().item.DigTime;
                     float electronicsUpgradeEffect = 1;
-                    // Only the first upgrade found in the order 1210, 1211, 1212 applies, and they
+                    // Only the first upgrade found in the order 1212, 1211, 1210 applies, and they
                     // do not stack. For example, a DigTime of 4 s with only 1211 becomes 2.8 s,
                     // and with 1212 it becomes 2 s.
-                    if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
+                    if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
                     {
-                        electronicsUpgradeEffect = 0.85f;
+                        electronicsUpgradeEffect = 0.5f;
                     }
                     else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1211))
                     {
                         electronicsUpgradeEffect = 0.7f;
                     }
-                    else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
+                    else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
                     {
-                        electronicsUpgradeEffect = 0.5f;
+                        electronicsUpgradeEffect = 0.85f;
                     }
                     item.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= electronicsUpgradeEffect;
                 }
@@ -120,17 +120,17 @@ public class ItemSpawner : MonoBehaviour
                     item.GetComponent<CanvasGroup>().alpha = 0.16f;
                     item.transform.parent.GetComponent<DigSpot>().holdTimeRequired = item.GetComponent<BeachItemInfo>().item.DigTime;
                     float electronicsUpgradeEffect = 1;
-                    if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
+                    if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
                     {
-                        electronicsUpgradeEffect = 0.85f;
+                        electronicsUpgradeEffect = 0.5f;
                     }
                     else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1211))
                     {
                         electronicsUpgradeEffect = 0.7f;
                     }
-                    else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
+                    else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
                     {
-                        electronicsUpgradeEffect = 0.5f;
+                        electronicsUpgradeEffect = 0.85f;
                     }
                     item.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= electronicsUpgradeEffect;
                 }
@@ -147,17 +147,17 @@ public class ItemSpawner : MonoBehaviour
                     item.GetComponent<CanvasGroup>().alpha = 0.16f;
                     item.transform.parent.GetComponent<DigSpot>().holdTimeRequired = item.GetComponent<BeachItemInfo>().item.DigTime;
                     float electronicsUpgradeEffect = 1;
-                    if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
+                    if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
                     {
-                        electronicsUpgradeEffect = 0.85f;
+                        electronicsUpgradeEffect = 0.5f;
                     }
                     else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1211))
                     {
                         electronicsUpgradeEffect = 0.7f;
                     }
-                    else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
+                    else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
                     {
-                        electronicsUpgradeEffect = 0.5f;
+                        electronicsUpgradeEffect = 0.85f;
                     }
                     item.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= electronicsUpgradeEffect;
                 }
@@ -171,17 +171,17 @@ public class ItemSpawner : MonoBehaviour
                     item.GetComponent<CanvasGroup>().alpha = 0.16f;
                     item.transform.parent.GetComponent<DigSpot>().holdTimeRequired = item.GetComponent<BeachItemInfo>().item.DigTime;
                     float electronicsUpgradeEffect = 1;
-                    if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
+                    if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
                     {
-                        electronicsUpgradeEffect = 0.85f;
+                        electronicsUpgradeEffect = 0.5f;
                     }
                     else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1211))
                     {
                         electronicsUpgradeEffect = 0.7f;
                     }
-                    else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
+                    else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
                     {
-                        electronicsUpgradeEffect = 0.5f;
+                        electronicsUpgradeEffect = 0.85f;
                     }
                     item.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= electronicsUpgradeEffect;
                 }
@@ -243,19 +243,19 @@ public class ItemSpawner : MonoBehaviour
             item.GetComponent<Image>().color = Color.black;
             item.GetComponent<CanvasGroup>().alpha = 0.16f;
             item.transform.parent.GetComponent<DigSpot>().holdTimeRequired = item.GetComponent<BeachItemInfo>().item.DigTime;
-            // Same upgrade rule as above: first match wins and the effects do not stack.
+            // Same upgrade rule as above: the best owned one wins and the effects do not stack.
             float electronicsUpgradeEffect1 = 1;
-            if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
+            if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
             {
-                electronicsUpgradeEffect1 = 0.85f;
+                electronicsUpgradeEffect1 = 0.5f;
             }
             else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1211))
             {
                 electronicsUpgradeEffect1 = 0.7f;
             }
-            else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
+            else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
             {
-                electronicsUpgradeEffect1 = 0.5f;
+                electronicsUpgradeEffect1 = 0.85f;
             }
             item.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= electronicsUpgradeEffect1;
 
@@ -268,17 +268,17 @@ public class ItemSpawner : MonoBehaviour
             item2.GetComponent<CanvasGroup>().alpha = 0.16f;
             item2.transform.parent.GetComponent<DigSpot>().holdTimeRequired = item2.GetComponent<BeachItemInfo>().item.DigTime;
             float electronicsUpgradeEffect2 = 1;
-            if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
+            if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
             {
-                electronicsUpgradeEffect2 = 0.85f;
+                electronicsUpgradeEffect2 = 0.5f;
             }
             else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1211))
             {
                 electronicsUpgradeEffect2 = 0.7f;
             }
-            else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
+            else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
             {
-                electronicsUpgradeEffect2 = 0.5f;
+                electronicsUpgradeEffect2 = 0.85f;
             }
             item2.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= electronicsUpgradeEffect2;
         }

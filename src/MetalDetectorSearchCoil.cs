@@ -107,21 +107,20 @@ public class MetalDetectorSearchCoil : MonoBehaviour
                 tutorialItemPrefab.GetComponent<CanvasGroup>().alpha = 0.16f;
                 tutorialItemPrefab.transform.parent.GetComponent<DigSpot>().holdTimeRequired = tutorialItemPrefab.GetComponent<BeachItemInfo>().item.DigTime;
                 
-                // Only the first owned upgrade in the order 1210, 1211, 1212 applies, and
-                // multipliers never stack. DigTime 4 with only 1211 gives 2.8, but owning 1210 as
-                // well gives 3.4.
+                // Only the best owned upgrade of 1212, 1211, 1210 applies, and multipliers never
+                // stack. DigTime 4 with 1211 gives 2.8, whether 1210 is owned as well or not.
                 float digTimeMultiplier = 1f;
-                if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
+                if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
                 {
-                    digTimeMultiplier = 0.85f;
+                    digTimeMultiplier = 0.5f;
                 }
                 else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1211))
                 {
                     digTimeMultiplier = 0.7f;
                 }
-                else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
+                else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
                 {
-                    digTimeMultiplier = 0.5f;
+                    digTimeMultiplier = 0.85f;
                 }
                 tutorialItemPrefab.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= digTimeMultiplier;
             }
@@ -143,17 +142,17 @@ public class MetalDetectorSearchCoil : MonoBehaviour
                 trashPrefab.transform.parent.GetComponent<DigSpot>().holdTimeRequired = trashPrefab.GetComponent<BeachItemInfo>().item.DigTime;
                 
                 float digTimeMultiplier = 1f;
-                if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
+                if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
                 {
-                    digTimeMultiplier = 0.85f;
+                    digTimeMultiplier = 0.5f;
                 }
                 else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1211))
                 {
                     digTimeMultiplier = 0.7f;
                 }
-                else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
+                else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
                 {
-                    digTimeMultiplier = 0.5f;
+                    digTimeMultiplier = 0.85f;
                 }
                 trashPrefab.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= digTimeMultiplier;
             }

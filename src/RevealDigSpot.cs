@@ -69,23 +69,23 @@ public class RevealDigSpot : MonoBehaviour
                 instance.GetComponent<Image>().color = Color.black;
                 instance.GetComponent<CanvasGroup>().alpha = 0.16f;
                 // The dig time comes from the item, then one upgrade multiplier applies. Ids are
-                // checked in order 1210, 1211, 1212, so the first owned one wins. Example: DigTime
+                // checked in order 1212, 1211, 1210, so the best owned one wins. Example: DigTime
                 // 4 with 1211 gives 2.8.
                 instance.transform.parent.GetComponent<DigSpot>().holdTimeRequired = instance.GetComponent<BeachItemInfo>().item.DigTime;
 
                 float digTimeReductionMultiplier = 1f;
 
-                if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
+                if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
                 {
-                    digTimeReductionMultiplier = 0.85f;
+                    digTimeReductionMultiplier = 0.5f;
                 }
                 else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1211))
                 {
                     digTimeReductionMultiplier = 0.7f;
                 }
-                else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
+                else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
                 {
-                    digTimeReductionMultiplier = 0.5f;
+                    digTimeReductionMultiplier = 0.85f;
                 }
 
                 instance.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= digTimeReductionMultiplier;
@@ -115,17 +115,17 @@ public class RevealDigSpot : MonoBehaviour
 
                 float digTimeReductionMultiplier = 1f;
 
-                if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
+                if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
                 {
-                    digTimeReductionMultiplier = 0.85f;
+                    digTimeReductionMultiplier = 0.5f;
                 }
                 else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1211))
                 {
                     digTimeReductionMultiplier = 0.7f;
                 }
-                else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
+                else if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1210))
                 {
-                    digTimeReductionMultiplier = 0.5f;
+                    digTimeReductionMultiplier = 0.85f;
                 }
 
                 instance.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= digTimeReductionMultiplier;

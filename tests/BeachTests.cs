@@ -492,12 +492,12 @@ namespace Tests
         }
 
         [Fact]
-        public void TheDigTimeTakesTheFirstShovelUpgradeAndTheFruit()
+        public void TheDigTimeTakesTheBestShovelUpgradeAndTheFruit()
         {
             using (TestGame game = Continue("\"currentDay\":5,\"ownedElectronicsUpgrades\":[1212,1210]", full: true))
             {
                 Assert.All(ItemSpawner.instance.itemSpawnPoints.Where(s => s.transform.childCount > 0),
-                    s => Assert.Equal(s.GetComponentInChildren<BeachItemInfo>().item.DigTime * 0.85f, s.GetComponent<DigSpot>().holdTimeRequired, 3));
+                    s => Assert.Equal(s.GetComponentInChildren<BeachItemInfo>().item.DigTime * 0.5f, s.GetComponent<DigSpot>().holdTimeRequired, 3));
                 NextDayAt(game, GameManagerTB.Instance.island2Parent);
                 string fruit = "GameCanvas/Island2/ScrollableParent/TropicalFruitSpawnPoint/TropicalFruit(Clone)";
                 game.Find(fruit).GetComponent<FruitInfo>().fruit = GameManagerTB.Instance.fruits.GetFruitById(10002);
@@ -507,7 +507,7 @@ namespace Tests
                 float digTime = game.Find(spot).GetComponentInChildren<BeachItemInfo>().item.DigTime;
                 game.Do("click GameCanvas/Island2/RakeSlot/Rake").Do("move " + spot).Do("wait 3").Do("click " + spot).Do("wait 1");
                 game.Do("click GameCanvas/Island2/ShovelSlot/Shovel").Do("move " + spot).Do("wait 0.1");
-                Assert.Equal(digTime * 0.85f * 0.6f, dig.holdTimeRequired, 3);
+                Assert.Equal(digTime * 0.5f * 0.6f, dig.holdTimeRequired, 3);
                 game.AssertNoExceptions();
             }
         }
