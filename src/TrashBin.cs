@@ -14,11 +14,11 @@ public class TrashBin : MonoBehaviour
 
      
     /// <summary>
-    /// Load restarts at zero on every enable. It is not read from trashItemsCollectedFromBeach.
+    /// Load is re-read from trashItemsCollectedFromBeach on every enable.
     /// </summary>
     void OnEnable()
     {
-        currentLoad = 0;
+        currentLoad = GameManagerTB.Instance.trashItemsCollectedFromBeach.Count;
         UpdateCapacityText();
         
     }
