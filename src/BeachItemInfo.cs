@@ -971,8 +971,12 @@ public class BeachItemInfo : MonoBehaviour, IDragHandler, IPointerUpHandler, IBe
     private void StopHolding()
     {
         isBeingHeld = false;
-        GameManagerTB.Instance.hasItemInHand = false;
-        GameManagerTB.Instance.itemInHand = null;
+        // Another item picked up by this same click keeps the hand.
+        if (GameManagerTB.Instance.itemInHand == gameObject)
+        {
+            GameManagerTB.Instance.hasItemInHand = false;
+            GameManagerTB.Instance.itemInHand = null;
+        }
     }
 
     private Vector3 _lastMouseScreenPos;
@@ -1250,6 +1254,7 @@ public class BeachItemInfo : MonoBehaviour, IDragHandler, IPointerUpHandler, IBe
     {
         isReturningToOrgPos = true;
         isDraggable = false;
+        LeanTween.scale(gameObject, orgScale, 0.25f);
         LeanTween.move(gameObject, lastPos, 0.25f).setOnComplete(() =>
         {
             isReturningToOrgPos = false;
@@ -1294,7 +1299,7 @@ public class BeachItemInfo : MonoBehaviour, IDragHandler, IPointerUpHandler, IBe
             }
         }
         LeanTween.cancel(recyclingBin.GetComponent<RecyclingBinTB>().ledIndicator.gameObject);
-        LeanTween.delayedCall(0.5f, () =>
+        LeanTween.delayedCall(recyclingBin.GetComponent<RecyclingBinTB>().ledIndicator.gameObject, 0.5f, () =>
         {
             // Unity's overloaded null check skips a bin destroyed during the delay.
             if (recyclingBin != null)
@@ -1562,7 +1567,8 @@ public class BeachItemInfo : MonoBehaviour, IDragHandler, IPointerUpHandler, IBe
 
     private void Update()
     {
-        if (GameObject.Find("Map(Clone)") != null || GameObject.Find("TutorialMessage(Clone)") != null || GameManagerTB.Instance.currentMinigame != null || GameObject.Find("CollectionLogPanelNEW(Clone)") != null)
+        bool isPanelOpen = GameObject.Find("Map(Clone)") != null || GameObject.Find("TutorialMessage(Clone)") != null || GameManagerTB.Instance.currentMinigame != null || GameObject.Find("CollectionLogPanelNEW(Clone)") != null;
+        if (isPanelOpen)
         {
             GetComponent<LanleLor.TooltipDemo.ReactToPointer>().enabled = false;
         }
@@ -1623,7 +1629,7 @@ public class BeachItemInfo : MonoBehaviour, IDragHandler, IPointerUpHandler, IBe
             {
                 GetComponent<LanleLor.TooltipDemo.ReactToPointer>().enabled = false;
             }
-            else
+            else if (!isPanelOpen)
             {
                 GetComponent<LanleLor.TooltipDemo.ReactToPointer>().enabled = true;
             }

@@ -95,6 +95,9 @@ public class MetalDetector : MonoBehaviour, IDragHandler, IPointerUpHandler, IBe
 
     private void StartHolding()
     {
+        // A return still under way stops here, so it can't pull the detector back into its slot.
+        LeanTween.cancel(this.gameObject);
+        isReturningToOrgPos = false;
         isBeingHeld = true;
         GameManagerTB.Instance.hasItemInHand = true;
         GameManagerTB.Instance.itemInHand = this.gameObject;

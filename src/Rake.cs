@@ -267,7 +267,8 @@ public class Rake : MonoBehaviour
             if (map != null)
             {
                 // Places the rake just before the map button in sibling order.
-                transform.SetSiblingIndex(map.transform.GetSiblingIndex() - 1);
+                transform.SetAsLastSibling();
+                transform.SetSiblingIndex(map.transform.GetSiblingIndex());
             }
         }
     }

@@ -19,7 +19,8 @@ public class TrashItem : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginD
     public bool isInjured;
 
     /// <summary>
-    /// Set in Start. Holding scales to 1.1 times this, and a plain drop scales back to it.
+    /// Set in Start. Holding scales to 1.1 times this, and a plain drop or a return scales back to
+    /// it.
     /// </summary>
     Vector3 orgScale;
     public bool isReturningToOrgPos;
@@ -430,8 +431,12 @@ public class TrashItem : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginD
     void StopHolding()
     {
         isBeingHeld = false;
-        GameManagerTB.Instance.hasItemInHand = false;
-        GameManagerTB.Instance.itemInHand = null;
+        // Another item picked up by this same click keeps the hand.
+        if (GameManagerTB.Instance.itemInHand == gameObject)
+        {
+            GameManagerTB.Instance.hasItemInHand = false;
+            GameManagerTB.Instance.itemInHand = null;
+        }
     }
 
     void DragMoveByDelta(Vector3 screenDelta)
@@ -573,6 +578,8 @@ public class TrashItem : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginD
     {
         // Stays true until the move back finishes. The old parent is restored only then.
         isReturningToOrgPos = true;  
+
+        LeanTween.scale(gameObject, orgScale, 0.25f);
 
         LeanTween.move(gameObject, lastPos, 0.25f).setOnComplete(() => { 
             
