@@ -457,6 +457,24 @@ namespace Tests
         }
 
         [Fact]
+        public void AnInjuredCreatureSentBackFromTheTideStaysOnTheSandWhereItIsDroppedNext()
+        {
+            using (TestGame game = Continue("\"currentDay\":5,\"pollutantsCleaned\":[2005,2006,2007,2008]", full: true))
+            {
+                Save.instance.PlayerPrefs.SetInt("ClickToHoldToggle", 0);
+                DayWhere(game, () => Object.FindObjectsByType<TrashItem>(FindObjectsSortMode.None).Any(t => t.isInjured && Mathf.Abs(t.transform.position.x) < 9f));
+                TrashItem injured = Object.FindObjectsByType<TrashItem>(FindObjectsSortMode.None).First(t => t.isInjured && Mathf.Abs(t.transform.position.x) < 9f);
+                string path = "\"" + B + "/ScrollableParent/" + injured.name + "\"", spot = Spot(B, null);
+                Vector3 start = injured.transform.position;
+                game.Do("drag " + path + " " + B + "/ScrollableParent/Tide").Do("wait 1");
+                Assert.True(Vector3.Distance(start, injured.transform.position) < 0.1f);
+                game.Do("drag " + path + " " + spot).Do("wait 1");
+                Assert.True(Vector2.Distance(game.Find(spot).transform.position, injured.transform.position) < 0.1f);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
         public void TheArrowsKeysAndSandScrollTheBeachWithinItsEdges()
         {
             using (TestGame game = NewGame())
@@ -474,12 +492,12 @@ namespace Tests
         }
 
         [Fact]
-        public void TheDigTimeTakesTheFirstShovelUpgradeAndTheFruit()
+        public void TheDigTimeTakesTheBestShovelUpgradeAndTheFruit()
         {
             using (TestGame game = Continue("\"currentDay\":5,\"ownedElectronicsUpgrades\":[1212,1210]", full: true))
             {
                 Assert.All(ItemSpawner.instance.itemSpawnPoints.Where(s => s.transform.childCount > 0),
-                    s => Assert.Equal(s.GetComponentInChildren<BeachItemInfo>().item.DigTime * 0.85f, s.GetComponent<DigSpot>().holdTimeRequired, 3));
+                    s => Assert.Equal(s.GetComponentInChildren<BeachItemInfo>().item.DigTime * 0.5f, s.GetComponent<DigSpot>().holdTimeRequired, 3));
                 NextDayAt(game, GameManagerTB.Instance.island2Parent);
                 string fruit = "GameCanvas/Island2/ScrollableParent/TropicalFruitSpawnPoint/TropicalFruit(Clone)";
                 game.Find(fruit).GetComponent<FruitInfo>().fruit = GameManagerTB.Instance.fruits.GetFruitById(10002);
@@ -489,7 +507,7 @@ namespace Tests
                 float digTime = game.Find(spot).GetComponentInChildren<BeachItemInfo>().item.DigTime;
                 game.Do("click GameCanvas/Island2/RakeSlot/Rake").Do("move " + spot).Do("wait 3").Do("click " + spot).Do("wait 1");
                 game.Do("click GameCanvas/Island2/ShovelSlot/Shovel").Do("move " + spot).Do("wait 0.1");
-                Assert.Equal(digTime * 0.85f * 0.6f, dig.holdTimeRequired, 3);
+                Assert.Equal(digTime * 0.5f * 0.6f, dig.holdTimeRequired, 3);
                 game.AssertNoExceptions();
             }
         }
