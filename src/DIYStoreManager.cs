@@ -20,6 +20,8 @@ public class DIYStoreManager : MonoBehaviour
 
     public AudioClip DIYStoreMusic;
     public AudioSource diyAmbLoop;
+    // The grid's own alignment, read before a single offer first changes it.
+    private TextAnchor? contentAlignment;
 
     private void Awake()
     {
@@ -83,10 +85,17 @@ public class DIYStoreManager : MonoBehaviour
                     .Take(MaxDailyUpgrades)    // Limit to 8
                     .ToList();
             }
+            if (contentAlignment == null)
+                contentAlignment = content.GetComponent<GridLayoutGroup>().childAlignment;
             if(upgradesToChooseFrom.Count == 1)
             {
-                // A single offer is anchored to the lower left of the grid.
+                // A single offer is anchored to the lower left of the grid; other days get the
+                // grid's own alignment back.
                 content.GetComponent<GridLayoutGroup>().childAlignment = TextAnchor.LowerLeft;
+            }
+            else
+            {
+                content.GetComponent<GridLayoutGroup>().childAlignment = contentAlignment.Value;
             }
             // Now instantiate shop prefabs for upgradesToChooseFrom
             foreach (var upgrade in upgradesToChooseFrom)

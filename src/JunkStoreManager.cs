@@ -54,11 +54,15 @@ public class JunkStoreManager : MonoBehaviour
         if (GameManagerTB.Instance.lastInteractedDayJunkStore != GameManagerTB.Instance.day)
         {
             // Yesterday's stock is removed except items sent from the workshop. Their flag is
-            // cleared below, so they survive exactly one restock.
+            // cleared below, so they survive exactly one restock. Destroy waits for the frame's
+            // end, so each item leaves its spawn point now and the point counts as empty below.
             foreach (BeachItemInfo child in spawnPointsParent.GetComponentsInChildren<BeachItemInfo>())
             {
                 if (!child.GetComponent<BeachItemInfo>().sentFromWorkshop)
+                {
+                    child.transform.SetParent(null);
                     Destroy(child.gameObject);
+                }
             }
 
             foreach (var child in spawnPointsParent.GetComponentsInChildren<BeachItemInfo>())

@@ -11,7 +11,7 @@ public class MaxHeartRewardAcceptButton : MonoBehaviour
     {
         if (transform.parent.name.Contains("Zoey"))
         {
-            GameManagerTB.Instance.DisplayInPlaceTicketChangeIndicator(25,TownSquareManager.Instance.interactedNPCSlot,1.0f);
+            GameManagerTB.Instance.DisplayInPlaceTicketChangeIndicator(10,TownSquareManager.Instance.interactedNPCSlot,1.0f);
             GameManagerTB.Instance.ticketAmount += 10;
             GameManagerTB.Instance.UpdateTicketAmountText();
         }

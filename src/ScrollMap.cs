@@ -197,10 +197,11 @@ public class ScrollMap : MonoBehaviour
 
     private void UpdateArrowButtons()
     {
+        // The arrows are optional; an unassigned one is skipped.
         if (!areArrowsAllowed)
         {
-            rightArrowButton.SetActive(false);
-            leftArrowButton.SetActive(false);
+            if (rightArrowButton != null) rightArrowButton.SetActive(false);
+            if (leftArrowButton != null) leftArrowButton.SetActive(false);
             return;
         }
 
@@ -210,7 +211,7 @@ public class ScrollMap : MonoBehaviour
         bool atMin = currentX <= (minX + 0.01f);
         bool atMax = currentX >= (maxX - 0.01f);
 
-        rightArrowButton.SetActive(!atMin);
-        leftArrowButton.SetActive(!atMax);
+        if (rightArrowButton != null) rightArrowButton.SetActive(!atMin);
+        if (leftArrowButton != null) leftArrowButton.SetActive(!atMax);
     }
 }

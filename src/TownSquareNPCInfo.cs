@@ -152,7 +152,7 @@ public class TownSquareNPCInfo : MonoBehaviour
         // also sets the hippie flag.
         if (npc.Id == 9001 && GameManagerTB.Instance.npcHeartLevels[9001] >= 7)
         {
-            GameManagerTB.Instance.DisplayInPlaceTicketChangeIndicator(25, TownSquareManager.Instance.interactedNPCSlot, 1f);
+            GameManagerTB.Instance.DisplayInPlaceTicketChangeIndicator(10, TownSquareManager.Instance.interactedNPCSlot, 1f);
             GameManagerTB.Instance.ticketAmount += 10;
             GameManagerTB.Instance.UpdateTicketAmountText();
             

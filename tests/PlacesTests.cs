@@ -175,6 +175,23 @@ namespace Tests
     
 
         [Fact]
+        public void TownSquareZoeysSeventhHeartShowsTheTicketsItGives()
+        {
+            using (TestGame game = Continue("{\"currentDay\":10,\"ticketAmount\":3,\"npcHeartLevels\":[6,7,7,7,7,7,7]}", true))
+            {
+                Travel(game, "TownSquare");
+                const string Chat = "GameCanvas/TownSquare/TownSquareNPCChatMessage(Clone)";
+                Assert.Equal(9001, game.Find("GameCanvas/TownSquare/NPCSpawnPoint1/TownSquareNPC(Clone)").GetComponent<TownSquareNPCInfo>().npc.Id);
+                game.Do("click GameCanvas/TownSquare/NPCSpawnPoint1/TownSquareNPC(Clone)/ChatButton").Do("wait 1").Do("click " + Chat + "/Skipper");
+                game.Do("wait 2").Do("click " + Chat + "/ChatResponses/GoodResponseButton").Do("wait 0.5");
+
+                Assert.Equal(13, GameManagerTB.Instance.ticketAmount);
+                Assert.Equal("+ 10", game.Find("GameCanvas/TownSquare/TicketChangeIndicatorInPlace(Clone)").transform.GetChild(0).GetComponent<TMP_Text>().text);
+                game.AssertNoExceptions();
+            }
+        }
+
+        [Fact]
         public void TownSquareAtSevenHeartsTheHeartButtonGivesATicketAndTheHeartStaysAtSeven()
         {
             using (TestGame game = Continue("{\"currentDay\":10,\"ticketAmount\":3,\"npcHeartLevels\":[7,7,7,7,7,7,7]}", true))
@@ -219,6 +236,26 @@ namespace Tests
                     Assert.Equal(day == 3 ? new[] { items[0] } : new BeachItemInfo[0], left);
                     Assert.False(items[0] != null && items[0].sentFromWorkshop);
                 }
+            }
+        }
+
+        [Fact]
+        public void JunkStoreRestockPutsEachNewItemOnAPointOfItsOwn()
+        {
+            using (TestGame game = Continue("{\"currentDay\":2,\"goldAmount\":100}", false))
+            {
+                Travel(game, "Recycle Bin");
+                game.Do("key LeftShift F").Do("wait 0.5");
+                game.Do("click GameCanvas/JunkStore/MapButton").Do("wait 3");
+                for (int i = 0; i < 3; i++) game.Do("click GameCanvas/JunkStore/Map(Clone)/LeftArrowButton").Do("wait 1");
+                game.Do("click GameCanvas/JunkStore/Map(Clone)/ScrollableParent/Beach").Do("wait 1");
+                game.Do("click GameCanvas/JunkStore/Map(Clone)/NewDayWarningPanel(Clone)/Panel/MapConfirmButton").Do("wait 4");
+                // The new day's trash, six items as the beach's trash bin takes them, for yesterday's full stock.
+                GameManagerTB.Instance.trashItemsCollectedFromBeach.AddRange(Enumerable.Repeat(107, 6));
+                Travel(game, "Recycle Bin");
+
+                Assert.All(JunkStoreManager.Instance.spawnPoints, point => Assert.Equal(1, point.childCount));
+                game.AssertNoExceptions();
             }
         }
     }
