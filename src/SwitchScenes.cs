@@ -296,11 +296,12 @@ public class SwitchScenes : MonoBehaviour
                     }
                     else
                     {
-                        // The quest board opens as an overlay on the map, not as a scene, and the
-                        // flag is not cleared on this path.
+                        // The quest board opens as an overlay on the map, not as a scene, so the
+                        // flag is cleared here and the map stays clickable once it closes.
                         GameAudioManager.instance.Play(GameObject.Find("Audio").transform.Find("OpenQuestBoard").GetComponent<AudioSource>());
                         GameObject panel = Instantiate(GameManagerTB.Instance.questBoardPanelPrefab, GameObject.Find("Map(Clone)").transform);
                         LeanTween.alphaCanvas(panel.GetComponent<CanvasGroup>(), 1f, 0.25f);
+                        GameManagerTB.Instance.isSceneTransitionInProgress = false;
                     }
                     break;
 

@@ -216,6 +216,10 @@ namespace Tests
                 game.Do("click GameCanvas/Beach(Scrollable)/MapButton").Do("wait 3");
                 game.Do("click \"GameCanvas/Beach(Scrollable)/Map(Clone)/ScrollableParent/Quest Board\"").Do("wait 1");
                 Assert.Equal(GameManagerTB.Instance.quests.quests.Count, GameHost.Resolve("GameCanvas/Beach(Scrollable)/Map(Clone)/QuestBoardPanel(Clone)").GetComponentsInChildren<QuestInfo>().Length);
+                // Closed, the board leaves the map's places open to a click.
+                game.Do("click GameCanvas/Beach(Scrollable)/Map(Clone)/QuestBoardPanel(Clone)/CloseButton").Do("wait 1");
+                game.Do("click GameCanvas/Beach(Scrollable)/Map(Clone)/ScrollableParent/Workshop").Do("wait 3");
+                Assert.Equal(GameManagerTB.Instance.homeParent, GameManagerTB.Instance.currentScene);
                 game.AssertNoExceptions();
             }
         }
