@@ -255,65 +255,65 @@ public class PackingAreaController : MonoBehaviour
     /// </summary>
     public void controlMaxAchievement()
     {
-        bool itemmaked = true;
+        bool allMaxed = true;
         if(boxAmounts[0]<35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (boxAmounts[1] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (boxAmounts[2] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (boxAmounts[3] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (stickersAmount[0] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (stickersAmount[1] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (stickersAmount[2] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (stickersAmount[3] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (stickersAmount[4] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (stickersAmount[5] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (stickersAmount[6] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (usableAmounts[1] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (usableAmounts[2] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
         if (usableAmounts[0] < 35)
         {
-            itemmaked = false;
+            allMaxed = false;
         }
 
-        if(itemmaked)
+        if(allMaxed)
         {
             ChallengeManager.instance.singleAchievementControl(32);
         }
