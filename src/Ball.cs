@@ -10,7 +10,7 @@ public class Ball : MonoBehaviour
     public float randomizationCoefficient = 10f;
     public float bouncy1Coefficient = 10f;
     public float maxVelocity = 80f;
-    private float sqrMaxVelocty;
+    private float sqrMaxVelocity;
 
     [Header("Bools")]
     public bool randomize = true;
@@ -21,7 +21,7 @@ public class Ball : MonoBehaviour
         // Random spin impulse given in degrees, converted to radians: coefficient 10 gives at most
         // ±0.17.
         rb.AddTorque((Random.Range(-randomizationCoefficient, randomizationCoefficient)) * Mathf.Deg2Rad, ForceMode2D.Impulse);
-        sqrMaxVelocty = maxVelocity * maxVelocity;
+        sqrMaxVelocity = maxVelocity * maxVelocity;
     }
 
     void FixedUpdate() //Yavaşlama
@@ -29,7 +29,7 @@ public class Ball : MonoBehaviour
         Vector2 velocity = rb.linearVelocity;
 
         // Squared speeds avoid a square root; the default max of 80 compares against 6400.
-        if(velocity.sqrMagnitude > sqrMaxVelocty)
+        if(velocity.sqrMagnitude > sqrMaxVelocity)
         {
             rb.linearVelocity = velocity.normalized * maxVelocity;
         }
