@@ -40,12 +40,11 @@ public class ResetScene : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 	IEnumerator TrackTimePressed()
 	{
 		float time = 0;
-		var fps = seconds;
 		// The slider fills from 0 to 1 over seconds, e.g. 0.5 after one second when seconds is 2.
 		// Release stops this coroutine, so only an unbroken hold resets.
 		while (time < seconds)
 		{
-			ResetSceneSlider.value = time / fps;
+			ResetSceneSlider.value = time / seconds;
 			time += Time.deltaTime;
 			yield return null;
 		}

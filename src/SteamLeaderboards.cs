@@ -235,8 +235,7 @@ public class SteamLeaderboards : MonoBehaviour
             avatarTexture.Apply();
 
             // Create and return the Sprite
-            Sprite avatarSprite = Sprite.Create(avatarTexture, new Rect(0, 0, avatarTexture.width, avatarTexture.height), new Vector2(0.5f, 0.5f));
-            return avatarSprite;
+            return Sprite.Create(avatarTexture, new Rect(0, 0, avatarTexture.width, avatarTexture.height), new Vector2(0.5f, 0.5f));
         }
         else
         {
