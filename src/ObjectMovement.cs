@@ -271,7 +271,7 @@ public class ObjectMovement : MonoBehaviour, IBeginDragHandler, IEndDragHandler,
                 // under the cursor instead of the pivot jumping to it.
                 if (!mouseDrag)
                 {
-                    offset = transform.parent.position - Camera.main.ScreenToWorldPoint(new Vector3(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y, objPos.z)); ;
+                    offset = transform.parent.position - Camera.main.ScreenToWorldPoint(new Vector3(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y, objPos.z));
                 }
                 curPosition = Camera.main.ScreenToWorldPoint(mousePos) + offset;
                 curPosition.z = objPos.z;
