@@ -1222,12 +1222,12 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
+            float collectionSize = collectionItemIds.Count;
             // Share of the collection discovered so far, for example 4 of 10 items gives 0.4. Each
             // entry in discoveredItems counts, so an id listed twice counts twice. If the
-            // collection has no items, x is 0 and the float division gives NaN or Infinity. NaN is
-            // never equal to 1, so the alert stays off in that case.
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            // collection has no items, collectionSize is 0 and the float division gives NaN or
+            // Infinity. NaN is never equal to 1, so the alert stays off in that case.
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6002)
@@ -1237,8 +1237,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6003)
@@ -1248,8 +1248,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6004)
@@ -1259,8 +1259,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6005)
@@ -1270,8 +1270,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6006)
@@ -1281,8 +1281,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6007)
@@ -1292,8 +1292,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6008)
@@ -1303,8 +1303,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6009)
@@ -1314,8 +1314,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6010)
@@ -1325,8 +1325,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6011)
@@ -1336,8 +1336,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6012)
@@ -1347,8 +1347,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6013)
@@ -1358,8 +1358,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6014)
@@ -1369,8 +1369,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6015)
@@ -1380,8 +1380,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6016)
@@ -1391,8 +1391,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6017)
@@ -1402,8 +1402,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6018)
@@ -1413,8 +1413,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6019)
@@ -1424,8 +1424,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6020)
@@ -1435,8 +1435,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6021)
@@ -1446,8 +1446,8 @@ public class GameManagerTB : MonoBehaviour
                 .Select(item => item.ItemId)
                 .ToHashSet();
 
-            float x = collectionItemIds.Count;
-            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / x;
+            float collectionSize = collectionItemIds.Count;
+            value = Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / collectionSize;
         }
 
         if (id == 6022)
