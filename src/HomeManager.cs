@@ -383,13 +383,13 @@ public class HomeManager : MonoBehaviour
         #endregion
 
         #region Log tooltip
-        IngameText textObject = GameManagerTB.Instance.ingameTexts.GetIngameTextByText("Collection Log");
+        IngameText collectionLogInGameText = GameManagerTB.Instance.ingameTexts.GetIngameTextByText("Collection Log");
 
-        int textIndex1 = GameManagerTB.Instance.currentLanguageIndex;
-        string targetString1 = textObject.GetType().GetField("Text" + GameManagerTB.Instance.localizationSuffixManager.AddSuffixForLocalization(textIndex1)).GetValue(textObject) as string;
+        int collectionLogTextIndex = GameManagerTB.Instance.currentLanguageIndex;
+        string collectionLogTargetString = collectionLogInGameText.GetType().GetField("Text" + GameManagerTB.Instance.localizationSuffixManager.AddSuffixForLocalization(collectionLogTextIndex)).GetValue(collectionLogInGameText) as string;
 
         // Update the UI text component
-        collectionLogButton.GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = targetString1;
+        collectionLogButton.GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = collectionLogTargetString;
         #endregion
 
         #region Transfer box tooltip
