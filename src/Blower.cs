@@ -352,8 +352,8 @@ public class Blower : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginDrag
             LeanTween.delayedCall(0.75f, () =>
             {
                 closeButton.ClosePanel();
-                Transform restorationSlot = GameObject.Find("RestorationSlot").transform.GetChild(0);
-                BeachItemInfo item = restorationSlot.GetComponent<BeachItemInfo>();
+                Transform slotItem = GameObject.Find("RestorationSlot").transform.GetChild(0);
+                BeachItemInfo item = slotItem.GetComponent<BeachItemInfo>();
                 // The item in the restoration slot is marked clean too, not just the minigame
                 // copy.
                 item.isSandCleaned = true;
@@ -369,7 +369,7 @@ public class Blower : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginDrag
                     item.isFullyRestored = true;
                     LeanTween.delayedCall(0.25f, () =>
                     {
-                        GameManagerTB.Instance.PlayFullyRestoredSparkle(restorationSlot);
+                        GameManagerTB.Instance.PlayFullyRestoredSparkle(slotItem);
                     });
                     GameManagerTB.Instance.totalNumOfItemsFullyRestored++;
                     if (GameManagerTB.Instance.totalNumOfItemsFullyRestored >= 50)
@@ -380,9 +380,9 @@ public class Blower : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginDrag
                     {
                         SteamAchievementManager.Instance.Achieve("ach27");
                     }
-                    restorationSlot.GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = $"<color=white>{item.localizedName}</color><br><color=#E1D798>" + GameManagerTB.Instance.localizedRestoredText + "</color>";
+                    slotItem.GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = $"<color=white>{item.localizedName}</color><br><color=#E1D798>" + GameManagerTB.Instance.localizedRestoredText + "</color>";
                 }
-                restorationSlot.Find("SandLayer").gameObject.SetActive(false);
+                slotItem.Find("SandLayer").gameObject.SetActive(false);
                 
                 HomeManager.Instance.FilterAvailableRestorationTools();
             });

@@ -30,15 +30,15 @@ public class BlowerMinigameManager : MonoBehaviour
         item.transform.localScale = Vector3.one * 0.9f;
         // True when the restoration slot has no BeachItemInfo; then the item that started the
         // minigame is the source instead of the slot's first child.
-        bool itemExists = GameObject.Find("RestorationSlot").transform.GetComponentInChildren<BeachItemInfo>() == null;
-        GameObject targetSlot = itemExists ? GameManagerTB.Instance.itemThatStartedMinigame : GameObject.Find("RestorationSlot").transform.GetChild(0).gameObject;
-        BeachItem beachItem = targetSlot.GetComponent<BeachItemInfo>().item;
+        bool isSlotEmpty = GameObject.Find("RestorationSlot").transform.GetComponentInChildren<BeachItemInfo>() == null;
+        GameObject sourceItem = isSlotEmpty ? GameManagerTB.Instance.itemThatStartedMinigame : GameObject.Find("RestorationSlot").transform.GetChild(0).gameObject;
+        BeachItem beachItem = sourceItem.GetComponent<BeachItemInfo>().item;
         item.GetComponent<BeachItemInfo>().item = beachItem;
         item.GetComponent<BeachItemInfo>().isDraggable = false;
         // The source's own sand layer stops painting and raising triggers, so only the copy reacts
         // to the tool.
-        targetSlot.transform.Find("SandLayer").GetComponent<PaintingManager>().enabled = false;
-        targetSlot.transform.Find("SandLayer").GetComponent<BoxCollider2D>().enabled = false;
+        sourceItem.transform.Find("SandLayer").GetComponent<PaintingManager>().enabled = false;
+        sourceItem.transform.Find("SandLayer").GetComponent<BoxCollider2D>().enabled = false;
         blower.GetComponent<Blower>().targetCanvas = item.transform.Find("SandLayer").gameObject;
     }
 }

@@ -30,9 +30,9 @@ public class InflationMinigameManager : MonoBehaviour
         GameManagerTB.Instance.currentMinigame = gameObject;
         // Uses the item in RestorationSlot when it has a BeachItemInfo. Otherwise it uses the item
         // that started the minigame.
-        GameObject canvas = (GameObject.Find("RestorationSlot").transform.GetComponentInChildren<BeachItemInfo>() == null ? GameManagerTB.Instance.itemThatStartedMinigame : GameObject.Find("RestorationSlot").transform.GetChild(0).gameObject);
+        GameObject sourceItem = GameObject.Find("RestorationSlot").transform.GetComponentInChildren<BeachItemInfo>() == null ? GameManagerTB.Instance.itemThatStartedMinigame : GameObject.Find("RestorationSlot").transform.GetChild(0).gameObject;
         GameObject inflatableObject = Instantiate(inflatableObecjtPrefab, inflatableObjectSpawnPoint);
-        inflatableObject.GetComponent<Image>().sprite = canvas.GetComponent<BeachItemInfo>().itemImage.sprite;
+        inflatableObject.GetComponent<Image>().sprite = sourceItem.GetComponent<BeachItemInfo>().itemImage.sprite;
         // Resizes the image to the item's sprite.
         inflatableObject.GetComponent<Image>().SetNativeSize();
     }

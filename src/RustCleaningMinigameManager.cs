@@ -42,13 +42,13 @@ public class RustCleaningMinigameManager : MonoBehaviour
         instance.transform.localScale = Vector3.one * 0.9f;
 
         // Use the item in the restoration slot if the player placed one there.
-        GameObject purifyFrom = GameObject.Find("RestorationSlot").transform.GetComponentInChildren<BeachItemInfo>() == null
+        GameObject sourceItem = GameObject.Find("RestorationSlot").transform.GetComponentInChildren<BeachItemInfo>() == null
             ? GameManagerTB.Instance.itemThatStartedMinigame
             : GameObject.Find("RestorationSlot").transform.GetChild(0).gameObject;
 
         // The minigame shows a non-draggable copy of the source item with its sand already
         // cleaned.
-        BeachItem item = purifyFrom.GetComponent<BeachItemInfo>().item;
+        BeachItem item = sourceItem.GetComponent<BeachItemInfo>().item;
         instance.GetComponent<BeachItemInfo>().item = item;
         instance.GetComponent<BeachItemInfo>().isDraggable = false;
 
@@ -57,8 +57,8 @@ public class RustCleaningMinigameManager : MonoBehaviour
 
         // The source item's rust layer stops taking paint and collisions; only the copy's rust
         // layer is handed to the sponge.
-        purifyFrom.transform.Find("RustLayer").GetComponent<PaintingManager>().enabled = false;
-        purifyFrom.transform.Find("RustLayer").GetComponent<BoxCollider2D>().enabled = false;
+        sourceItem.transform.Find("RustLayer").GetComponent<PaintingManager>().enabled = false;
+        sourceItem.transform.Find("RustLayer").GetComponent<BoxCollider2D>().enabled = false;
 
         sponge.GetComponent<Sponge>().targetCanvas = instance.transform.Find("RustLayer").gameObject;
     }
