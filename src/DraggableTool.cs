@@ -65,7 +65,7 @@ public class DraggableTool : MonoBehaviour,
                 float distance = Vector2.Distance(start, end);
                 // One dab per 2 pixels of travel. A 10 px move gives 5 steps, which is 6 dabs
                 // counting both ends.
-                int steps = Mathf.CeilToInt(distance / (2f)); // fine-grained fill
+                int steps = Mathf.CeilToInt(distance / 2f); // fine-grained fill
 
                 for (int i = 0; i <= steps; i++)
                 {

@@ -87,7 +87,7 @@ public class InflationMinigameManager : MonoBehaviour
                     {
                         SteamAchievementManager.Instance.Achieve("ach27");
                     }
-                    itemInSlot.GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = ("<color=white>" + beachItemInfo.localizedName + "</color>" + "<br>" + "<color=#E1D798>" + GameManagerTB.Instance.localizedRestoredText + "</color>");
+                    itemInSlot.GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = "<color=white>" + beachItemInfo.localizedName + "</color>" + "<br>" + "<color=#E1D798>" + GameManagerTB.Instance.localizedRestoredText + "</color>";
                     // The order matters: add 10, then multiply by 1.1 and truncate. 50 becomes 60,
                     // then 66. The reverse order would give 65.
                     beachItemInfo.price += 10;

@@ -137,7 +137,7 @@ public class SandingMachineProgressBar : MonoBehaviour
                     {
                         GameObject.Find("RestorationSlot").transform.GetChild(0).GetComponent<BeachItemInfo>().isFullyRestored = true;
                         LeanTween.delayedCall(0.25f, () => {
-                            GameManagerTB.Instance.PlayFullyRestoredSparkle(GameObject.Find("RestorationSlot").transform.GetChild(0).transform);
+                            GameManagerTB.Instance.PlayFullyRestoredSparkle(GameObject.Find("RestorationSlot").transform.GetChild(0));
                         });
                         // In this branch the total also grants ach26 at 50 and ach27 at 100.
                         GameManagerTB.Instance.totalNumOfItemsFullyRestored++;
@@ -183,7 +183,7 @@ public class SandingMachineProgressBar : MonoBehaviour
                     {
                         GameObject.Find("RestorationSlot").transform.GetChild(0).GetComponent<BeachItemInfo>().isFullyRestored = true;
                         LeanTween.delayedCall(0.25f, () => {
-                            GameManagerTB.Instance.PlayFullyRestoredSparkle(GameObject.Find("RestorationSlot").transform.GetChild(0).transform);
+                            GameManagerTB.Instance.PlayFullyRestoredSparkle(GameObject.Find("RestorationSlot").transform.GetChild(0));
                         });
                         GameManagerTB.Instance.totalNumOfItemsFullyRestored++;
                         GameObject.Find("RestorationSlot").transform.GetChild(0).GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = "<color=white>" + GameObject.Find("RestorationSlot").transform.GetChild(0).GetComponent<BeachItemInfo>().localizedName + "</color>"

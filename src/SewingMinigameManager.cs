@@ -139,7 +139,7 @@ public class SewingMinigameManager : MonoBehaviour
                 // ended.
                 LeanTween.delayedCall(PanelFadeDuration, () =>
                 {
-                    GameManagerTB.Instance.PlayFullyRestoredSparkle(GameObject.Find("RestorationSlot").transform.GetChild(0).transform);
+                    GameManagerTB.Instance.PlayFullyRestoredSparkle(GameObject.Find("RestorationSlot").transform.GetChild(0));
 
                 });
 
