@@ -30,9 +30,9 @@ public class InflationMinigameManager : MonoBehaviour
         GameManagerTB.Instance.currentMinigame = gameObject;
         // Uses the item in RestorationSlot when it has a BeachItemInfo. Otherwise it uses the item
         // that started the minigame.
-        GameObject canvas = (GameObject.Find("RestorationSlot").transform.GetComponentInChildren<BeachItemInfo>() == null ? GameManagerTB.Instance.itemThatStartedMinigame : GameObject.Find("RestorationSlot").transform.GetChild(0).gameObject);
+        GameObject sourceItem = GameObject.Find("RestorationSlot").transform.GetComponentInChildren<BeachItemInfo>() == null ? GameManagerTB.Instance.itemThatStartedMinigame : GameObject.Find("RestorationSlot").transform.GetChild(0).gameObject;
         GameObject inflatableObject = Instantiate(inflatableObecjtPrefab, inflatableObjectSpawnPoint);
-        inflatableObject.GetComponent<Image>().sprite = canvas.GetComponent<BeachItemInfo>().itemImage.sprite;
+        inflatableObject.GetComponent<Image>().sprite = sourceItem.GetComponent<BeachItemInfo>().itemImage.sprite;
         // Resizes the image to the item's sprite.
         inflatableObject.GetComponent<Image>().SetNativeSize();
     }
@@ -87,7 +87,7 @@ public class InflationMinigameManager : MonoBehaviour
                     {
                         SteamAchievementManager.Instance.Achieve("ach27");
                     }
-                    itemInSlot.GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = ("<color=white>" + beachItemInfo.localizedName + "</color>" + "<br>" + "<color=#E1D798>" + GameManagerTB.Instance.localizedRestoredText + "</color>");
+                    itemInSlot.GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = "<color=white>" + beachItemInfo.localizedName + "</color>" + "<br>" + "<color=#E1D798>" + GameManagerTB.Instance.localizedRestoredText + "</color>";
                     // The order matters: add 10, then multiply by 1.1 and truncate. 50 becomes 60,
                     // then 66. The reverse order would give 65.
                     beachItemInfo.price += 10;
