@@ -56,9 +56,9 @@ namespace LanleLor.TooltipDemo
         /// the array, not the sibling index.
         /// </summary>
         public static void ForEachChildComponent<T>(GameObject o, Action<int, T> action) {
-            T[] coffeeArray = o.gameObject.GetComponentsInChildren<T>();
-            for(var i = 0; i < coffeeArray.Length; i++) {
-                action(i, coffeeArray[i]); 
+            T[] components = o.gameObject.GetComponentsInChildren<T>();
+            for(var i = 0; i < components.Length; i++) {
+                action(i, components[i]); 
             }
         }
 
@@ -70,9 +70,9 @@ namespace LanleLor.TooltipDemo
         /// When includeInactive is true, components on inactive objects are visited too.
         /// </summary>
         public static void ForEachChildComponent<T>(GameObject o, Action<int, T> action, bool includeInactive) {
-            T[] coffeeArray = o.gameObject.GetComponentsInChildren<T>(includeInactive);
-            for(var i = 0; i < coffeeArray.Length; i++) {
-                action(i, coffeeArray[i]);
+            T[] components = o.gameObject.GetComponentsInChildren<T>(includeInactive);
+            for(var i = 0; i < components.Length; i++) {
+                action(i, components[i]);
             }
         }
 
