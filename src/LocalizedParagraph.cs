@@ -38,7 +38,7 @@ public class LocalizedParagraph : MonoBehaviour
         yield return new WaitForEndOfFrame();
 
         GetComponent<TextMeshProUGUI>().text = LocalizationManager.instance.TranslateSO(paragraph.description, paragraph.descriptionLocale).Replace("\\\"", "\"").Replace("&#39;", "'");
-        int langVal = Save.instance.PlayerPrefs.GetInt("Language", typeof(SteamManager) != null ? SteamManager.s_instance.GetLanguageIndex() : 0);
+        int langVal = Save.instance.PlayerPrefs.GetInt("Language", SteamManager.s_instance.GetLanguageIndex());
         // For language indices 4, 5 and 6 bold is removed; the HasFlag check means the XOR only
         // clears it, never adds it.
         if (langVal == 4 || langVal == 5 || langVal == 6)

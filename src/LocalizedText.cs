@@ -53,7 +53,7 @@ public class LocalizedText : MonoBehaviour
             // translated text.
             StartCoroutine(MakeTitleCase());
         }
-        int langVal = Save.instance.PlayerPrefs.GetInt("Language", typeof(SteamManager) != null ? SteamManager.s_instance.GetLanguageIndex() : 0);
+        int langVal = Save.instance.PlayerPrefs.GetInt("Language", SteamManager.s_instance.GetLanguageIndex());
         if (langVal == 4 || langVal == 5 || langVal == 6)
             {
             if (GetComponent<TextMeshProUGUI>().fontStyle.HasFlag(FontStyles.Bold))

@@ -24,7 +24,7 @@ public class LogoLocalizer : MonoBehaviour
     /// </summary>
     public void ChangeSprite()
     {
-        int lang = Save.instance.PlayerPrefs.GetInt("Language", typeof(SteamManager) != null ? SteamManager.s_instance.GetLanguageIndex() : 0);
+        int lang = Save.instance.PlayerPrefs.GetInt("Language", SteamManager.s_instance.GetLanguageIndex());
         if (lang == 4)
             GetComponent<Image>().sprite = logo_zh_simplified;
         else if (lang == 5)
