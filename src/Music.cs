@@ -27,10 +27,9 @@ public class Music : MonoBehaviour
 
         if (isRandom)
         {
-            AudioClip[] clips = tracks;
             // Next excludes the upper bound; an empty track list makes the index throw.
-            int random = new Random().Next(0, clips.Length);
-            source.clip = clips[random];
+            int random = new Random().Next(0, tracks.Length);
+            source.clip = tracks[random];
         }
         // With the defaults, 1 × 0.5 gives volume 0.5.
         source.volume = masterVolume * trackVolume;
@@ -46,12 +45,10 @@ public class Music : MonoBehaviour
 
     public void OnAudioSettingsChanged()
     {
-        float masterVolumeOriginal = Save.instance.PlayerPrefs.GetFloat("MasterVolume", 1f);
-        float trackVolumeOriginal = Save.instance.PlayerPrefs.GetFloat("TrackVolume", 0.5f);
-        float masterVolume = masterVolumeOriginal;
+        float masterVolume = Save.instance.PlayerPrefs.GetFloat("MasterVolume", 1f);
+        float trackVolume = Save.instance.PlayerPrefs.GetFloat("TrackVolume", 0.5f);
         while (masterVolume > 1) masterVolume /= 10;
 
-        float trackVolume = trackVolumeOriginal;
         while (trackVolume > 1) trackVolume /= 10;
         source.volume = masterVolume * trackVolume;
     }
