@@ -204,7 +204,7 @@ public class TutorialInfo : MonoBehaviour
     }
     public void FadeIn()
     {
-        LeanTween.alphaCanvas(GetComponent<CanvasGroup>(), 1f, 0.25f).setIgnoreTimeScale(true); ;
+        LeanTween.alphaCanvas(GetComponent<CanvasGroup>(), 1f, 0.25f).setIgnoreTimeScale(true);
     }
 
     /// <summary>
