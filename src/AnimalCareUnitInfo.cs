@@ -41,56 +41,56 @@ public class AnimalCareUnitInfo : MonoBehaviour
         // Takes the first skeleton asset whose name contains the sprite name, or null if none
         // does, so list order decides when several assets match.
         transform.Find($"SkeletonGraphic (HospitalAnimal)").GetComponent<SkeletonGraphic>().skeletonDataAsset =
-            animalSkeletons.Where(skeleton => ((Object)skeleton).name.Contains(((Object)unitImage.sprite).name)).FirstOrDefault();
+            animalSkeletons.Where(skeleton => skeleton.name.Contains(unitImage.sprite.name)).FirstOrDefault();
         // Reinitialising with overwrite applies the newly assigned skeleton asset.
         transform.Find($"SkeletonGraphic (HospitalAnimal)").GetComponent<SkeletonGraphic>().Initialize(true);
         // Offsets are keyed on this object's own Image sprite, not unitImage. Sprites not listed
         // keep the prefab position.
-        if (((Object)GetComponent<Image>().sprite).name == "Cat1")
+        if (GetComponent<Image>().sprite.name == "Cat1")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(6.5f, -104);
         }
-        if (((Object)GetComponent<Image>().sprite).name == "Cat2")
+        if (GetComponent<Image>().sprite.name == "Cat2")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(3.5f, -105.5f);
         }
-        if (((Object)GetComponent<Image>().sprite).name == "Crab_Unit")
+        if (GetComponent<Image>().sprite.name == "Crab_Unit")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(-15.5f, -106);
         }
-        if (((Object)GetComponent<Image>().sprite).name == "Dog1")
+        if (GetComponent<Image>().sprite.name == "Dog1")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(-9.5f, -107);
         }
-        if (((Object)GetComponent<Image>().sprite).name == "Dog2")
+        if (GetComponent<Image>().sprite.name == "Dog2")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(-10.5f, -109);
         }
-        if (((Object)GetComponent<Image>().sprite).name == "Fish")
+        if (GetComponent<Image>().sprite.name == "Fish")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(-7, -105.5f);
         }
-        if (((Object)GetComponent<Image>().sprite).name == "Hermit Crab")
+        if (GetComponent<Image>().sprite.name == "Hermit Crab")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(-1, -104.5f);
         }
-        if (((Object)GetComponent<Image>().sprite).name == "Otter")
+        if (GetComponent<Image>().sprite.name == "Otter")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(-5.5f, -107);
         }
-        if (((Object)GetComponent<Image>().sprite).name == "Rabbit1")
+        if (GetComponent<Image>().sprite.name == "Rabbit1")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(-1.5f, -103);
         }
-        if (((Object)GetComponent<Image>().sprite).name == "Rabbit2")
+        if (GetComponent<Image>().sprite.name == "Rabbit2")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(-1.5f, -103);
         }
-        if (((Object)GetComponent<Image>().sprite).name == "Seagull")
+        if (GetComponent<Image>().sprite.name == "Seagull")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(-0.5f, -105);
         }
-        if (((Object)GetComponent<Image>().sprite).name == "Turtle")
+        if (GetComponent<Image>().sprite.name == "Turtle")
         {
             transform.Find($"SkeletonGraphic (HospitalAnimal)").localPosition = new Vector2(-1.5f, -105);
         }
@@ -140,10 +140,10 @@ public class AnimalCareUnitInfo : MonoBehaviour
                     GameManagerTB.Instance.UpdateTicketAmountText();
                 });
 
-            ((Component)donationText.transform.parent).GetComponent<Button>().interactable = false;
+            donationText.transform.parent.GetComponent<Button>().interactable = false;
             didDonate = true;
 
-            GameAudioManager.instance.Play(((Component)((GameObject)GameObject.Find("Audio")).transform.Find("BuySomething")).GetComponent<AudioSource>());
+            GameAudioManager.instance.Play(GameObject.Find("Audio").transform.Find("BuySomething").GetComponent<AudioSource>());
 
             // Gold just dropped, so other cards that have not donated are re-checked and may
             // become unaffordable. Donated cards and empty placeholders are skipped so their state
@@ -152,13 +152,13 @@ public class AnimalCareUnitInfo : MonoBehaviour
             {
                 if (spawnPoint.childCount != 0)
                 {
-                    if (((Component)spawnPoint.GetChild(0)).GetComponent<AnimalCareUnitInfo>() != null)
+                    if (spawnPoint.GetChild(0).GetComponent<AnimalCareUnitInfo>() != null)
                     {
-                        if (((Component)spawnPoint.GetChild(0)).GetComponent<AnimalCareUnitInfo>().didDonate == false)
+                        if (spawnPoint.GetChild(0).GetComponent<AnimalCareUnitInfo>().didDonate == false)
                         {
-                            if (((Object)spawnPoint.GetChild(0)).name != "EmptyAnimalCareUnit(Clone)")
+                            if (spawnPoint.GetChild(0).name != "EmptyAnimalCareUnit(Clone)")
                             {
-                                ((Component)spawnPoint.GetChild(0)).GetComponent<AnimalCareUnitInfo>().CheckIfAffordable();
+                                spawnPoint.GetChild(0).GetComponent<AnimalCareUnitInfo>().CheckIfAffordable();
                             }
                         }
                     }
@@ -176,13 +176,13 @@ public class AnimalCareUnitInfo : MonoBehaviour
         if (animal.Donation > GameManagerTB.Instance.goldAmount)
         {
             donationText.color = new Color32(80, 32, 17, 255);
-            ((Component)donationText.transform.parent).GetComponent<Button>().interactable = false;
+            donationText.transform.parent.GetComponent<Button>().interactable = false;
 
             return;
         }
 
         donationText.color = new Color32(0, 0, 0, 255);
-        ((Component)transform.Find("DonationButton")).GetComponent<Button>().interactable = true;
+        transform.Find("DonationButton").GetComponent<Button>().interactable = true;
     }
 
     /// <summary>
@@ -191,16 +191,16 @@ public class AnimalCareUnitInfo : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if (((Object)GameObject.Find("Map(Clone)")) != null || ((Object)GameObject.Find("NurseGreetingMessage(Clone)")) != null)
+        if (GameObject.Find("Map(Clone)") != null || GameObject.Find("NurseGreetingMessage(Clone)") != null)
         {
-            ((Behaviour)GetComponent<ReactToPointer>()).enabled = false;
-            ((Component)transform.Find("DonationButton")).GetComponent<Button>().interactable = false;
+            GetComponent<ReactToPointer>().enabled = false;
+            transform.Find("DonationButton").GetComponent<Button>().interactable = false;
         }
         else
         {
-            ((Behaviour)GetComponent<ReactToPointer>()).enabled = true;
+            GetComponent<ReactToPointer>().enabled = true;
             // Stays off once donated, or while the donation is more than the gold.
-            ((Component)transform.Find("DonationButton")).GetComponent<Button>().interactable = !didDonate && animal.Donation <= GameManagerTB.Instance.goldAmount;
+            transform.Find("DonationButton").GetComponent<Button>().interactable = !didDonate && animal.Donation <= GameManagerTB.Instance.goldAmount;
         }
     }
 }
