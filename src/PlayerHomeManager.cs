@@ -124,7 +124,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Buoys
         else if (id == 6002)
@@ -135,7 +135,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Medical
         else if (id == 6003)
@@ -146,7 +146,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Household
         else if (id == 6004)
@@ -157,7 +157,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Fishing
         else if (id == 6005)
@@ -168,7 +168,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Plumbing
         else if (id == 6006)
@@ -179,7 +179,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Petroleum
         else if (id == 6007)
@@ -190,7 +190,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Pharmaceutical
         else if (id == 6008)
@@ -201,7 +201,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Container
         else if (id == 6009)
@@ -212,7 +212,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Sporting
         else if (id == 6010)
@@ -223,7 +223,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Toy
         else if (id == 6011)
@@ -234,7 +234,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Transport
         else if (id == 6012)
@@ -245,7 +245,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Tyre
         else if (id == 6013)
@@ -256,7 +256,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Mask
         else if (id == 6014)
@@ -267,7 +267,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Sachet
         else if (id == 6015)
@@ -278,7 +278,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Syringe
         else if (id == 6016)
@@ -289,7 +289,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Tubing
         else if (id == 6017)
@@ -300,7 +300,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Electronic
         else if (id == 6018)
@@ -311,7 +311,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Bottle
         else if (id == 6019)
@@ -322,7 +322,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Plastic Sheet
         else if (id == 6020)
@@ -333,7 +333,7 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         // Bottle Cap
         else if (id == 6021)
@@ -344,69 +344,69 @@ public class PlayerHomeManager : MonoBehaviour
             .ToHashSet();
             float totalItems = collectionItemIds.Count;
 
-            progress = (float) GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / (float) totalItems;
+            progress = GameManagerTB.Instance.discoveredItems.Count(itemId => collectionItemIds.Contains(itemId)) / totalItems;
         }
         
         // 50 Sand Items Cleaned
         else if (id == 6022)
         {
-            // Counter quests divide a running total by a fixed target. The float cast comes before
-            // dividing, so 20 of 50 gives 0.4 rather than 0.
-            progress = (float) GameManagerTB.Instance.totalNumOfSandCleanedItems / 50f;
+            // Counter quests divide a running total by a fixed target. The target is a float, so
+            // 20 of 50 gives 0.4 rather than 0.
+            progress = GameManagerTB.Instance.totalNumOfSandCleanedItems / 50f;
         }
 
         // 50 Rust Items Cleaned
         else if (id == 6023)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfRustCleanedItems / 50f;
+            progress = GameManagerTB.Instance.totalNumOfRustCleanedItems / 50f;
         }
 
         // 50 Items Polished
         else if (id == 6024)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfItemsPolished / 50f;
+            progress = GameManagerTB.Instance.totalNumOfItemsPolished / 50f;
         }
 
         // 50 Items Sewed
         else if (id == 6025)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfItemsSewed / 50f;
+            progress = GameManagerTB.Instance.totalNumOfItemsSewed / 50f;
         }
 
         // 50 Items Fully Restored
         else if (id == 6026)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfItemsFullyRestored / 50f;
+            progress = GameManagerTB.Instance.totalNumOfItemsFullyRestored / 50f;
         }
 
         // 100 Items Fully Restored
         else if (id == 6027)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfItemsFullyRestored / 100f;
+            progress = GameManagerTB.Instance.totalNumOfItemsFullyRestored / 100f;
         }
 
         // 200 Items Collected
         else if (id == 6028)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfItemsCollected / 200f;
+            progress = GameManagerTB.Instance.totalNumOfItemsCollected / 200f;
         }
 
         // 50 Items Sold
         else if (id == 6029)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfItemsSold / 50f;
+            progress = GameManagerTB.Instance.totalNumOfItemsSold / 50f;
         }
 
         // 100 Items Sold
         else if (id == 6030)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfItemsSold / 100f;
+            progress = GameManagerTB.Instance.totalNumOfItemsSold / 100f;
         }
 
         // 50 Successful Haggles
         else if (id == 6031)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfSuccessfulHaggles / 50f;
+            progress = GameManagerTB.Instance.totalNumOfSuccessfulHaggles / 50f;
         }
 
         // LAW Upgrade 1301
@@ -432,44 +432,44 @@ public class PlayerHomeManager : MonoBehaviour
         // Recycle 30 Items
         else if (id == 6035)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfPlasticItemsRecycled / 30f;
+            progress = GameManagerTB.Instance.totalNumOfPlasticItemsRecycled / 30f;
         }
         else if (id == 6036)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfTextileItemsRecycled / 30f;
+            progress = GameManagerTB.Instance.totalNumOfTextileItemsRecycled / 30f;
         }
         else if (id == 6037)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfPaperItemsRecycled / 30f;
+            progress = GameManagerTB.Instance.totalNumOfPaperItemsRecycled / 30f;
         }
         else if (id == 6038)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfGlassItemsRecycled / 30f;
+            progress = GameManagerTB.Instance.totalNumOfGlassItemsRecycled / 30f;
         }
         else if (id == 6039)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfMetalItemsRecycled / 30f;
+            progress = GameManagerTB.Instance.totalNumOfMetalItemsRecycled / 30f;
         }
         else if (id == 6040)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfElectronicItemsRecycled / 30f;
+            progress = GameManagerTB.Instance.totalNumOfElectronicItemsRecycled / 30f;
         }
         else if (id == 6041)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfOrganicItemsRecycled / 30f;
+            progress = GameManagerTB.Instance.totalNumOfOrganicItemsRecycled / 30f;
         }
         else if (id == 6042)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfAnimalsRescued / 10f;
+            progress = GameManagerTB.Instance.totalNumOfAnimalsRescued / 10f;
         }
         else if (id == 6043)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfBeachFairGamesPlayed / 15f;
+            progress = GameManagerTB.Instance.totalNumOfBeachFairGamesPlayed / 15f;
         }
         // Get all Electronics Upgrades
         else if (id == 6044)
         {
-            progress = (float) GameManagerTB.Instance.ownedElectronicsUpgrades.Count / 5f;
+            progress = GameManagerTB.Instance.ownedElectronicsUpgrades.Count / 5f;
         }
 
         // DIY Upgrades
@@ -477,86 +477,86 @@ public class PlayerHomeManager : MonoBehaviour
         {
             // 6045 and 6046 share one count with different targets. With 7 owned, 6045 gives 1.4
             // (clamped to 1) and 6046 gives 0.7.
-            progress = (float) GameManagerTB.Instance.ownedDIYUpgrades.Count / 5f;
+            progress = GameManagerTB.Instance.ownedDIYUpgrades.Count / 5f;
         }
         else if (id == 6046)
         {
-            progress = (float) GameManagerTB.Instance.ownedDIYUpgrades.Count / 10f;
+            progress = GameManagerTB.Instance.ownedDIYUpgrades.Count / 10f;
         }
         else if (id == 6047)
         {
-            progress = (float) (GameManagerTB.Instance.didCatchDancingCrab ? 1 : 0) / 1f;
+            progress = (GameManagerTB.Instance.didCatchDancingCrab ? 1 : 0) / 1f;
         }
         // Law Upgrade 1304
         else if (id == 6048)
         {
-            progress = (float) (GameManagerTB.Instance.ownedLawUpgrades.Contains(1304) ? 1 : 0) / 1f;
+            progress = (GameManagerTB.Instance.ownedLawUpgrades.Contains(1304) ? 1 : 0) / 1f;
         }
         else if (id == 6049)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfDonationsMadeHospital / 25f;
+            progress = GameManagerTB.Instance.totalNumOfDonationsMadeHospital / 25f;
         }
         else if (id == 6050)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfItemsRecycled / 150f;
+            progress = GameManagerTB.Instance.totalNumOfItemsRecycled / 150f;
         }
         else if (id == 6051)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfBeachFairGamesPlayed / 50f;
+            progress = GameManagerTB.Instance.totalNumOfBeachFairGamesPlayed / 50f;
         }
         else if (id == 6052)
         {
             // Compares only the two counts, not which pollutants were cleaned. Complete is 1 and
             // anything else is 0.
-            progress = (float) (GameManagerTB.Instance.pollutantsCleaned.Count == GameManagerTB.Instance.pollutants.pollutants.Count ? 1 : 0) / 1f;
+            progress = (GameManagerTB.Instance.pollutantsCleaned.Count == GameManagerTB.Instance.pollutants.pollutants.Count ? 1 : 0) / 1f;
         }
         else if (id == 6053)
         {
             int numOfUpgrades = GameManagerTB.Instance.electronicsStoreUpgrades.upgrades.Count;
             // The target here is the store's total upgrade count rather than a fixed number. A
             // store with no upgrades gives 0/0 = NaN, so the quest never alerts.
-            progress = (float) GameManagerTB.Instance.ownedElectronicsUpgrades.Count / (float) numOfUpgrades;
+            progress = (float) GameManagerTB.Instance.ownedElectronicsUpgrades.Count / numOfUpgrades;
         }
         else if (id == 6054)
         {
             // Heart-level quests are all-or-nothing: level 7 or above counts as done. Each one
             // reads npcHeartLevels by NPC key.
-            progress = (float) (GameManagerTB.Instance.npcHeartLevels[9005] < 7 ? 0 : 1) / 1f;
+            progress = (GameManagerTB.Instance.npcHeartLevels[9005] < 7 ? 0 : 1) / 1f;
         }
         // Donate 10 times to Homeless Guy
         else if (id == 6055)
         {
-            progress = (float) GameManagerTB.Instance.totalNumOfDonationsMadeHomelessGuy / 10f;
+            progress = GameManagerTB.Instance.totalNumOfDonationsMadeHomelessGuy / 10f;
         }
         // NPC Heart Level 9001
         else if (id == 6056)
         {
-            progress = (float) (GameManagerTB.Instance.npcHeartLevels[9001] < 7 ? 0 : 1) / 1f;
+            progress = (GameManagerTB.Instance.npcHeartLevels[9001] < 7 ? 0 : 1) / 1f;
         }
         // NPC Heart Level 9002
         else if (id == 6057)
         {
-            progress = (float) (GameManagerTB.Instance.npcHeartLevels[9002] < 7 ? 0 : 1) / 1f;
+            progress = (GameManagerTB.Instance.npcHeartLevels[9002] < 7 ? 0 : 1) / 1f;
         }
         // NPC Heart Level 9003
         else if (id == 6058)
         {
-            progress = (float) (GameManagerTB.Instance.npcHeartLevels[9003] < 7 ? 0 : 1) / 1f;
+            progress = (GameManagerTB.Instance.npcHeartLevels[9003] < 7 ? 0 : 1) / 1f;
         }
         // NPC Heart Level 9004
         else if (id == 6059)
         {
-            progress = (float) (GameManagerTB.Instance.npcHeartLevels[9004] < 7 ? 0 : 1) / 1f;
+            progress = (GameManagerTB.Instance.npcHeartLevels[9004] < 7 ? 0 : 1) / 1f;
         }
         // NPC Heart Level 9006
         else if (id == 6060)
         {
-            progress = (float) (GameManagerTB.Instance.npcHeartLevels[9006] < 7 ? 0 : 1) / 1f;
+            progress = (GameManagerTB.Instance.npcHeartLevels[9006] < 7 ? 0 : 1) / 1f;
         }
         // NPC Heart Level 9007
         else if (id == 6061)
         {
-            progress = (float) (GameManagerTB.Instance.npcHeartLevels[9007] < 7 ? 0 : 1) / 1f;
+            progress = (GameManagerTB.Instance.npcHeartLevels[9007] < 7 ? 0 : 1) / 1f;
         }
 
         // Caps overshoot so the exact == 1f test below works. For example, 75 sold against a
