@@ -34,8 +34,8 @@ public class HospitalManager : MonoBehaviour
         hospitalAmbLoop.Play();
 
         // True on the first visit only. The tutorial shows then and the nurse greeting is skipped.
-        var noTutorial = !GameManagerTB.Instance.didVisitHospital;
-        if (noTutorial)
+        var isFirstVisit = !GameManagerTB.Instance.didVisitHospital;
+        if (isFirstVisit)
             GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().ShowTutorial(4027);
 
         GameManagerTB.Instance.didVisitHospital = true;
@@ -48,7 +48,7 @@ public class HospitalManager : MonoBehaviour
 
         if (GameManagerTB.Instance.lastInteractedDayHospital != GameManagerTB.Instance.day)
         {
-            if (!noTutorial)
+            if (!isFirstVisit)
             {
                 GameObject nurseGreetingInfo = Instantiate(nurseGreetingInfoPrefab, transform);
                 // A line is picked uniformly from Ids 8101 to 8110. That range must not be empty.

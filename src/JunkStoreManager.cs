@@ -58,7 +58,7 @@ public class JunkStoreManager : MonoBehaviour
             // end, so each item leaves its spawn point now and the point counts as empty below.
             foreach (BeachItemInfo child in spawnPointsParent.GetComponentsInChildren<BeachItemInfo>())
             {
-                if (!child.GetComponent<BeachItemInfo>().sentFromWorkshop)
+                if (!child.sentFromWorkshop)
                 {
                     child.transform.SetParent(null);
                     Destroy(child.gameObject);
@@ -66,7 +66,7 @@ public class JunkStoreManager : MonoBehaviour
             }
 
             foreach (var child in spawnPointsParent.GetComponentsInChildren<BeachItemInfo>())
-                child.GetComponent<BeachItemInfo>().sentFromWorkshop = false;
+                child.sentFromWorkshop = false;
 
             // Tutorial stock is added only on the first visit while the tutorial is enabled. The
             // map button is hidden and disabled meanwhile.
@@ -83,15 +83,15 @@ public class JunkStoreManager : MonoBehaviour
                 // down.
                 foreach (var itemId in tutorialItems)
                 {
-                    GameObject jewelInstance = Instantiate(ItemSpawner.instance.itemPrefab, transform);
+                    GameObject itemInstance = Instantiate(ItemSpawner.instance.itemPrefab, transform);
 
                     Transform selectedSpawnPoint = GetSpawnPointPrioritizingEmptySlots();
-                    jewelInstance.transform.SetParent(selectedSpawnPoint);
+                    itemInstance.transform.SetParent(selectedSpawnPoint);
 
-                    jewelInstance.transform.localPosition = Vector3.zero;
-                    jewelInstance.transform.localScale = Vector3.one * 0.4f;
+                    itemInstance.transform.localPosition = Vector3.zero;
+                    itemInstance.transform.localScale = Vector3.one * 0.4f;
 
-                    jewelInstance.GetComponent<BeachItemInfo>().item = ItemSpawner.instance.items.GetItemById(itemId);
+                    itemInstance.GetComponent<BeachItemInfo>().item = ItemSpawner.instance.items.GetItemById(itemId);
                 }
 
                 LeanTween.delayedCall(0.25f, () =>
@@ -115,15 +115,15 @@ public class JunkStoreManager : MonoBehaviour
             // Each id spawns one item, so duplicate ids give duplicate items.
             foreach (var itemId in GameManagerTB.Instance.trashItemsCollectedFromBeach)
             {
-                GameObject jewelInstance = Instantiate(ItemSpawner.instance.itemPrefab, transform);
+                GameObject itemInstance = Instantiate(ItemSpawner.instance.itemPrefab, transform);
 
                 Transform selectedSpawnPoint = GetSpawnPointPrioritizingEmptySlots();
-                jewelInstance.transform.SetParent(selectedSpawnPoint);
+                itemInstance.transform.SetParent(selectedSpawnPoint);
 
-                jewelInstance.transform.localPosition = Vector3.zero;
-                jewelInstance.transform.localScale = Vector3.one * 0.4f;
+                itemInstance.transform.localPosition = Vector3.zero;
+                itemInstance.transform.localScale = Vector3.one * 0.4f;
 
-                jewelInstance.GetComponent<BeachItemInfo>().item = ItemSpawner.instance.items.GetItemById(itemId);
+                itemInstance.GetComponent<BeachItemInfo>().item = ItemSpawner.instance.items.GetItemById(itemId);
             }
         }
 

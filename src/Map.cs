@@ -46,9 +46,9 @@ public class Map : MonoBehaviour
         GameManagerTB.Instance.mapAmb2.Play();
 
         // FindGameObjectsWithTag returns only active objects, so inactive bubbles are left alone.
-        foreach (GameObject i in GameObject.FindGameObjectsWithTag("Bubble"))
+        foreach (GameObject bubble in GameObject.FindGameObjectsWithTag("Bubble"))
         {
-            Destroy(i);
+            Destroy(bubble);
         }
 
         for (var i = 0; i < GameManagerTB.Instance.quests.quests.Count; i++)
@@ -58,12 +58,12 @@ public class Map : MonoBehaviour
 
         // In demo builds every pollutant of the current beach is hidden, but only after its
         // threshold check has run.
-        foreach (var beach in GameManagerTB.Instance.currentBeachParent.GetComponent<BeachManager>().pollutants)
+        foreach (var pollutant in GameManagerTB.Instance.currentBeachParent.GetComponent<BeachManager>().pollutants)
         {
-            beach.GetComponent<PollutantInfo>().CheckIfThresholdReached();
+            pollutant.GetComponent<PollutantInfo>().CheckIfThresholdReached();
             if (DemoManager.instance.IsDemo())
             {
-                beach.SetActive(false);
+                pollutant.SetActive(false);
             }
         }
 
@@ -106,9 +106,9 @@ public class Map : MonoBehaviour
 
         // Restores the horizontal scroll saved in OnDisable. The y and z positions always reset to
         // 0.
-        var map = transform.Find("ScrollableParent");
-        if (map != null)
-            map.localPosition = new Vector3(GameManagerTB.Instance.mapOffset, 0, 0);
+        var scrollableParent = transform.Find("ScrollableParent");
+        if (scrollableParent != null)
+            scrollableParent.localPosition = new Vector3(GameManagerTB.Instance.mapOffset, 0, 0);
 
         // Hidden while the map is open. OnDisable re-shows them for the same scene-name prefixes.
         if (GameManagerTB.Instance.currentScene.name.StartsWith("LAW"))

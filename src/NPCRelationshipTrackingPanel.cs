@@ -16,8 +16,8 @@ public class NPCRelationshipTrackingPanel : MonoBehaviour
         foreach (NPC npc in GameManagerTB.Instance.npcList.npcs)
         {
             // The element's Start runs later, so it sees this npc assignment.
-            GameObject temp = Instantiate(GameManagerTB.Instance.npcRelationshipListElementPrefab, content);
-            temp.GetComponent<NPCRelationshipListElementInfo>().npc = npc;
+            GameObject listElement = Instantiate(GameManagerTB.Instance.npcRelationshipListElementPrefab, content);
+            listElement.GetComponent<NPCRelationshipListElementInfo>().npc = npc;
         }
     }
 }

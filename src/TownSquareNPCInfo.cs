@@ -137,15 +137,15 @@ public class TownSquareNPCInfo : MonoBehaviour
     public void IncreaseHeartLevel(int amount)
     {
         // First throws if npcHeartLevels has no entry for npc.Id.
-        KeyValuePair<int, int> output = GameManagerTB.Instance.npcHeartLevels.First(x => x.Key == npc.Id);
+        KeyValuePair<int, int> heartLevelEntry = GameManagerTB.Instance.npcHeartLevels.First(x => x.Key == npc.Id);
 
-        GameManagerTB.Instance.npcHeartLevels[output.Key] += amount;
+        GameManagerTB.Instance.npcHeartLevels[heartLevelEntry.Key] += amount;
         
         // The level is capped at 7, so 6 + 3 stores 7. The blocks below test the clamped level.
         // They run on any call that leaves it at 7, not only the call that first reaches it.
-        if (GameManagerTB.Instance.npcHeartLevels[output.Key] >= 7)
+        if (GameManagerTB.Instance.npcHeartLevels[heartLevelEntry.Key] >= 7)
         {
-            GameManagerTB.Instance.npcHeartLevels[output.Key] = 7;
+            GameManagerTB.Instance.npcHeartLevels[heartLevelEntry.Key] = 7;
         }
 
         // Each Id has its own block. Only 9001 (tickets) and 9004 (gold) change currency, and 9007
