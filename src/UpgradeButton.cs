@@ -119,7 +119,7 @@ public class UpgradeButton : MonoBehaviour
                 GameManagerTB.Instance.ownedElectronicsUpgrades.Add(transform.parent.GetComponent<ElectronicsShopUpgradeInfo>().upgrade.Id);
                 // This searches under the manager's own transform; the other stores search a
                 // content object.
-                foreach (ElectronicsShopUpgradeInfo upgradeInfo in ElectronicsStoreManager.Instance.transform.transform.GetComponentsInChildren<ElectronicsShopUpgradeInfo>())
+                foreach (ElectronicsShopUpgradeInfo upgradeInfo in ElectronicsStoreManager.Instance.transform.GetComponentsInChildren<ElectronicsShopUpgradeInfo>())
                 {
                     upgradeInfo.CheckIfAffordable();
                 }
