@@ -51,7 +51,7 @@ public class DIYStoreManager : MonoBehaviour
                 GameManagerTB.Instance.didVisitDIYStore = true;
                 LeanTween.delayedCall(0.25f, () =>
                 {
-                    GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().ShowTutorial(4021);
+                    GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().ShowTutorial(TutorialManagerTB.NativeScreenshotType.DIYShop);
                 });
             }
             // Clear old UI entries
@@ -109,9 +109,9 @@ public class DIYStoreManager : MonoBehaviour
         }
 
         // Regardless of day change, refresh “affordability” states for the currently displayed items
-        foreach (Transform child in content)
+        foreach (Transform uILayout in content)
         {
-            child.GetChild(0).GetComponent<DIYShopUpgradeInfo>().CheckIfAffordable();
+            uILayout.GetChild(0).GetComponent<DIYShopUpgradeInfo>().CheckIfAffordable();
         }
 
         // Update the day reference

@@ -11,6 +11,13 @@ public class TutorialManagerTB : MonoBehaviour
     [SerializeField] private GameObject tutorialPrefab;
 
     public int currentTutorialId;
+    /// <summary>
+    /// Tutorials named by the screen they show; the value is the tutorial id.
+    /// </summary>
+    public enum NativeScreenshotType
+    {
+        DIYShop = 4021 // the DIY store's first-visit tutorial
+    }
 
     void Awake()
     {
@@ -18,6 +25,11 @@ public class TutorialManagerTB : MonoBehaviour
     }
     private void OnEnable()
     {
+    }
+
+    public void ShowTutorial(NativeScreenshotType type)
+    {
+        ShowTutorial((int)type);
     }
 
     public void ShowTutorial(int tutorialId)
