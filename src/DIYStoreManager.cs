@@ -109,9 +109,9 @@ public class DIYStoreManager : MonoBehaviour
         }
 
         // Regardless of day change, refresh “affordability” states for the currently displayed items
-        foreach (Transform uILayout in content)
+        foreach (Transform child in content)
         {
-            uILayout.GetChild(0).GetComponent<DIYShopUpgradeInfo>().CheckIfAffordable();
+            child.GetChild(0).GetComponent<DIYShopUpgradeInfo>().CheckIfAffordable();
         }
 
         // Update the day reference
