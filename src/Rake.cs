@@ -242,7 +242,7 @@ public class Rake : MonoBehaviour
 
         // Stored in local space so the same point on the rake stays under the cursor as it
         // rotates.
-        localGrabPoint = (Vector2)transform.InverseTransformPoint(mouseWorld);
+        localGrabPoint = transform.InverseTransformPoint(mouseWorld);
 
         rb.linearDamping = heldLinearDamping;
         rb.angularDamping = heldAngularDamping;
@@ -263,12 +263,12 @@ public class Rake : MonoBehaviour
         if (GameManagerTB.Instance != null && GameManagerTB.Instance.currentBeachParent != null)
         {
             transform.SetParent(GameManagerTB.Instance.currentBeachParent.transform);
-            GameObject map = GameObject.Find("MapButton");
-            if (map != null)
+            GameObject mapButton = GameObject.Find("MapButton");
+            if (mapButton != null)
             {
                 // Places the rake just before the map button in sibling order.
                 transform.SetAsLastSibling();
-                transform.SetSiblingIndex(map.transform.GetSiblingIndex());
+                transform.SetSiblingIndex(mapButton.transform.GetSiblingIndex());
             }
         }
     }
@@ -425,12 +425,12 @@ public class Rake : MonoBehaviour
     {
         // Steps from intendedPosition, not the body's position. With returnForce 30 it moves 0.6
         // of the gap per step, capped at 18 * 0.02 = 0.36 units.
-        Vector2 toRake = ((Vector2)GameObject.Find("RakeSlot").transform.position - intendedPosition) * returnForce * Time.fixedDeltaTime;
+        Vector2 toSlot = ((Vector2)GameObject.Find("RakeSlot").transform.position - intendedPosition) * returnForce * Time.fixedDeltaTime;
 
-        if (toRake.magnitude > returnMaxVelocity * Time.fixedDeltaTime)
-            toRake = toRake.normalized * (returnMaxVelocity * Time.fixedDeltaTime);
+        if (toSlot.magnitude > returnMaxVelocity * Time.fixedDeltaTime)
+            toSlot = toSlot.normalized * (returnMaxVelocity * Time.fixedDeltaTime);
 
-        intendedPosition += toRake;
+        intendedPosition += toSlot;
 
         intendedRotation = Mathf.MoveTowardsAngle(
             intendedRotation,
@@ -465,8 +465,8 @@ public class Rake : MonoBehaviour
 
     private void TryCompleteReturn()
     {
-        Transform RakeSlot = GameObject.Find("RakeSlot").transform;
-        Vector2 slotPosition = RakeSlot.position;
+        Transform rakeSlot = GameObject.Find("RakeSlot").transform;
+        Vector2 slotPosition = rakeSlot.position;
 
         float distance = Vector2.Distance(rb.position, slotPosition);
         float rotationError = Mathf.Abs(Mathf.DeltaAngle(rb.rotation, 0f));
@@ -486,7 +486,7 @@ public class Rake : MonoBehaviour
             isReturningToOrgPos = false;
             SetRakeTeethCollidersEnabled(false);
             // The rake stays in the slot until the next grab reparents it.
-            transform.SetParent(RakeSlot);
+            transform.SetParent(rakeSlot);
         }
     }
 
