@@ -98,14 +98,14 @@ public class MetalDetectorSearchCoil : MonoBehaviour
                 // Destroy is deferred to the end of the frame, so the old item remains child 0 for
                 // the rest of this frame.
                 Destroy(digSpot.transform.GetChild(0).gameObject);
-                GameObject tutorialItemPrefab = Instantiate(ItemSpawner.instance.itemPrefab, digSpot.transform);
-                tutorialItemPrefab.GetComponent<BeachItemInfo>().item = ItemSpawner.instance.items.GetItemById(140);
-                tutorialItemPrefab.GetComponent<BeachItemInfo>().isBuried = true;
-                tutorialItemPrefab.transform.SetParent(digSpot.transform);
+                GameObject tutorialItem = Instantiate(ItemSpawner.instance.itemPrefab, digSpot.transform);
+                tutorialItem.GetComponent<BeachItemInfo>().item = ItemSpawner.instance.items.GetItemById(140);
+                tutorialItem.GetComponent<BeachItemInfo>().isBuried = true;
+                tutorialItem.transform.SetParent(digSpot.transform);
                 // Black at 0.16 alpha matches the look of a buried item.
-                tutorialItemPrefab.GetComponent<Image>().color = Color.black;
-                tutorialItemPrefab.GetComponent<CanvasGroup>().alpha = 0.16f;
-                tutorialItemPrefab.transform.parent.GetComponent<DigSpot>().holdTimeRequired = tutorialItemPrefab.GetComponent<BeachItemInfo>().item.DigTime;
+                tutorialItem.GetComponent<Image>().color = Color.black;
+                tutorialItem.GetComponent<CanvasGroup>().alpha = 0.16f;
+                tutorialItem.transform.parent.GetComponent<DigSpot>().holdTimeRequired = tutorialItem.GetComponent<BeachItemInfo>().item.DigTime;
                 
                 // Only the best owned upgrade of 1212, 1211, 1210 applies, and multipliers never
                 // stack. DigTime 4 with 1211 gives 2.8, whether 1210 is owned as well or not.
@@ -122,7 +122,7 @@ public class MetalDetectorSearchCoil : MonoBehaviour
                 {
                     digTimeMultiplier = 0.85f;
                 }
-                tutorialItemPrefab.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= digTimeMultiplier;
+                tutorialItem.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= digTimeMultiplier;
             }
             else if (GameManagerTB.Instance.numOfDigSpotsRevealed == 1)
             {
@@ -133,13 +133,13 @@ public class MetalDetectorSearchCoil : MonoBehaviour
                 LeanTween.alphaCanvas(GameObject.Find("Beach(Scrollable)").GetComponent<BeachManager>().treasureBagCapacityText.GetComponent<CanvasGroup>(), 0f, 0.25f);
 
                 Destroy(digSpot.transform.GetChild(0).gameObject);
-                GameObject trashPrefab = Instantiate(ItemSpawner.instance.itemPrefab, digSpot.transform);
-                trashPrefab.GetComponent<BeachItemInfo>().item = ItemSpawner.instance.items.GetItemById(91);
-                trashPrefab.GetComponent<BeachItemInfo>().isBuried = true;
-                trashPrefab.transform.SetParent(digSpot.transform);
-                trashPrefab.GetComponent<Image>().color = Color.black;
-                trashPrefab.GetComponent<CanvasGroup>().alpha = 0.16f;
-                trashPrefab.transform.parent.GetComponent<DigSpot>().holdTimeRequired = trashPrefab.GetComponent<BeachItemInfo>().item.DigTime;
+                GameObject trashItem = Instantiate(ItemSpawner.instance.itemPrefab, digSpot.transform);
+                trashItem.GetComponent<BeachItemInfo>().item = ItemSpawner.instance.items.GetItemById(91);
+                trashItem.GetComponent<BeachItemInfo>().isBuried = true;
+                trashItem.transform.SetParent(digSpot.transform);
+                trashItem.GetComponent<Image>().color = Color.black;
+                trashItem.GetComponent<CanvasGroup>().alpha = 0.16f;
+                trashItem.transform.parent.GetComponent<DigSpot>().holdTimeRequired = trashItem.GetComponent<BeachItemInfo>().item.DigTime;
                 
                 float digTimeMultiplier = 1f;
                 if (GameManagerTB.Instance.ownedElectronicsUpgrades.Contains(1212))
@@ -154,7 +154,7 @@ public class MetalDetectorSearchCoil : MonoBehaviour
                 {
                     digTimeMultiplier = 0.85f;
                 }
-                trashPrefab.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= digTimeMultiplier;
+                trashItem.transform.parent.GetComponent<DigSpot>().holdTimeRequired *= digTimeMultiplier;
             }
         }
     }
