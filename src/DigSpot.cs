@@ -293,7 +293,7 @@ public class DigSpot : MonoBehaviour
                     // item 91 is removed, including items still buried under other spots.
                     foreach (BeachItemInfo beachItemInfo in transform.parent.GetComponentsInChildren<BeachItemInfo>())
                     {
-                        if (beachItemInfo.GetComponent<BeachItemInfo>().item.ItemId != 91)
+                        if (beachItemInfo.item.ItemId != 91)
                         {
                             // Destroy takes effect at the end of the frame, so child 0 is still
                             // usable below even if it is removed here.
