@@ -162,12 +162,12 @@ public class TrashItem : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginD
                 
                 transform.GetChild(0).GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "crazy", true);
 
-                var g = transform.GetChild(0).GetComponent<SkeletonGraphic>();
-                Color c = g.color;
+                var overlay = transform.GetChild(0).GetComponent<SkeletonGraphic>();
+                Color c = overlay.color;
                 LeanTween.value(gameObject, c.a, 0.3f, 0.25f).setOnUpdate(alpha => {
-                    Color col = g.color;
+                    Color col = overlay.color;
                     col.a = alpha;
-                    g.color = col;
+                    overlay.color = col;
                 });             
                 
                 transform.GetChild(1).GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "crazy", true);                
@@ -458,13 +458,13 @@ public class TrashItem : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginD
 
         transform.GetChild(0).GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "idle", true);
         
-        var g = transform.GetChild(0).GetComponent<SkeletonGraphic>();
-        Color c = g.color;
+        var overlay = transform.GetChild(0).GetComponent<SkeletonGraphic>();
+        Color c = overlay.color;
         // The overlay fades out and is then deactivated, matching the fade-in on press.
         LeanTween.value(gameObject, c.a, 0f, 0.25f).setOnUpdate(alpha => {
-            Color col = g.color;
+            Color col = overlay.color;
             col.a = alpha;
-            g.color = col;
+            overlay.color = col;
         }).setOnComplete(() => transform.GetChild(0).gameObject.SetActive(false));
            
         transform.GetChild(1).GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "idle", true);               
