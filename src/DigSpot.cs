@@ -49,7 +49,7 @@ public class DigSpot : MonoBehaviour
         UpdateHoldProgress();
     }
 
-    // Called by pointer events
+    // Called by the Shovel's trigger
     public void StartDigging()
     {
         // A completed spot ignores presses until ResetDigSpot clears isCompleted.

@@ -96,13 +96,13 @@ public class DraggableTool : MonoBehaviour,
 
     void PaintPoint(Vector2 screenPos)
     {
-        // ✅ Calculate and SET shader brush size
+        // Calculate and SET shader brush size
         float cleanerBrushSize = CalculateBrushSize();
         // Set before every dab, because all tools share PaintingManager's single brushMaterial.
         PaintingManager.Instance.brushMaterial.SetTexture("_BrushTex", brushTexture);
         PaintingManager.Instance.brushMaterial.SetFloat("_BrushSize", cleanerBrushSize);
 
-        // ✅ Eraser or color
+        // Eraser or color
         if (isEraser)
             PaintingManager.Instance.PaintEraser(screenPos);
         else

@@ -446,7 +446,7 @@ public class Sponge : MonoBehaviour, IDragHandler, IPointerUpHandler, IBeginDrag
                 }
                 if (!restorationItemInfo.isPolishableItem)
                 {
-                    // If item is batteryItem and has battery kit, don't 
+                    // If item is batteryItem and has battery kit, don't mark it fully restored here
                     if (!restorationItemInfo.isBatteryItem ||
                         restorationItemInfo.isBatteryItem && !HomeManager.Instance.unlockedRestorationTools.Contains(HomeManager.Instance.batteryKit))
                     {
