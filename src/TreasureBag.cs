@@ -50,15 +50,15 @@ public class TreasureBag : MonoBehaviour
 
         // Item N goes to spawn point N, so treasureBagSpawnPoints needs at least as many entries
         // as itemsCollectedFromBeach.
-        for (int beach = 0; beach < GameManagerTB.Instance.itemsCollectedFromBeach.Count; beach++)
+        for (int i = 0; i < GameManagerTB.Instance.itemsCollectedFromBeach.Count; i++)
         {
-            GameObject newItem = Instantiate(ItemSpawner.instance.itemPrefab, treasureBagSpawnPoints[beach]);
-            newItem.transform.SetParent(treasureBagSpawnPoints[beach]);
+            GameObject newItem = Instantiate(ItemSpawner.instance.itemPrefab, treasureBagSpawnPoints[i]);
+            newItem.transform.SetParent(treasureBagSpawnPoints[i]);
             newItem.transform.localPosition = Vector3.zero;
             newItem.transform.localScale = Vector3.one * 0.3f;
             newItem.GetComponent<CanvasGroup>().alpha = 0f;
             LeanTween.alphaCanvas(newItem.GetComponent<CanvasGroup>(), 1f, 0.125f);
-            newItem.GetComponent<BeachItemInfo>().item = ItemSpawner.instance.items.GetItemById(GameManagerTB.Instance.itemsCollectedFromBeach[beach]);
+            newItem.GetComponent<BeachItemInfo>().item = ItemSpawner.instance.items.GetItemById(GameManagerTB.Instance.itemsCollectedFromBeach[i]);
             GameManagerTB.Instance.totalNumOfItemsCollected--;
             // Only the current scene's area count goes down. Any other scene name still lowers the
             // total but leaves all four area counts unchanged.
