@@ -647,10 +647,10 @@ public class BeachManager : MonoBehaviour
         trashBin.GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = localizedTrashBinTooltip;
         
         IngameText treasureBagTooltip = GameManagerTB.Instance.ingameTexts.GetIngameTextByText("Treasure Bag");
-        string localizedStallTooltip = (string)treasureBagTooltip.GetType().GetField("Text" + GameManagerTB.Instance.localizationSuffixManager.AddSuffixForLocalization(GameManagerTB.Instance.currentLanguageIndex)).GetValue(treasureBagTooltip);
+        string localizedTreasureBagTooltip = (string)treasureBagTooltip.GetType().GetField("Text" + GameManagerTB.Instance.localizationSuffixManager.AddSuffixForLocalization(GameManagerTB.Instance.currentLanguageIndex)).GetValue(treasureBagTooltip);
         // TreasureBag, Rake and Shovel are looked up by name, so they must be active when this
         // runs.
-        GameObject.Find("TreasureBag").GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = localizedStallTooltip;
+        GameObject.Find("TreasureBag").GetComponent<LanleLor.TooltipDemo.ReactToPointer>().TooltipMessage = localizedTreasureBagTooltip;
 
         IngameText metalDetectorTooltip = GameManagerTB.Instance.ingameTexts.GetIngameTextByText("Metal Detector");
         string localizedMetalDetectorTooltip = (string)metalDetectorTooltip.GetType().GetField("Text" + GameManagerTB.Instance.localizationSuffixManager.AddSuffixForLocalization(GameManagerTB.Instance.currentLanguageIndex)).GetValue(metalDetectorTooltip);
