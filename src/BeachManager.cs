@@ -235,7 +235,7 @@ public class BeachManager : MonoBehaviour
                 Destroy(GameObject.Find("RockSpawnPoint").transform.GetChild(0).gameObject);
             }
             // Like the fruit, the rock is replaced each day rather than added to.
-            GameObject rock = Instantiate(GameManagerTB.Instance.rockPrefab, GameObject.Find("RockSpawnPoint").transform);
+            Instantiate(GameManagerTB.Instance.rockPrefab, GameObject.Find("RockSpawnPoint").transform);
         }
     }
 
