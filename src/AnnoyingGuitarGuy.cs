@@ -38,11 +38,11 @@ public class AnnoyingGuitarGuy : MonoBehaviour, IPointerClickHandler
 
         if (counter == 1)
         {
-            GameAudioManager.instance.Play(((Component)((GameObject)GameObject.Find("Audio")).transform.Find("BalloonSekme1")).GetComponent<AudioSource>());
+            GameAudioManager.instance.Play(GameObject.Find("Audio").transform.Find("BalloonSekme1").GetComponent<AudioSource>());
         }
         if (counter == 2)
         {
-            GameAudioManager.instance.Play(((Component)((GameObject)GameObject.Find("Audio")).transform.Find("BalloonSekme2")).GetComponent<AudioSource>());
+            GameAudioManager.instance.Play(GameObject.Find("Audio").transform.Find("BalloonSekme2").GetComponent<AudioSource>());
         }
 
         if (counter <= 2)
@@ -67,7 +67,7 @@ public class AnnoyingGuitarGuy : MonoBehaviour, IPointerClickHandler
                 balloon.transform.GetChild(0).GetComponent<Spine.Unity.SkeletonGraphic>().AnimationState.SetAnimation(0, "splash-fx", false);
                 skeletonGraphic.AnimationState.SetAnimation(0, "sad", false);
 
-                GameAudioManager.instance.Play(((Component)((GameObject)GameObject.Find("Audio")).transform.Find("WaterBalloonPop")).GetComponent<AudioSource>());
+                GameAudioManager.instance.Play(GameObject.Find("Audio").transform.Find("WaterBalloonPop").GetComponent<AudioSource>());
 
                 LeanTween.delayedCall(1.25f, () =>
                 {

@@ -13,7 +13,7 @@ public class AnnoyingGuitarGuyPatience : MonoBehaviour
     {
         // Needs at least four ancestors. The flag is set only when the fourth one's name starts
         // with "AnnoyingGuitarGuy".
-        if (((Object)transform.parent.parent.parent.parent).name.StartsWith("AnnoyingGuitarGuy"))
+        if (transform.parent.parent.parent.parent.name.StartsWith("AnnoyingGuitarGuy"))
         {
             GameManagerTB.Instance.isAnnoyingGuitarGuyPresent = true;
         }
@@ -21,7 +21,7 @@ public class AnnoyingGuitarGuyPatience : MonoBehaviour
 
     private void Update()
     {
-        if ((GameObject.Find("TutorialMessage(Clone)")) == null)
+        if (GameObject.Find("TutorialMessage(Clone)") == null)
         {
             // The drain pauses during a tutorial message and stops for good once "sad" plays.
             if (skeletonGraphic.AnimationState.GetCurrent(0).Animation.Name.Contains("sad") == false)

@@ -219,7 +219,7 @@ public class Customer : MonoBehaviour
                 {
                     transform.Find("SkeletonGraphic (Customer)").GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "idle", true);
                     // The raise is rounded up, so 55 at 10% becomes 61.
-                    priceOffered = Mathf.CeilToInt((float)(priceOffered * (1 + (priceIncreasePercentage / 100f))));
+                    priceOffered = Mathf.CeilToInt(priceOffered * (1 + (priceIncreasePercentage / 100f)));
                     priceText.text = priceOffered.ToString();
 
                     GameManagerTB.Instance.successfulBargainCountToday++;

@@ -495,7 +495,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         CancelMotionTweens();
 
         transform.SetParent(tile, true);
-        ((RectTransform)transform).localRotation = Quaternion.identity;
+        transform.localRotation = Quaternion.identity;
 
         NormalizeLocalZ();
         TweenDragScaleDown();
@@ -509,7 +509,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         CancelMotionTweens();
 
         transform.SetParent(originalParent, true);
-        ((RectTransform)transform).localRotation = Quaternion.identity;
+        transform.localRotation = Quaternion.identity;
         // Restoring the sibling index keeps the bank's layout order.
         transform.SetSiblingIndex(originalSiblingIndex);
 
