@@ -40,7 +40,7 @@ public class Customer : MonoBehaviour
             .Except(GameManagerTB.Instance.currentCustomerSprites)
             .ToList();
 
-        GetComponent<Image>().sprite = spritesToChooseFrom.ToList()[Random.Range(0, spritesToChooseFrom.ToList().Count)];
+        GetComponent<Image>().sprite = spritesToChooseFrom[Random.Range(0, spritesToChooseFrom.Count)];
         // This registration is undone on each exit path (instant leave, running out of patience)
         // by removing the same sprite.
         GameManagerTB.Instance.currentCustomerSprites.Add(GetComponent<Image>().sprite);
