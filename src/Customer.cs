@@ -204,18 +204,18 @@ public class Customer : MonoBehaviour
         {
             LeanTween.alphaCanvas(transform.Find("Order").Find("ThinkingImage").GetComponent<CanvasGroup>(), 1f, 0.75f).setLoopPingPong(2).setOnComplete(() =>
             {
-                // r is 0 to 99, so bargainSuccessChance works as a percentage.
-                var r = Random.Range(0, 100);
+                // bargainRoll is 0 to 99, so bargainSuccessChance works as a percentage.
+                var bargainRoll = Random.Range(0, 100);
 
                 if (GameObject.Find("GameCanvas").GetComponent<TutorialManagerTB>().enabled && !GameManagerTB.Instance.didHaggleForTheFirstTime)
                 {
                     GameManagerTB.Instance.didHaggleForTheFirstTime = true;
                     // Forces the tutorial's first haggle to succeed whenever the chance is above
                     // 1.
-                    r = 1;
+                    bargainRoll = 1;
                 }
 
-                if (r < bargainSuccessChance)
+                if (bargainRoll < bargainSuccessChance)
                 {
                     transform.Find("SkeletonGraphic (Customer)").GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "idle", true);
                     // The raise is rounded up, so 55 at 10% becomes 61.
@@ -251,12 +251,12 @@ public class Customer : MonoBehaviour
                     transform.Find("SkeletonGraphic (Customer)").GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "sad", false);
                     transform.Find("SkeletonGraphic (Customer)").GetComponent<SkeletonGraphic>().AnimationState.AddAnimation(0, "idle", true, 0f);
 
-                    var r2 = Random.Range(0, 100);
+                    var leaveRoll = Random.Range(0, 100);
 
                     // After a failed bid the customer walks out this percentage of the time.
                     // isThinking stays true, so patience and further bids stay frozen until the
                     // object is destroyed.
-                    if (r2 < instantLeaveChance)
+                    if (leaveRoll < instantLeaveChance)
                     {
                         GameManagerTB.Instance.unsuccessfulBargainCountToday++;
 
