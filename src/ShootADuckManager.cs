@@ -61,12 +61,12 @@ public class ShootADuckManager : MonoBehaviour
         {
             yield return new WaitForSeconds(Random.Range(1f, 2f));
             // The int Random.Range excludes its max, so 1 to 3 ducks are raised.
-            int randomMin = Random.Range(1, 4);
+            int ducksToRaise = Random.Range(1, 4);
             // Counts only ducks that are up and idle at the start of the wave. The max is
             // exclusive, so with 4 such ducks at most 3 are lowered.
-            int randomMax = Random.Range(1, ducks.Where(duck => duck.GetComponent<DuckTarget>().isUp && !LeanTween.isTweening(duck.gameObject)).ToList().Count);
+            int ducksToLower = Random.Range(1, ducks.Where(duck => duck.GetComponent<DuckTarget>().isUp && !LeanTween.isTweening(duck.gameObject)).ToList().Count);
 
-            for (int j = 0; j < randomMin; j++)
+            for (int j = 0; j < ducksToRaise; j++)
             {
                 // Only ducks that are down and not mid-tween can be raised. If there are none,
                 // this pass does nothing.
@@ -91,7 +91,7 @@ public class ShootADuckManager : MonoBehaviour
             }
 
 
-            for (int k = 0; k < randomMax; k++)
+            for (int k = 0; k < ducksToLower; k++)
             {
                 if (ducks.Where(duck => duck.GetComponent<DuckTarget>().isUp && !LeanTween.isTweening(duck.gameObject)).ToList().Count == 0)
                 {
