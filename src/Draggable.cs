@@ -278,16 +278,16 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         }
 
         // Merge attempt.
-        Image tileShell = GetComponent<Image>();
+        Image draggedShellImage = GetComponent<Image>();
         // An occupied tile's shell is child 0. TryMerge inserts new shells as the first sibling to
         // keep this true.
         GameObject tileContent = targetTile.transform.GetChild(0).gameObject;
         Image tileShellImage = tileContent.GetComponent<Image>();
 
         // Shells merge only when their sprites are identical. Any other pair slides back.
-        if (tileShell != null && tileShellImage != null && tileShell.sprite == tileShellImage.sprite)
+        if (draggedShellImage != null && tileShellImage != null && draggedShellImage.sprite == tileShellImage.sprite)
         {
-            TryMerge(targetTile, tileShell.sprite);
+            TryMerge(targetTile, draggedShellImage.sprite);
         }
         else
         {
