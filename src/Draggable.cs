@@ -189,7 +189,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
 
         if (canvas != null)
         {
-            // Preserve world position so the header/title does not jump when lifting off the bank tile.
+            // Preserve world position so the shell does not jump when lifting off the bank tile.
             Vector3 worldPositionBeforeReparent = rectTransform.position;
             transform.SetParent(canvas.transform, true);
             rectTransform.position = worldPositionBeforeReparent;

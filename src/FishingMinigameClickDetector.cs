@@ -56,7 +56,7 @@ public class FishingMinigameClickDetector : MonoBehaviour, IPointerClickHandler
                         GameObject.Find("BeachFair").GetComponent<BeachFairManager>().confetti.freeze = false;
                         GameObject.Find("BeachFair").GetComponent<BeachFairManager>().confetti.AnimationState.SetAnimation(0, "animation", false);
                         // The reward comes from the Fish on child 1 of the caught object.
-                        GameManagerTB.Instance.DisplayInPlaceGoldChangeIndicator(GameObject.Find("Hook").transform.GetChild(0).GetChild(1).GetComponent<Fish>().rewardValue, GameObject.Find("Hook").transform.GetChild(0).transform, 1f, true);
+                        GameManagerTB.Instance.DisplayInPlaceGoldChangeIndicator(GameObject.Find("Hook").transform.GetChild(0).GetChild(1).GetComponent<Fish>().rewardValue, GameObject.Find("Hook").transform.GetChild(0), 1f, true);
                         GameManagerTB.Instance.goldAmount += GameObject.Find("Hook").transform.GetChild(0).GetChild(1).GetComponent<Fish>().rewardValue;
                         GameManagerTB.Instance.UpdateGoldAmountText();
                     });
